@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+using MemoryMappedFS;
+
+namespace lordaTor
+{
+	/// <summary>
+	/// Signature for handlers raised when a DVR network operation completes.
+	/// </summary>
+	public delegate void DVRNetCompleteCallBack(object sender, DVRNetCompleteEventArgs e);
+}
