@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Net.Sockets;
 using System.IO;
-using MemoryMappedFS;
 
 namespace lordaTor
 {

@@ -467,7 +467,18 @@ namespace lordaTor
 						m_request.Proxy = m_WebProxy;
 					}
 				
-					rs = m_request.BeginGetResponse(cb,this);
+					// Started without the caller's SynchronizationContext, so that the completion
+					// is not posted back to a UI thread that a WaitRequest is blocking.
+					SynchronizationContext callerContext = SynchronizationContext.Current;
+					SynchronizationContext.SetSynchronizationContext(null);
+					try
+					{
+						rs = m_request.BeginGetResponse(cb,this);
+					}
+					finally
+					{
+						SynchronizationContext.SetSynchronizationContext(callerContext);
+					}
 					// Fires timeoutCb once after miTimeOut ms if the response has not arrived; the
 					// request is passed as its state.
 					ThreadPool.RegisterWaitForSingleObject(rs.AsyncWaitHandle, timeoutCb,m_request,miTimeOut, true);

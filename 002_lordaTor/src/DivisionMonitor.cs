@@ -7,7 +7,6 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using lordaTor;
-using ADWaveLib;
  
 
 namespace lordaTor

@@ -338,7 +338,7 @@ namespace lordaTor
 		{ get { return u32ImageSize; } }
 
 		/// <summary>
-		/// Never set by SetData, so this stays default(DateTime).
+		/// The record time, set by SetData from header bytes 12 to 19 (getDateTime).
 		/// </summary>
 		public DateTime DateAndTime
 		{ get { return m_DateTime; } }

@@ -41,9 +41,7 @@ namespace lordaTor
 			this.iwRecordState = ImgRecordState;
 			this.iwMotionState = ImgMotionState;
 			this.iwSensorState = ImgSensorState;
-			// The ImgVlossState argument is ignored; video-loss starts at 0 and is set only
-			// through ImageVlossState.
-			this.iwVlossState = 0;
+			this.iwVlossState = ImgVlossState;
 			this.imgState = ImgState;
 			this.sPlayRate = currentPlayRate;
 			this.btJPEGHeader = JPEGHeader;

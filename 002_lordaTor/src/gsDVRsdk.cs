@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using MemoryMappedFS;
 
 namespace lordaTor
 {
