@@ -5,11 +5,9 @@ using System.Net.Sockets;
 using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
-using System.Management;
 using System.Net.NetworkInformation;
 using System.Reflection;
 using lordaTor;
-using AviFile;
 using VALDATO;
 using VALDATO.Class;
 
@@ -896,12 +894,11 @@ namespace VALDATO
 
                     // The record state is stored on every event, but ChangeRec is queued only when
                     // it actually changes.
-                    m_dw.RecordState = e.NewRecWorkState;
+                    m_dw.RecordState = (DvrRecordStatus)e.NewRecWorkState;
 
                     if (e.NewRecWorkState != e.OldRecWorkState)
                     {
-                        MethodInvoker mi = new MethodInvoker(this.ChangeRec);
-                        this.BeginInvoke(mi);
+                        this.BeginInvoke(new UpdateUIInvoker(this.UpdateRecUI), new object[] { "OK" });
                     }
                 }
             }
@@ -921,11 +918,10 @@ namespace VALDATO
                         return;
                     }
 
-                    m_dw.RecordState = e.NewRecWorkState;
+                    m_dw.RecordState = (DvrRecordStatus)e.NewRecWorkState;
                     if (e.NewRecWorkState != e.OldRecWorkState)
                     {
-                        MethodInvoker mi = new MethodInvoker(this.ChangeRec);
-                        this.BeginInvoke(mi);
+                        this.BeginInvoke(new UpdateUIInvoker(this.UpdateRecUI), new object[] { "OK" });
                     }
                 }
             }
@@ -953,7 +949,7 @@ namespace VALDATO
 
                 // The alarm state is always stored. A pop-up is queued only on a change into
                 // Motioning while the window is minimised.
-                m_dw.MotionAlarmState = e.NewMotionAlarmWorkState;
+                m_dw.MotionAlarmState = (DvrMotionAlarmStatus)e.NewMotionAlarmWorkState;
                 if (e.NewMotionAlarmWorkState != e.OldMotionAlarmWorkState)
                 {
                     if (this.WindowState == FormWindowState.Minimized)
@@ -985,7 +981,7 @@ namespace VALDATO
 
                 // The same rule applies as for motion alarms. A pop-up appears only on a change
                 // into SensorAlarming while minimised.
-                m_dw.SensorAlarmState = e.NewSensorAlarmWorkState;
+                m_dw.SensorAlarmState = (DvrSensorAlarmStatus)e.NewSensorAlarmWorkState;
                 if (e.NewSensorAlarmWorkState != e.OldSensorAlarmWorkState)
                 {
                     if (this.WindowState == FormWindowState.Minimized)
@@ -1018,7 +1014,7 @@ namespace VALDATO
 
                 // The disk-full state is always stored. UpdateDiskFullUI is queued with "OK" only
                 // when the state changes.
-                m_dw.DiskFullState = e.NewDiskFullWorkState;
+                m_dw.DiskFullState = (DvrDiskFullStatus)e.NewDiskFullWorkState;
                 if (e.NewDiskFullWorkState != e.OldDiskFullWorkState)
                 {
                     Object[] objArgs = { "OK" };

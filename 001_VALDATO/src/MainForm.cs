@@ -1,6 +1,3 @@
-using LibADCommon;
-using LibADControls;
-using LibADDVR;
 using VALDATO.Class;
 
 namespace VALDATO

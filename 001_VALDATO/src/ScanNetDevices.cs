@@ -2,8 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Management;
-using NETCONLib;
 
 
 namespace VALDATO
@@ -74,7 +72,10 @@ namespace VALDATO
 			}
 
 			FirewallUdpName = "DVR " + miUDP_PORT + " UDP";
-			m_ip = IPAddress.Parse("255.255.255.255");
+			// The setting SYBEVEL_SCAN_ADDRESS (environment), when given, replaces the broadcast
+			// address the scan is sent to.
+			string strScanAddress = Environment.GetEnvironmentVariable("SYBEVEL_SCAN_ADDRESS");
+			m_ip = IPAddress.Parse((strScanAddress == null || strScanAddress == "") ? "255.255.255.255" : strScanAddress);
 			m_endp = new IPEndPoint(m_ip, miEndPoint);
 			m_tScan = new Thread(new ThreadStart(threadScan));
 			m_tScan.Name = "ScanNetDevices Thread";

@@ -532,7 +532,7 @@ namespace VALDATO
 			// device reported during Connect reaches scaner_OnDeviceFound with its settings in
 			// place.
 			getDvrLive = new VALDATO.Class.GetRemoteNetDevice();
-			getDvrLive.OnDeviceFound +=new DelegateDeviceFound(scaner_OnDeviceFound);
+			getDvrLive.OnDeviceFound += scaner_OnDeviceFound;
 			getDvrLive.dp = devicePacket;
 			getDvrLive.WepProxy  =  m_WepProxy;
 			// The instance is added to ALgetIsDeviceLive before it connects, so the list holds a

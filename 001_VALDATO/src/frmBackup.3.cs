@@ -487,11 +487,11 @@ namespace VALDATO
 		{
 			if (chkMarkChTitle.Checked)
 			{
-				dm1.DisplayCHMode = DisplayChannelMode.ChByOSD;
+				dm1.DisplayCHMode = DisplayChannelMode.ChannelTitle;
 			}
 			else
 			{
-				dm1.DisplayCHMode = DisplayChannelMode.ChByNum;
+				dm1.DisplayCHMode = DisplayChannelMode.RealChannelID;
 			}
 		}
 
@@ -499,11 +499,11 @@ namespace VALDATO
 		{
 			if (chkJpgMarkChTitle.Checked)
 			{
-				dm2.DisplayCHMode = DisplayChannelMode.ChByOSD;
+				dm2.DisplayCHMode = DisplayChannelMode.ChannelTitle;
 			}
 			else
 			{
-				dm2.DisplayCHMode = DisplayChannelMode.ChByNum;
+				dm2.DisplayCHMode = DisplayChannelMode.RealChannelID;
 			}
 		}
 

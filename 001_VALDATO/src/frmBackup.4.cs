@@ -233,25 +233,25 @@ namespace VALDATO
             {
                 switch (e.NewWorkState)
                 {
-                    case ImgWorkStatus.IsPlaying:
+                    case ImgWorkStatus.Play:
                         if (m_dw.WorkState != DvrWorkStatus.Play)
                         {
                             m_dw.WorkState = DvrWorkStatus.Play;
                         }
                         break;
-                    case ImgWorkStatus.IsPaused:
+                    case ImgWorkStatus.Pause:
                         if (m_dw.WorkState != DvrWorkStatus.Pause)
                         {
                             m_dw.WorkState = DvrWorkStatus.Pause;
                         }
                         break;
-                    case ImgWorkStatus.IsRealTime:
+                    case ImgWorkStatus.Live:
                         if (m_dw.WorkState != DvrWorkStatus.Live)
                         {
                             m_dw.WorkState = DvrWorkStatus.Live;
                         }
                         break;
-                    case ImgWorkStatus.IsNoAction:
+                    case ImgWorkStatus.None:
                         if (m_dw.WorkState != DvrWorkStatus.None)
                         {
                             m_dw.WorkState = DvrWorkStatus.None;
@@ -349,25 +349,25 @@ namespace VALDATO
             {
                 switch (e.NewWorkState)
                 {
-                    case ImgWorkStatus.IsPlaying:
+                    case ImgWorkStatus.Play:
                         if (m_dw.WorkState != DvrWorkStatus.Play)
                         {
                             m_dw.WorkState = DvrWorkStatus.Play;
                         }
                         break;
-                    case ImgWorkStatus.IsPaused:
+                    case ImgWorkStatus.Pause:
                         if (m_dw.WorkState != DvrWorkStatus.Pause)
                         {
                             m_dw.WorkState = DvrWorkStatus.Pause;
                         }
                         break;
-                    case ImgWorkStatus.IsRealTime:
+                    case ImgWorkStatus.Live:
                         if (m_dw.WorkState != DvrWorkStatus.Live)
                         {
                             m_dw.WorkState = DvrWorkStatus.Live;
                         }
                         break;
-                    case ImgWorkStatus.IsNoAction:
+                    case ImgWorkStatus.None:
                         if (m_dw.WorkState != DvrWorkStatus.None)
                         {
                             m_dw.WorkState = DvrWorkStatus.None;
@@ -733,7 +733,7 @@ namespace VALDATO
             // appears before the blocking work that follows.
             Application.DoEvents();
             picWaiting = new PictureBox();
-            string sPath = Application.StartupPath + "\\stateGif\\";
+            string sPath = Path.Combine(Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
             picWaiting.Image = System.Drawing.Image.FromFile(sPath + "videoWaiting.gif");
             this.Controls.Add(picWaiting);
             // The picture is centred on the form using its image size.

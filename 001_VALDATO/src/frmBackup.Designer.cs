@@ -7,7 +7,6 @@ namespace VALDATO
 	using System.IO;
 	using System.Timers;
 	using System.Threading;
-	using libADControls;
 
 	/// <summary>
 	/// Backs up recorded video to AVI or JPG files.
@@ -247,20 +246,20 @@ namespace VALDATO
 			this.dm1.BackColor = System.Drawing.SystemColors.Control;
 			this.dm1.ChannelMouseFocus = false;
 			this.dm1.DisplayCHBorderColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.dm1.DisplayCHMode = lordaTor.DisplayChannelMode.FOUR_CHANNEL;
+			this.dm1.DisplayCHMode = lordaTor.DisplayChannelMode.All;
 			this.dm1.DisplayRecordData = ((System.Int16)(0));
 			this.dm1.DisplayRTBorderColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.dm1.DivisionMode = lordaTor.DivisionMode.Div16_4x4;
+			this.dm1.DivisionMode = lordaTor.DivisionMode.Division16;
 			this.dm1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dm1.Location = new System.Drawing.Point(0, 0);
-			this.dm1.MonitorDiskErrorWorkState = lordaTor.ImgDiskErrorState.DISK_NORMAL;
-			this.dm1.MonitorDiskFullWorkState = lordaTor.ImgDiskFullState.DISK_NOT_FULL;
-			this.dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.STATE_MOTION_ALARM_NORMAL;
+			this.dm1.MonitorDiskErrorWorkState = lordaTor.ImgDiskErrorState.NoDiskError;
+			this.dm1.MonitorDiskFullWorkState = lordaTor.ImgDiskFullState.NoDiskFull;
+			this.dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
 			this.dm1.MonitorPlayRate = ((System.Int16)(0));
-			this.dm1.MonitorRecWorkState = lordaTor.ImgRecordState.STATE_STOP;
-			this.dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.STATE_SENSOR_ALARM_NORMAL;
+			this.dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+			this.dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
 			this.dm1.MonitorVlossWorkState = ((System.Byte)(255));
-			this.dm1.MonitorWorkState = lordaTor.ImgWorkStatus.ST_PLAYMODE;
+			this.dm1.MonitorWorkState = lordaTor.ImgWorkStatus.Play;
 			this.dm1.Name = "dm1";
 			this.dm1.SequencePlayTimeOut = 10000;
 			this.dm1.SequencePlayUri = null;
@@ -1076,20 +1075,20 @@ namespace VALDATO
 			this.dm2.BackColor = System.Drawing.SystemColors.Control;
 			this.dm2.ChannelMouseFocus = false;
 			this.dm2.DisplayCHBorderColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.dm2.DisplayCHMode = lordaTor.DisplayChannelMode.FOUR_CHANNEL;
+			this.dm2.DisplayCHMode = lordaTor.DisplayChannelMode.All;
 			this.dm2.DisplayRecordData = ((System.Int16)(0));
 			this.dm2.DisplayRTBorderColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(255)), ((System.Byte)(255)));
-			this.dm2.DivisionMode = lordaTor.DivisionMode.Div16_4x4;
+			this.dm2.DivisionMode = lordaTor.DivisionMode.Division16;
 			this.dm2.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dm2.Location = new System.Drawing.Point(0, 0);
-			this.dm2.MonitorDiskErrorWorkState = lordaTor.ImgDiskErrorState.DISK_NORMAL;
-			this.dm2.MonitorDiskFullWorkState = lordaTor.ImgDiskFullState.DISK_NOT_FULL;
-			this.dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.STATE_MOTION_ALARM_NORMAL;
+			this.dm2.MonitorDiskErrorWorkState = lordaTor.ImgDiskErrorState.NoDiskError;
+			this.dm2.MonitorDiskFullWorkState = lordaTor.ImgDiskFullState.NoDiskFull;
+			this.dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
 			this.dm2.MonitorPlayRate = ((System.Int16)(0));
-			this.dm2.MonitorRecWorkState = lordaTor.ImgRecordState.STATE_STOP;
-			this.dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.STATE_SENSOR_ALARM_NORMAL;
+			this.dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+			this.dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
 			this.dm2.MonitorVlossWorkState = ((System.Byte)(255));
-			this.dm2.MonitorWorkState = lordaTor.ImgWorkStatus.ST_PLAYMODE;
+			this.dm2.MonitorWorkState = lordaTor.ImgWorkStatus.Play;
 			this.dm2.Name = "dm2";
 			this.dm2.SequencePlayTimeOut = 10000;
 			this.dm2.SequencePlayUri = null;

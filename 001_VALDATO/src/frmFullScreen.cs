@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using lordaTor;
 
 using VALDATO.Class;
-using VALDATO.WorkOrg.Channels016V1_1;
 
 namespace VALDATO
 {
@@ -141,12 +140,12 @@ namespace VALDATO
             this.dm2.DisplayRTColor = System.Drawing.Color.Red;
             this.dm2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dm2.Location = new System.Drawing.Point(0, 0);
-            this.dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Null;
+            this.dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
             this.dm2.MonitorPlayRate = ((short)(0));
-            this.dm2.MonitorRecWorkState = lordaTor.ImgRecordState.Null;
-            this.dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Null;
+            this.dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+            this.dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
             this.dm2.MonitorVlossWorkState = ((System.Byte)(255));
-            this.dm2.MonitorWorkState = lordaTor.ImgWorkStatus.Null;
+            this.dm2.MonitorWorkState = lordaTor.ImgWorkStatus.None;
             this.dm2.Name = "dm2";
             this.dm2.SequencePlayTimeOut = 15000;
             this.dm2.SequencePlayUri = null;
@@ -264,7 +263,7 @@ namespace VALDATO
         /// </summary>
         public void Display(Uri uUri, int intChannelNo, int intRealChannelID)
         {
-            dm2.DivisionMode = DivisionMode.D1;
+            dm2.DivisionMode = DivisionMode.Division1;
 
             if (uUri != null)
             {
@@ -348,7 +347,7 @@ namespace VALDATO
         {
             // Choosing the layout already checked does nothing, so it is not restarted.
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D16;
+            dm2.DivisionMode = DivisionMode.Division16;
 
             // Items are matched by text, so every menu text must be unique. Every other item,
             // including the current one, is unchecked.
@@ -367,7 +366,7 @@ namespace VALDATO
         private void menuItemDiv9_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D9;
+            dm2.DivisionMode = DivisionMode.Division9;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems)
             {
@@ -383,7 +382,7 @@ namespace VALDATO
         private void menuItemDiv13_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D13;
+            dm2.DivisionMode = DivisionMode.Division13;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems) 
             {
@@ -399,7 +398,7 @@ namespace VALDATO
         private void menuItemDiv10_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D10;
+            dm2.DivisionMode = DivisionMode.Division10;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems)
             {
@@ -415,7 +414,7 @@ namespace VALDATO
         private void menuItemDiv8_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D8;
+            dm2.DivisionMode = DivisionMode.Division8;
 
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems)
@@ -432,7 +431,7 @@ namespace VALDATO
         private void menuItemDiv6_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D6;
+            dm2.DivisionMode = DivisionMode.Division6;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems) 
             {
@@ -448,7 +447,7 @@ namespace VALDATO
         private void menuItemDiv4_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D4;
+            dm2.DivisionMode = DivisionMode.Division4;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems)
             {
@@ -464,7 +463,7 @@ namespace VALDATO
         private void menuItemDiv1_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
-            dm2.DivisionMode = DivisionMode.D1;
+            dm2.DivisionMode = DivisionMode.Division1;
 
             foreach (MenuItem mi in this.ctxMenuDivision.MenuItems)
             {
@@ -498,7 +497,7 @@ namespace VALDATO
 
             if (mDisplayType == InitDisplayType.SingleChannel)
             {
-                dm2.DivisionMode = DivisionMode.D1;
+                dm2.DivisionMode = DivisionMode.Division1;
                 dm2.Channels[1].Uri = muCurUri;
                 dm2.Channels[1].RealChannelID = miRealChannelID;
                 dm2.Channels[1].ChannelTitle = maAllChannelsTitle[dm2.Channels[1].RealChannelID - 1];

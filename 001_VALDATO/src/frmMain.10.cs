@@ -5,11 +5,7 @@ using System.Data.OleDb;
 using System.Data;
 
 using VALDATO.Class;
-using VALDATO.Class.TELLALIXBrowser;
-using VALDATO.Class.NVR.APONVR318;
-using VALDATO.Class.NVR.SecuFlex24;
 using Microsoft.Win32;
-using AviFile;
 
 namespace VALDATO
 {

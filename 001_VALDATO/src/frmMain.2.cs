@@ -7,7 +7,6 @@ using System.Resources;
 using System.IO;
 
 using VALDATO.Class;
-using MJPEG;
 
 namespace VALDATO
 {
@@ -38,7 +37,7 @@ namespace VALDATO
 				// A scan failure is ignored, so scaner may stay null; later uses test for null,
 				// except shutdown, whose throw is caught there.
 				scaner=new ScanNetDevices();
-				scaner.OnDeviceFound+=new DelegateDeviceFound(scaner_OnDeviceFound);
+				scaner.OnDeviceFound+= scaner_OnDeviceFound;
  				scaner.Scan();
 				toolTip1.SetToolTip(this.lblC2,"Scan UDP Port : "+scaner.UdpPort);
 			}
@@ -95,7 +94,7 @@ namespace VALDATO
             #region Images and Cursors
             // Image.FromFile throws if a file is missing, so each of these files must sit under
             // the startup folder.
-            string csDir=Application.StartupPath+"\\stateGif\\";
+            string csDir=Path.Combine(Application.StartupPath, "stateGif")+Path.DirectorySeparatorChar;
             imgMotion=Image.FromFile(csDir+"Motion.gif");
             imgSensor=Image.FromFile(csDir+"Alarm.gif");
             imgDiskFull=Image.FromFile(csDir+"DiskFull.gif");
@@ -231,6 +230,26 @@ namespace VALDATO
 		#endregion
 
 		#region tvStorage drag & drop
+		private void tvStorage_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			try
+			{
+				// The node under the mouse is dragged once the mouse leaves a drag-size box around
+				// this point; no node leaves the box empty.
+				TreeNodeUnderMouseToDrag = tvStorage.GetNodeAt(e.X, e.Y);
+				if(TreeNodeUnderMouseToDrag != null)
+				{
+					Size dragSize = SystemInformation.DragSize;
+					dragBoxFromMouseDown = new Rectangle(new Point(e.X - (dragSize.Width / 2), e.Y - (dragSize.Height / 2)), dragSize);
+				}
+				else
+				{
+					dragBoxFromMouseDown = Rectangle.Empty;
+				}
+			}
+			catch{}
+		}
+
 		private void tvStorage_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			try
@@ -284,7 +303,7 @@ namespace VALDATO
 			{
 				PictureBox pic=(PictureBox)sender;
 				// The magnify cursor shows only over tiles that are offline or stopped.
-				if(dm1.Channels[(int)pic.Tag].ChannelState==lordaTor.DivisionMonitor.ChannelStatus.Offline ||
+				if(dm1.Channels[(int)pic.Tag].ChannelState==lordaTor.DivisionMonitor.ChannelStatus.Close ||
                     dm1.Channels[(int)pic.Tag].ChannelState==lordaTor.DivisionMonitor.ChannelStatus.Stop)
 				{
 					pic.Cursor=MagnifyCursor;
@@ -310,14 +329,14 @@ namespace VALDATO
 		    if(m_dw==null)
                 return;
 
-            // Menu item 1 (Capture) appears only during live viewing.
+            // Menu item 2 (Capture) appears only during live viewing.
             if(m_dw.WorkState!=VALDATO.Class.DvrWorkStatus.Live)
             {
-                ctxChannel.MenuItems[1].Visible=false;
+                ctxChannel.MenuItems[2].Visible=false;
             }
             else
             {
-                ctxChannel.MenuItems[1].Visible=true;
+                ctxChannel.MenuItems[2].Visible=true;
             }
 
 
@@ -329,24 +348,24 @@ namespace VALDATO
 			    if(dm1.Channels[(int)pic.Tag].RealChannelID==0)
 			    {
 			        this.ctxChannel.MenuItems[0].Enabled=false;
-				    this.ctxChannel.MenuItems[1].Enabled=false;
+				    this.ctxChannel.MenuItems[2].Enabled=false;
 			    }
 			    else
 			    {
 			        this.ctxChannel.MenuItems[0].Enabled=true;
-				    this.ctxChannel.MenuItems[1].Enabled=true;
+				    this.ctxChannel.MenuItems[2].Enabled=true;
 			    }
 				// Indexes ChannelsState with RealChannelID-1, so a channel with RealChannelID 0
 				// would read index -1; only channels with a nonzero id and a state other than None
 				// can enable Full.
-				if(dm1.Channels[(int)pic.Tag].ChannelState!=lordaTor.DivisionMonitor.ChannelStatus.None 
+				if(dm1.Channels[(int)pic.Tag].ChannelState!=lordaTor.DivisionMonitor.ChannelStatus.Close 
                     && m_dw.ChannelsState[dm1.Channels[(int)pic.Tag].RealChannelID-1])
 				{
-					this.ctxChannel.MenuItems[2].Enabled=true;  //Full
+					this.ctxChannel.MenuItems[1].Enabled=true;  //Full
 				}
 				else
 				{
-					this.ctxChannel.MenuItems[2].Enabled=false; //Full
+					this.ctxChannel.MenuItems[1].Enabled=false; //Full
 				}
             }
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Resources;
-using System.Management;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.Net;
@@ -123,35 +122,35 @@ namespace VALDATO
                     // The division cases leave the button disabled here, since none of them set
                     // Enabled back to true.
                     case "Division1":
-                        DoDivision(lordaTor.DivisionMode.Single);
+                        DoDivision(lordaTor.DivisionMode.Division1);
                         statusBar1.Panels[0].Text = "Display mode : 1 division mode.";
                         break;
                     case "Division4":
-                        DoDivision(lordaTor.DivisionMode.Quad);
+                        DoDivision(lordaTor.DivisionMode.Division4);
                         statusBar1.Panels[0].Text = "Display mode : 4 division mode.";
                         break;
                     case "Division6":
-                        DoDivision(lordaTor.DivisionMode.Hexa);
+                        DoDivision(lordaTor.DivisionMode.Division6);
                         statusBar1.Panels[0].Text = "Display mode : 6 division mode.";
                         break;
                     case "Division8":
-                        DoDivision(lordaTor.DivisionMode.Octa);
+                        DoDivision(lordaTor.DivisionMode.Division8);
                         statusBar1.Panels[0].Text = "Display mode : 8 division mode.";
                         break;
                     case "Division9":
-                        DoDivision(lordaTor.DivisionMode.Nona);
+                        DoDivision(lordaTor.DivisionMode.Division9);
                         statusBar1.Panels[0].Text = "Display mode : 9 division mode.";
                         break;
                     case "Division10":
-                        DoDivision(lordaTor.DivisionMode.Deca);
+                        DoDivision(lordaTor.DivisionMode.Division10);
                         statusBar1.Panels[0].Text = "Display mode : 10 division mode.";
                         break;
                     case "Division13":
-                        DoDivision(lordaTor.DivisionMode.TriDeca);
+                        DoDivision(lordaTor.DivisionMode.Division13);
                         statusBar1.Panels[0].Text = "Display mode : 13 division mode.";
                         break;
                     case "Division16":
-                        DoDivision(lordaTor.DivisionMode.HexaDeca);
+                        DoDivision(lordaTor.DivisionMode.Division16);
                         statusBar1.Panels[0].Text = "Display mode : 16 division mode.";
                         break;
                     #endregion

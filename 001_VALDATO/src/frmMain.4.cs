@@ -6,7 +6,6 @@ using System.Net;
 using System.Security;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
-using System.Management;
 using VALDATO.Class;
 using lordaTor;
 using System.Web;
@@ -16,39 +15,8 @@ namespace VALDATO
 	/// Main viewer form: dm1 shows the split-screen layout and dm2 shows one enlarged channel; only
 	/// one of them is visible at a time.
 	/// </summary>
-	public class frmMain : System.Windows.Forms.Form
+	public partial class frmMain : System.Windows.Forms.Form
 	{
-		private frmCaptureViewer	fCViewer;
-
-		private string  Tip21 ;
-		private string  Tip22 ;
-		private string  Tip23 ;
-		private string  Tip24 ;
-		private string  Tip25 ;
-		private string  Tip26 ;
-		private string  resModeLive ;
-		private string  resModeRec ;
-
-		private System.Windows.Forms.StatusBar statusBar1;
-		private System.Windows.Forms.ContextMenu ctxChannel;
-		private System.Windows.Forms.TreeView tvStorage;
-		private lordaTor.DivisionMonitor dm1;
-		private lordaTor.DivisionMonitor dm2;
-		private System.Windows.Forms.ContextMenu ctxDm2Channel;
-		private System.Windows.Forms.ToolBar tbMain;
-
-		private System.Windows.Forms.ToolBarButton tbtmRecord;
-		private System.Windows.Forms.ComboBox cboDisplayMode2;
-		private System.Windows.Forms.Label lblPlayRate;
-		private System.Windows.Forms.ComboBox cboDisplayMode3;
-		private System.Windows.Forms.Label lblWorkState;
-
-		private int		miFPScount = 0;	//未設定至fps所搜尋連線的次數
-		private bool	bFPSdecided = false;	//bFPSdecided == false , 表示尚未確定fps的選項
-
-		private System.Net.WebProxy m_WepProxy;
-		private VALDATO.Class.IDvrWorkOrg  m_dw;
-
 		/// <summary>
 		/// Syncs toolbar buttons, labels and status panels with the recorder's WorkState, DvrRight
 		/// and MachineCode. Status panel 3 shows the rate and panel 2 shows the state name. Any
@@ -91,7 +59,7 @@ namespace VALDATO
 							// None. If it is not None, Play keeps whatever state it had before.
 							if (this.m_dw.MachineCode == "1240")
 							{
-								if (this.m_dw.RecordState == RecordStatus.None)
+								if (this.m_dw.RecordState == DvrRecordStatus.NoRecord)
 								{
 									this.FindToolBarButton(this.tbMain,"Play").Enabled = true;
 									this.FindToolBarButton(this.tbMain,"Play").ImageIndex = 0;
@@ -522,7 +490,7 @@ namespace VALDATO
 					// A click does nothing on a channel without a Uri, with no video, or whose
 					// recorder channel is off. RealChannelID is 1-based, so channel 3 reads
 					// ChannelsState[2].
-					if(this.dm1.Channels[idx].Uri == null || this.dm1.Channels[idx].ChannelState == DivisionMonitor.ChannelStatus.NoVideo || !this.m_dw.ChannelsState[this.dm1.Channels[idx].RealChannelID-1])
+					if(this.dm1.Channels[idx].Uri == null || this.dm1.Channels[idx].ChannelState == DivisionMonitor.ChannelStatus.Close || !this.m_dw.ChannelsState[this.dm1.Channels[idx].RealChannelID-1])
 						return;
 
 					// dm2 always uses slot 1 for the enlarged view, so dm2's Channels is indexed

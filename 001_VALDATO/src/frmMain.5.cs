@@ -71,7 +71,7 @@ namespace VALDATO
                             try
                             {
                                 scaner = new ScanNetDevices();
-                                scaner.OnDeviceFound += new DelegateDeviceFound(scaner_OnDeviceFound);
+                                scaner.OnDeviceFound += scaner_OnDeviceFound;
                                 scaner.Scan();
                                 toolTip1.SetToolTip(lblC2, "Scan UDP Port : " + scaner.UdpPort);
                             }
@@ -242,14 +242,14 @@ namespace VALDATO
                 // monitor states reset below.
                 dm1.MonitorVlossWorkState = 255;
                 dm2.MonitorVlossWorkState = 255;
-                dm1.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-                dm2.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.Off; ;
-                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.Off; ;
-                dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-                dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-                dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
-                dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
+                dm1.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+                dm2.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord; ;
+                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord; ;
+                dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+                dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+                dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
+                dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
                 // Restarts frame-rate measurement for the new device.
                 miFPScount = 0;
                 bFPSdecided = false;
@@ -395,7 +395,7 @@ namespace VALDATO
                     {
                         // Panes that are already live are skipped, so their streams are not
                         // restarted.
-                        if (dm1.Channels[i].ChannelState != DivisionMonitor.ChannelStatus.Live)
+                        if (dm1.Channels[i].ChannelState != DivisionMonitor.ChannelStatus.Run)
                         {
                             dm1.Channels[i].Run();
                         }
@@ -466,7 +466,7 @@ namespace VALDATO
 
                 for (int i = 1; i <= dm2.Channels.Count; i++)
                 {
-                    if (dm2.Channels[1].ChannelState != DivisionMonitor.ChannelStatus.Live)
+                    if (dm2.Channels[1].ChannelState != DivisionMonitor.ChannelStatus.Run)
                     {
                         dm2.Channels[1].Run();
                     }
@@ -565,7 +565,7 @@ namespace VALDATO
                         try
                         {
                             scaner = new ScanNetDevices();
-                            scaner.OnDeviceFound += new DelegateDeviceFound(scaner_OnDeviceFound);
+                            scaner.OnDeviceFound += scaner_OnDeviceFound;
                             scaner.Scan();
                             toolTip1.SetToolTip(lblC2, "Scan UDP Port : " + scaner.UdpPort);
                         }
@@ -671,14 +671,14 @@ namespace VALDATO
 
             dm1.MonitorVlossWorkState = 255;
             dm2.MonitorVlossWorkState = 255;
-            dm1.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-            dm2.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-            dm1.MonitorRecWorkState = lordaTor.ImgRecordState.Off;
-            dm2.MonitorRecWorkState = lordaTor.ImgRecordState.Off;
-            dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-            dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-            dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
-            dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
+            dm1.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+            dm2.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+            dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+            dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+            dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+            dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+            dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
+            dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
 
             if (m_dw == null)
             {
@@ -761,7 +761,7 @@ namespace VALDATO
                             try
                             {
                                 scaner = new ScanNetDevices();
-                                scaner.OnDeviceFound += new DelegateDeviceFound(scaner_OnDeviceFound);
+                                scaner.OnDeviceFound += scaner_OnDeviceFound;
                                 scaner.Scan();
                                 toolTip1.SetToolTip(lblC2, "Scan UDP Port : " + scaner.UdpPort);
                             }
@@ -865,14 +865,14 @@ namespace VALDATO
 
                 dm1.MonitorVlossWorkState = 255;
                 dm2.MonitorVlossWorkState = 255;
-                dm1.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-                dm2.MonitorWorkState = lordaTor.ImgWorkStatus.Init;
-                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.Off;
-                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.Off;
-                dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-                dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.Off;
-                dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
-                dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.Off;
+                dm1.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+                dm2.MonitorWorkState = lordaTor.ImgWorkStatus.None;
+                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+                dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+                dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
+                dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
+                dm2.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
                 miFPScount = 0;
                 bFPSdecided = false;
                 if (m_dw == null)

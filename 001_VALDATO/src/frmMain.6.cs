@@ -1,6 +1,4 @@
 using VALDATO.Class;
-using VALDATO.Class.Data;
-using VALDATO.Class.Utility;
 using Microsoft.Win32;
 using System;
 using System.Drawing;
@@ -11,7 +9,6 @@ using System.Resources;
 using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using VALDATO.Class.Utility.AD2010;
 using lordaTor;
 namespace VALDATO
 {
@@ -283,7 +280,7 @@ namespace VALDATO
                         {
 
                             scaner = new ScanNetDevices();
-                            scaner.OnDeviceFound += new DelegateDeviceFound(scaner_OnDeviceFound);
+                            scaner.OnDeviceFound += scaner_OnDeviceFound;
                             scaner.Scan();
                             toolTip1.SetToolTip(lblC2, "Scan UDP Port : " + scaner.UdpPort);
                         }
@@ -367,7 +364,7 @@ namespace VALDATO
                 UpdateUIInvoker uii = null;
                 // Null is grouped with Live, so a device that has not yet started work gets the
                 // live tree.
-                if (m_dw.WorkState == DvrWorkStatus.Null ||
+                if (m_dw.WorkState == DvrWorkStatus.None ||
                      m_dw.WorkState == DvrWorkStatus.Live)
                 {
                     uii = new UpdateUIInvoker(this.UpdateLiveUI);
@@ -1230,7 +1227,7 @@ namespace VALDATO
 
             #region Exec
 
-            if (m_dw.WorkState != DvrWorkStatus.Live || m_dw.WorkState != DvrWorkStatus.Null)
+            if (m_dw.WorkState != DvrWorkStatus.Live || m_dw.WorkState != DvrWorkStatus.None)
             {
                 AskStopWork();
             }

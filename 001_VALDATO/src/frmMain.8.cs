@@ -5,10 +5,8 @@ namespace VALDATO
 	using System.Windows.Forms;
 	using System.Data;
 	using System.Data.OleDb;
-	using System.Management;
 	using lordaTor;
 	using VALDATO.Class;
-	using NETCONLib;
 
 	/// <summary>
 	/// SYBEVEL Main
@@ -23,7 +21,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.DiskFullState = e.NewDiskFullWorkState;
+				m_dw.DiskFullState = (DvrDiskFullStatus)e.NewDiskFullWorkState;
 				if(e.NewDiskFullWorkState!=e.OldDiskFullWorkState)
 				{
 					object[] paras = new object[1];
@@ -43,7 +41,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.DiskErrorState = e.NewDiskErrorWorkState;
+				m_dw.DiskErrorState = (DvrDiskErrorStatus)e.NewDiskErrorWorkState;
 				if(e.NewDiskErrorWorkState!=e.OldDiskErrorWorkState)
 				{
 					object[] paras = new object[1];
@@ -63,7 +61,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.DiskErrorState = e.NewDiskErrorWorkState;
+				m_dw.DiskErrorState = (DvrDiskErrorStatus)e.NewDiskErrorWorkState;
 				if(e.NewDiskErrorWorkState!=e.OldDiskErrorWorkState)
 				{
 					object[] paras = new object[1];
@@ -83,7 +81,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.MotionAlarmState = e.NewMotionAlarmWorkState;
+				m_dw.MotionAlarmState = (DvrMotionAlarmStatus)e.NewMotionAlarmWorkState;
 				if(e.NewMotionAlarmWorkState!=e.OldMotionAlarmWorkState)
 				{
 					object[] paras = new object[1];
@@ -103,7 +101,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.MotionAlarmState = e.NewMotionAlarmWorkState;
+				m_dw.MotionAlarmState = (DvrMotionAlarmStatus)e.NewMotionAlarmWorkState;
 				if(e.NewMotionAlarmWorkState!=e.OldMotionAlarmWorkState)
 				{
 					object[] paras = new object[1];
@@ -123,7 +121,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.SensorAlarmState = e.NewSensorAlarmWorkState;
+				m_dw.SensorAlarmState = (DvrSensorAlarmStatus)e.NewSensorAlarmWorkState;
 				if(e.NewSensorAlarmWorkState!=e.OldSensorAlarmWorkState)
 				{
 					object[] paras = new object[1];
@@ -143,7 +141,7 @@ namespace VALDATO
 				{
 					return;
 				}
-				m_dw.SensorAlarmState = e.NewSensorAlarmWorkState;
+				m_dw.SensorAlarmState = (DvrSensorAlarmStatus)e.NewSensorAlarmWorkState;
 				if(e.NewSensorAlarmWorkState!=e.OldSensorAlarmWorkState)
 				{
 					object[] paras = new object[1];

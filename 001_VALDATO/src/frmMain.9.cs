@@ -12,7 +12,6 @@ namespace VALDATO
 	using System.Resources;
 	using System.Media;
 	
-	using System.Management;
 
 	using System.Data;
 	using System.Data.OleDb;
@@ -706,7 +705,7 @@ namespace VALDATO
 							try
 							{
 								this.scaner= new ScanNetDevices();
-								this.scaner.OnDeviceFound +=new DelegateDeviceFound(scaner_OnDeviceFound);
+								this.scaner.OnDeviceFound += scaner_OnDeviceFound;
 								this.scaner.Scan();	
                                 this.toolTip1.SetToolTip(this.lblC2,"Scan UDP Port : " + this.scaner.UdpPort);
 							}
@@ -740,7 +739,7 @@ namespace VALDATO
             
 				// CreateDevice returns null when the model is not supported. The method then stops
 				// after the status message, so the split layout and live query never run.
-				this.m_dw = (Device)VALDATO.Class.DeviceFactory.CreateDevice(qsMachCode);
+				this.m_dw = VALDATO.Class.DeviceFactory.CreateDevice(qsMachCode);
 				if(this.m_dw ==null)
 				{
 					this.statusBar1.Panels[0].Text = "DVR is not supported by the viewer.";
@@ -798,7 +797,7 @@ namespace VALDATO
 
 			// Precedence for the split mode is: the stored DIVISION_CODE, then the device channel
 			// count cast to a mode, then D16. An unrecognised stored code leaves D16.
-			lordaTor.DivisionMode divMode = lordaTor.DivisionMode.D16;
+			lordaTor.DivisionMode divMode = lordaTor.DivisionMode.Division16;
 			if(drDt.Length==0)
 			{
 				divMode =(lordaTor.DivisionMode)m_dw.NumberOfChannels;
@@ -809,28 +808,28 @@ namespace VALDATO
 				switch (drDt[0][ds.OWNER_DVR.DIVISION_CODEColumn].ToString().Trim())
 				{
 					case "D16":
-						divMode=lordaTor.DivisionMode.D16;
+						divMode=lordaTor.DivisionMode.Division16;
 						break;
 					case "D9":
-						divMode=lordaTor.DivisionMode.D9;
+						divMode=lordaTor.DivisionMode.Division9;
 						break;
 					case "D4":
-						divMode=lordaTor.DivisionMode.D4;
+						divMode=lordaTor.DivisionMode.Division4;
 						break;
 					case "D1":
-						divMode=lordaTor.DivisionMode.D1;
+						divMode=lordaTor.DivisionMode.Division1;
 						break;
 					case "D6":
-						divMode=lordaTor.DivisionMode.D6;
+						divMode=lordaTor.DivisionMode.Division6;
 						break;
 					case "D8":
-						divMode=lordaTor.DivisionMode.D8;
+						divMode=lordaTor.DivisionMode.Division8;
 						break;
 					case "D10":
-						divMode=lordaTor.DivisionMode.D10;
+						divMode=lordaTor.DivisionMode.Division10;
 						break;
 					case "D13":
-						divMode=lordaTor.DivisionMode.D13;
+						divMode=lordaTor.DivisionMode.Division13;
 						break;
 				}
 			}
@@ -844,12 +843,12 @@ namespace VALDATO
 			// channel-count mode is chosen, so it also overrides a saved layout.
 			if(m_dw.MachineCode =="1240" || m_dw.MachineCode =="1340" || m_dw.MachineCode =="2236")
 			{
-				if((int)divMode >4) divMode =lordaTor.DivisionMode.D4;
+				if((int)divMode >4) divMode =lordaTor.DivisionMode.Division4;
 			}
 
 			if(m_dw.MachineCode =="2235" )
 			{
-				if((int)divMode >9)divMode =lordaTor.DivisionMode.D9;
+				if((int)divMode >9)divMode =lordaTor.DivisionMode.Division9;
 			}
 			
 			

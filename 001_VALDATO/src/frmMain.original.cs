@@ -7,32 +7,10 @@ using System.IO;
 using System.Threading;
 using System.Net;
 
-using ADGeometry;
 
-using DODIFS;
-using IIS;
 using VALDATO.Class;
-using VALDATO.Data;
 using lordaTor;
-using NETCONLib;
-using PCDVR.All_Dlgs;
-using VALDATO.IwsDataSetTableAdapters;
 
-using PCDVR.Class;
-using PCDVR.Class.AutoReconnect;
-using PCDVR.Class.ChannelAlarm;
-using PCDVR.Class.Backup;
-using PCDVR.Class.DataBack;
-using PCDVR.Class.ErrorHandle;
-using PCDVR.Class.HDD;
-using PCDVR.Class.MutipleLanguageUtility;
-using PCDVR.Class.Perfmon;
-using PCDVR.Class.Play;
-using PCDVR.Class.Portable;
-using PCDVR.Class.Skin;
-using PCDVR.Class.UIDataHistory;
-using PCDVR.Controls;
-using PCDVR.Class.Setting;
 
 namespace VALDATO
 {

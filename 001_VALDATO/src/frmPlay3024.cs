@@ -9,8 +9,6 @@ using System.Threading;
 
 using System.Xml.Serialization;
 
-using VALDATO.File;
-using VALDATO.Play;
 using VALDATO.Class;
 
 namespace VALDATO 

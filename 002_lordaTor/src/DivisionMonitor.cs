@@ -4474,7 +4474,7 @@ namespace lordaTor
                     {
                         if (this.ImageAlarmEnable)
                         {
-                            string asppath = System.Windows.Forms.Application.StartupPath + @"\stateGif\";
+                            string asppath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
                             // The icon files are loaded from the stateGif folder beside the
                             // executable on every paint. A missing file throws and ends this paint
                             // through the outer catch.
@@ -4485,7 +4485,7 @@ namespace lordaTor
 
                         if (this.ImageMotionEnable)
                         {
-                            string asppath = System.Windows.Forms.Application.StartupPath + @"\stateGif\";
+                            string asppath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
                             Image imageTemp = Image.FromFile(asppath + "MotionOnPic.gif");
                             graphics.DrawImage(imageTemp, new PointF(iXLocation, 2));
                         }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using lordaTor;
 
-using AA300Wizard_3014w.MIVITRA;
 
 namespace VALDATO.Class
 {
@@ -50,7 +49,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -77,7 +76,7 @@ namespace VALDATO.Class
 
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData rd = e.Data;
 
@@ -144,7 +143,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -198,7 +197,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -248,7 +247,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -302,7 +301,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 					if(strResp.Substring(0,2) == "OK")
@@ -927,7 +926,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -975,7 +974,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -1022,7 +1021,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
 
@@ -1082,7 +1081,7 @@ namespace VALDATO.Class
 
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.CString)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData rd = e.Data;
 

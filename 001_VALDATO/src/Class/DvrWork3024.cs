@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Net;
 using System.IO;
 using lordaTor;
-using AviFile;
 
 namespace VALDATO.Class
 {
@@ -924,7 +923,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -996,7 +995,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -1044,7 +1043,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.File)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Memory)
 				{
 					if(this.SetData(e.Data.ReceviceMemory))
 					{
@@ -1076,7 +1075,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -1126,7 +1125,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -1183,7 +1182,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -1228,7 +1227,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Text)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
@@ -1271,7 +1270,7 @@ namespace VALDATO.Class
 		{
 			if(e.IsSuccess)
 			{
-				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.File)
+				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.Memory)
 				{
 					if(this.SetData(e.Data.ReceviceMemory))
 					{

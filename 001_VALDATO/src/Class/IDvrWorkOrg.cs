@@ -1,7 +1,5 @@
 using System.Net;
 
-using LibADCommon;
-using LibADDVR;
 
 namespace VALDATO.Class
 {
