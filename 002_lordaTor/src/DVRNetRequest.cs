@@ -128,6 +128,21 @@ namespace lordaTor
 			}
 		} 
 	
+		/// <summary>
+		/// Every request registers two timeout waits. Mono's thread pool holds a worker thread for
+		/// each pending wait, so enough workers are made ready that the waits of many running
+		/// channels cannot starve the completions they wait for.
+		/// </summary>
+		static DVRNetRequest()
+		{
+			int iWorkerThreads, iCompletionPortThreads;
+			ThreadPool.GetMinThreads(out iWorkerThreads, out iCompletionPortThreads);
+			if(iWorkerThreads < 100)
+			{
+				ThreadPool.SetMinThreads(100, iCompletionPortThreads);
+			}
+		}
+
 		//Create new object.
 		public DVRNetRequest(string strHostname,int port,WebProxy wp)
 		{
