@@ -2095,11 +2095,10 @@ namespace lordaTor
                             {
                                 try
                                 {
-                                    // Assigning the image and calling Refresh from this worker can
-                                    // throw InvalidOperationException. The code then sleeps 300 ms
+                                    // Handing the image to the screen can throw
+                                    // InvalidOperationException. The code then sleeps 300 ms
                                     // and skips the frame without counting it.
-                                    currCh.ScreenControl.Image = bmp;
-                                    currCh.ScreenControl.Refresh();
+                                    currCh.ShowFrame(bmp);
                                 }
                                 catch (InvalidOperationException)
                                 {
@@ -2291,16 +2290,14 @@ namespace lordaTor
                                             //畫面攔位至畫面
                                             try
                                             {
-                                                currCh.ScreenControl.Image = sis[i].BitmapData;
-                                                currCh.ScreenControl.Refresh();
+                                                currCh.ShowFrame(sis[i].BitmapData);
                                             }
                                             catch (InvalidOperationException)
                                             {
                                                 //畫面顯示失敗,略過處理
                                                 Thread.Sleep(300);
                                                 //重新畫現
-                                                currCh.ScreenControl.Image = sis[i].BitmapData;
-                                                currCh.ScreenControl.Refresh();
+                                                currCh.ShowFrame(sis[i].BitmapData);
                                             }
                                             this.AddPicCount();
                                         }
@@ -2412,16 +2409,14 @@ namespace lordaTor
                                 //處理畫面問題
                                 try
                                 {
-                                    currCh.ScreenControl.Image = sis[i].BitmapData;
-                                    currCh.ScreenControl.Refresh();
+                                    currCh.ShowFrame(sis[i].BitmapData);
                                 }
                                 catch (InvalidOperationException)
                                 {
                                     //畫面顯示失敗,略過處理
                                     Thread.Sleep(100);
                                     //重新畫現
-                                    currCh.ScreenControl.Image = sis[i].BitmapData;
-                                    currCh.ScreenControl.Refresh();
+                                    currCh.ShowFrame(sis[i].BitmapData);
                                 }
 
                                 // Every drawn frame increments the counter that GetPicCount reads
@@ -2530,16 +2525,14 @@ namespace lordaTor
                                     if (currCh == CopyImageChannel)
                                         CopyImage = new Bitmap(sis[i].BitmapData);
 
-                                    currCh.ScreenControl.Image = sis[i].BitmapData;
-                                    currCh.ScreenControl.Refresh();
+                                    currCh.ShowFrame(sis[i].BitmapData);
                                 }
                                 catch (InvalidOperationException)
                                 {
                                     //畫面顯示失敗,略過處理
                                     Thread.Sleep(100);
                                     //重新畫現
-                                    currCh.ScreenControl.Image = sis[i].BitmapData;
-                                    currCh.ScreenControl.Refresh();
+                                    currCh.ShowFrame(sis[i].BitmapData);
                                 }
 
                                 this.AddPicCount();
@@ -3665,6 +3658,51 @@ namespace lordaTor
                 mParentMonitor = dm;
             }
             #endregion
+            private Image mPendingFrame;
+
+            /// <summary>
+            /// Shows a frame from a worker thread on the screen's own thread, since GDI+ under
+            /// Mono fails when a worker swaps the image while the box paints. A frame that comes
+            /// before the last one is shown takes its place; a frame that comes after Stop or
+            /// Close is dropped, so the brand image stays.
+            /// </summary>
+            internal void ShowFrame(Image img)
+            {
+                lock (this)
+                {
+                    bool bQueued = this.mPendingFrame != null;
+                    this.mPendingFrame = img;
+                    if (bQueued)
+                        return;
+                }
+                try
+                {
+                    this.picScreen.BeginInvoke(new MethodInvoker(this.ShowPendingFrame));
+                }
+                catch (InvalidOperationException)
+                {
+                    lock (this)
+                    {
+                        this.mPendingFrame = null;
+                    }
+                    throw;
+                }
+            }
+
+            private void ShowPendingFrame()
+            {
+                Image img;
+                lock (this)
+                {
+                    img = this.mPendingFrame;
+                    this.mPendingFrame = null;
+                }
+                if (this.chState == ChannelStatus.Run || this.chState == ChannelStatus.Pause)
+                {
+                    this.picScreen.Image = img;
+                }
+            }
+
             #region "States"
             public ChannelStatus ChannelState
             {
@@ -4358,7 +4396,7 @@ namespace lordaTor
                     {
                         // Only the image is assigned here. Unlike the sequence path there is no
                         // explicit Refresh, and the PictureBox repaints on its own.
-                        this.ScreenControl.Image = bmp;
+                        this.ShowFrame(bmp);
                     }
                     catch (InvalidOperationException ex)
                     {
