@@ -165,6 +165,20 @@ namespace SYBEVEL.Tests
 			});
 		}
 
+		/// <summary>
+		/// Answers the next file dialog (Mono's own form of a SaveFileDialog or OpenFileDialog)
+		/// with the given path, as a user types it and clicks Save or Open.
+		/// </summary>
+		public static void WhenFileDialog(string path)
+		{
+			WhenShown(f => f.GetType().Name == "DialogForm", f =>
+			{
+				FileDialog fd = (FileDialog)Get(f, "owner");
+				Get<ComboBox>(fd, "fileNameComboBox").Text = path;
+				Get<Button>(fd, "openSaveButton").PerformClick();
+			});
+		}
+
 		public static object Get(object o, string name)
 		{
 			Type t = o.GetType();

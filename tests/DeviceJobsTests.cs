@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DvrStandIn;
+using lordaTor;
+using VALDATO;
+using Xunit;
+
+namespace SYBEVEL.Tests
+{
+	/// <summary>
+	/// The device jobs of the main window (capture, full screen, record, PTZ, status display,
+	/// web viewer, minimise), through frmMain and the forms it opens, against the DVR stand-in
+	/// started by the test.
+	/// </summary>
+	[Collection("UI")]
+	public class DeviceJobsTests
+	{
+		/// <summary>
+		/// The program with a DVR added by address (frmAddNewDVR, then frmLoginDVR) and its live
+		/// video on the tiles.
+		/// </summary>
+		private class Session : IDisposable
+		{
+			public AppFolder App = new AppFolder();
+			public DvrDevice Dvr;
+			public frmMain Main;
+
+			public Session(string code)
+			{
+				Dvr = new DvrDevice(code, "admin", "1234");
+				Dvr.Log = null;
+				Dvr.Start(0, 0);
+				Main = App.Start("admin", "");
+				Ui.WhenShown<frmAddNewDVR>(f =>
+				{
+					Ui.Get<TextBox>(f, "txtAddress").Text = "127.0.0.1";
+					Ui.Get<TextBox>(f, "txtPort").Text = Dvr.HttpPort.ToString();
+					Ui.WhenShown<frmLoginDVR>(l =>
+					{
+						l.txtUsername.Text = "admin";
+						l.txtPassword.Text = "1234";
+						Ui.Click(l, "butOK_Click", null);
+					});
+					Ui.Click(f, "butOK_Click", null);
+				});
+				Ui.Click(Main, "butAddNewDvr_Click", null);
+				Assert.True(Ui.Pump(() => Tree.Nodes.Count == 1 && Tree.Nodes[0].Nodes.Count == Dvr.NumberOfChannels
+					&& Dm1.Channels[1].ScreenControl.Image != null, 30000), "no live video");
+			}
+
+			public TreeView Tree { get { return Ui.Get<TreeView>(Main, "tvStorage"); } }
+			public DivisionMonitor Dm1 { get { return Ui.Get<DivisionMonitor>(Main, "dm1"); } }
+			public VALDATO.Class.IDvrWorkOrg Dw { get { return Ui.Get<VALDATO.Class.IDvrWorkOrg>(Main, "m_dw"); } }
+
+			public void ClickToolBar(string tag)
+			{
+				ToolBar tb = Ui.Get<ToolBar>(Main, "tbMain");
+				Ui.Call(Main, "tbMain_ButtonClick", tb, new ToolBarButtonClickEventArgs(Main.FindToolBarButton(tb, tag)));
+			}
+
+			/// <summary>A tile's context menu opened on the tile, then its item's handler.</summary>
+			public void ClickTileMenu(string menu, PictureBox tile, string handler)
+			{
+				ContextMenu ctx = Ui.Get<ContextMenu>(Main, menu);
+				Ui.Set(ctx, "src_control", tile);
+				Ui.Click(Main, handler, null);
+			}
+
+			public void Dispose()
+			{
+				Main.Close();
+				Dvr.Stop();
+				App.Dispose();
+			}
+		}
+
+		[Fact]
+		public void Job17_capture_a_tile_and_save_the_frame_to_a_file()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					PictureBox tile = s.Dm1.Channels[1].ScreenControl;
+					string file = Path.Combine(s.App.Dir, "capture.jpg");
+					string title = null;
+					Ui.WhenShown<frmCaptureViewer>(f =>
+					{
+						title = f.Text;
+						Ui.WhenFileDialog(file);
+						Ui.Click(f, "butSave_Click", null);
+						f.Close();
+					});
+					s.ClickTileMenu("ctxChannel", tile, "miCapture_Click");
+
+					Assert.Equal("Capture / Print - Front", title);
+					using (Image img = Image.FromFile(file))
+					{
+						Assert.Equal(tile.Image.Size, img.Size);
+					}
+				}
+			});
+		}
+	}
+}
