@@ -104,5 +104,40 @@ namespace SYBEVEL.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void Job18_full_screen_from_the_toolbar_and_a_tile_with_its_layout_menu()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					List<string> seen = new List<string>();
+					Ui.WhenShown<frmFullScreen>(f =>
+					{
+						Ui.Pump(() => f.dm2.Channels[16].ScreenControl.Image != null, 20000);
+						seen.Add(f.dm2.DivisionMode + " " + f.dm2.Channels[16].ChannelTitle);
+						Ui.Click(f, "menuItemDiv4_Click", Ui.Get(f, "menuItemDiv4"));
+						seen.Add(f.dm2.DivisionMode + " " + f.dm2.Channels[4].ChannelTitle);
+						Ui.Click(f, "menuCurrectItem_Click", Ui.Get(f, "menuCurrectItem"));
+						seen.Add(f.dm2.DivisionMode.ToString());
+						Ui.Click(f, "menuClose_Click", null);
+					});
+					s.ClickToolBar("FullScreen");
+					Assert.Equal(new[] { "Division16 Desk", "Division4 Yard", "Division16" }, seen);
+					Assert.Equal(DivisionMonitor.ChannelStatus.Run, s.Dm1.Channels[1].ChannelState);
+
+					Ui.WhenShown<frmFullScreen>(f =>
+					{
+						Ui.Pump(() => f.dm2.Channels[1].ScreenControl.Image != null, 20000);
+						seen.Add(f.dm2.DivisionMode + " " + f.dm2.Channels[1].ChannelTitle);
+						Ui.Call(f, "ScreenControl_DoubleClick", f.dm2.Channels[1].ScreenControl, EventArgs.Empty);
+					});
+					s.ClickTileMenu("ctxChannel", s.Dm1.Channels[2].ScreenControl, "miFull_Click");
+					Assert.Equal("Division1 Back", seen[3]);
+					Assert.Equal(DivisionMonitor.ChannelStatus.Run, s.Dm1.Channels[2].ChannelState);
+				}
+			});
+		}
 	}
 }
