@@ -28,13 +28,13 @@ namespace VALDATO
             // unknown code leaves both path boxes unchanged.
             if ( m_dw.MachineCode == "1240" )
             {
-                    if ( !Directory.Exists( "C:\\BackUp\\4 Channel EDVR (Simplex)" ) )
+                    if ( !Directory.Exists( msBackUpDrive + "\\BackUp\\4 Channel EDVR (Simplex)" ) )
                     {
-                        Directory.CreateDirectory("C:\\BackUp\\4 Channel EDVR (Simplex)");
+                        Directory.CreateDirectory(msBackUpDrive + "\\BackUp\\4 Channel EDVR (Simplex)");
                     }
 
-                    txtAviPath.Text = "C:\\BackUp\\4 Channel EDVR (Simplex)" + "\\" + GetDefaultAviFileName();
-                    txtJpgPath.Text = "C:\\BackUp\\4 Channel EDVR (Simplex)" + "\\" + GetDefaultJpgFolderName();
+                    txtAviPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (Simplex)" + "\\" + GetDefaultAviFileName();
+                    txtJpgPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (Simplex)" + "\\" + GetDefaultJpgFolderName();
 
             }
 
@@ -42,43 +42,43 @@ namespace VALDATO
 
             if ( m_dw.MachineCode == "1340" )
             {
-                    if ( !Directory.Exists( "C:\\BackUp\\4 Channel EDVR (Real)" ) )
+                    if ( !Directory.Exists( msBackUpDrive + "\\BackUp\\4 Channel EDVR (Real)" ) )
                     {
-                        Directory.CreateDirectory("C:\\BackUp\\4 Channel EDVR (Real)");
+                        Directory.CreateDirectory(msBackUpDrive + "\\BackUp\\4 Channel EDVR (Real)");
                     }
-                    txtAviPath.Text = "C:\\BackUp\\4 Channel EDVR (Real)" + "\\" + GetDefaultAviFileName();
-                    txtJpgPath.Text = "C:\\BackUp\\4 Channel EDVR (Real)" + "\\" + GetDefaultJpgFolderName();
+                    txtAviPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (Real)" + "\\" + GetDefaultAviFileName();
+                    txtJpgPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (Real)" + "\\" + GetDefaultJpgFolderName();
 
             }
 
             if ( m_dw.MachineCode == "2234" )
             {
-                    if ( !Directory.Exists( "C:\\BackUp\\16 Channel EDVR (MUX)" ) )
+                    if ( !Directory.Exists( msBackUpDrive + "\\BackUp\\16 Channel EDVR (MUX)" ) )
                     {
-                        Directory.CreateDirectory("C:\\BackUp\\16 Channel EDVR (MUX)");
+                        Directory.CreateDirectory(msBackUpDrive + "\\BackUp\\16 Channel EDVR (MUX)");
                     }
-                    txtAviPath.Text = "C:\\BackUp\\16 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
-                    txtJpgPath.Text = "C:\\BackUp\\16 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
+                    txtAviPath.Text = msBackUpDrive + "\\BackUp\\16 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
+                    txtJpgPath.Text = msBackUpDrive + "\\BackUp\\16 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
             }
 
             if ( m_dw.MachineCode == "2235" )
             {
-                    if ( !Directory.Exists( "C:\\BackUp\\9 Channel EDVR (MUX)" ) )
+                    if ( !Directory.Exists( msBackUpDrive + "\\BackUp\\9 Channel EDVR (MUX)" ) )
                     {
-                        Directory.CreateDirectory("C:\\BackUp\\9 Channel EDVR (MUX)");
+                        Directory.CreateDirectory(msBackUpDrive + "\\BackUp\\9 Channel EDVR (MUX)");
                     }
-                    txtAviPath.Text = "C:\\BackUp\\9 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
-                    txtJpgPath.Text = "C:\\BackUp\\9 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
+                    txtAviPath.Text = msBackUpDrive + "\\BackUp\\9 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
+                    txtJpgPath.Text = msBackUpDrive + "\\BackUp\\9 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
             }
 
             if ( m_dw.MachineCode == "2236" )
             {
-                    if ( !Directory.Exists( "C:\\BackUp\\4 Channel EDVR (MUX)" ) )
+                    if ( !Directory.Exists( msBackUpDrive + "\\BackUp\\4 Channel EDVR (MUX)" ) )
                     {
-                        Directory.CreateDirectory("C:\\BackUp\\4 Channel EDVR (MUX)");
+                        Directory.CreateDirectory(msBackUpDrive + "\\BackUp\\4 Channel EDVR (MUX)");
                     }
-                    txtAviPath.Text = "C:\\BackUp\\4 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
-                    txtJpgPath.Text = "C:\\BackUp\\4 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
+                    txtAviPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (MUX)" + "\\" + GetDefaultAviFileName();
+                    txtJpgPath.Text = msBackUpDrive + "\\BackUp\\4 Channel EDVR (MUX)" + "\\" + GetDefaultJpgFolderName();
             }
 
 
@@ -576,9 +576,7 @@ namespace VALDATO
 			}
 			finally
 			{
-				// This sets the same event as the AVI worker, which is the event JpgReachSizeWork
-				// waits on.
-				CompleteEndBackupWork.Set();
+				CompleteJpgEndBackupWork.Set();
 			}
 
 		}
@@ -706,8 +704,10 @@ namespace VALDATO
 				if (!IsStoppedJpgThread)
 				{
 					// The GDI+ JPEG is saved first and then read back, so that a 64-byte header
-					// can be put in front of it and the whole file rewritten.
-					newBitmap.Save(strPath, ImageFormat.Jpeg);
+					// can be put in front of it and the whole file rewritten. It is saved through
+					// a FileStream, which takes the path as File.OpenRead below does.
+					using (FileStream hJpegStream = File.Create(strPath))
+						newBitmap.Save(hJpegStream, ImageFormat.Jpeg);
 
 					FileStream hFileStream = File.OpenRead(strPath);
 					Byte[] btarrTmp = new Byte[4];
@@ -851,7 +851,7 @@ namespace VALDATO
 		{
 			this.Cursor = Cursors.WaitCursor;
 
-			CompleteEndBackupWork.WaitOne(500, false);
+			CompleteJpgEndBackupWork.WaitOne(500, false);
 			CloseVideo();
 
 			MessageBox.Show(strInfoMessage, "Backup Work Information", MessageBoxButtons.OK, MessageBoxIcon.Information);

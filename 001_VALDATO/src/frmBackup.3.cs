@@ -86,17 +86,17 @@ namespace VALDATO
 			{
 				// The AVI size text is never shown when the osv flags report Windows 98 or ME.
 				if (!(osv.WIN98|osv.WINME))
-					statusBar1.Panels[2].Text = string.Format(Ui53,strAviFileSize);
+					statusBar1.Panels[3].Text = string.Format(Ui53,strAviFileSize);
 			}
 			if (strBackupTotalFrames != null)
 			{
-				statusBar1.Panels[3].Text = string.Format(Ui54,strBackupTotalFrames);
+				statusBar1.Panels[2].Text = string.Format(Ui54,strBackupTotalFrames);
 			}
 		}
 		
 		/// <summary>
-		/// The strAviFileSize argument is accepted but never displayed here. Panel 2 is only
-		/// cleared.
+		/// The strAviFileSize argument is accepted but never displayed here. Panel 3 (file size) is
+		/// only cleared.
 		/// </summary>
 		private void UpdateJpgStateBar(string strFreeDiskSpace,string strAviFileSize,
 			string strBackupTotalFrames)
@@ -110,7 +110,7 @@ namespace VALDATO
 			}
 			if (strBackupTotalFrames != null)
 			{
-				statusBar2.Panels[3].Text = string.Format(Ui56,strBackupTotalFrames);
+				statusBar2.Panels[2].Text = string.Format(Ui56,strBackupTotalFrames);
 			}
 
 		}

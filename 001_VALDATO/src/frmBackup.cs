@@ -47,6 +47,12 @@ namespace VALDATO
 
 		private string msLastBackupFile;
 
+		/// <summary>
+		/// The drive of the default backup folder C:\BackUp; where paths have no drive letters,
+		/// the user's home folder takes its place.
+		/// </summary>
+		private static readonly string msBackUpDrive = (System.IO.Path.DirectorySeparatorChar == '\\') ? "C:" : Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
 		private Class.IDvrWorkOrg m_dw;
 
 		private PictureBox picWaiting;

@@ -423,9 +423,9 @@ namespace VALDATO
                                             // channel, and it is skipped.
                                             if (dm1.Channels[i].RealChannelID != 0)
                                             {
-                                                // Only channels whose tree node shows image index 11
-                                                // get the new reverse stream.
-                                                if (this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 11)
+                                                // Only channels whose tree node shows image index 11 (19
+                                                // with PTZ) get the new reverse stream.
+                                                if (this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 11 || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 19)
                                                 {
                                                     // The play rate is set on the device before the
                                                     // stream address is built, so the address carries
@@ -445,7 +445,7 @@ namespace VALDATO
                                         // The single-channel surface dm2 only uses slot 1, and
                                         // this assumes it holds a real channel, since an ID of 0
                                         // would index node -1.
-                                        if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 11)
+                                        if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 11 || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 19)
                                         {
                                             this.m_dw.ImgPlayRate = this.dm2.MonitorPlayRate;
                                             this.dm2.Channels[1].Uri = new Uri(this.m_dw.GetForwardImageString(dm2.Channels[1].RealChannelID - 1, false));
@@ -474,8 +474,8 @@ namespace VALDATO
                                             if (this.dm1.Channels[i].RealChannelID != 0)
                                             {
                                                 // Stepping applies only to channels whose tree node
-                                                // shows image index 13.
-                                                if (this.tvStorage.Nodes[0].Nodes[this.dm1.Channels[i].RealChannelID - 1].ImageIndex == 13)
+                                                // shows image index 13 (21 with PTZ).
+                                                if (this.tvStorage.Nodes[0].Nodes[this.dm1.Channels[i].RealChannelID - 1].ImageIndex == 13 || this.tvStorage.Nodes[0].Nodes[this.dm1.Channels[i].RealChannelID - 1].ImageIndex == 21)
                                                 {
                                                     // GetImageOnce fetches just one frame per slot
                                                     // rather than starting a stream.
@@ -496,7 +496,7 @@ namespace VALDATO
 
                                 if (dm2.Visible)
                                 {
-                                    if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 13)
+                                    if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 13 || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 21)
                                     {
                                         if (this.dm2.SupportMultiPlay)
                                         {
@@ -533,10 +533,10 @@ namespace VALDATO
                                         {
                                             if (dm1.Channels[i].RealChannelID != 0)
                                             {
-                                                // As in reverse playback, image index 11 marks the
+                                                // As in reverse playback, image index 11 (19) marks the
                                                 // channels that get the new stream; the true
                                                 // argument asks for forward instead of reverse.
-                                                if (this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 11)
+                                                if (this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 11 || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 19)
                                                 {
                                                     this.m_dw.ImgPlayRate = this.dm1.MonitorPlayRate;
                                                     dm1.Channels[i].Uri = new Uri(this.m_dw.GetForwardImageString(dm1.Channels[i].RealChannelID - 1, true));
@@ -548,7 +548,7 @@ namespace VALDATO
                                     }
                                     if (dm2.Visible)
                                     {
-                                        if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 11)
+                                        if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 11 || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 19)
                                         {
                                             this.m_dw.ImgPlayRate = this.dm2.MonitorPlayRate;
                                             dm2.Channels[1].Uri = new Uri(this.m_dw.GetForwardImageString(dm2.Channels[1].RealChannelID - 1, true));
@@ -581,10 +581,12 @@ namespace VALDATO
                                         {
                                             if (dm1.Channels[i].RealChannelID != 0)
                                             {
-                                                // Forward stepping also accepts image index 14,
-                                                // while rewind stepping accepts only 13.
+                                                // Forward stepping also accepts image index 14 (22),
+                                                // while rewind stepping accepts only 13 (21).
                                                 if (this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 13
-                                                    || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 14)
+                                                    || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 14
+                                                    || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 21
+                                                    || this.tvStorage.Nodes[0].Nodes[dm1.Channels[i].RealChannelID - 1].ImageIndex == 22)
                                                 {
                                                     dm1.Channels[i].GetImageOnce(this.m_dw.GetStepImageString(dm1.Channels[i].RealChannelID - 1, true));
                                                     System.Windows.Forms.Application.DoEvents();
@@ -601,7 +603,9 @@ namespace VALDATO
                                 if (dm2.Visible)
                                 {
                                     if (this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 13
-                                        || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 14)
+                                        || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 14
+                                        || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 21
+                                        || this.tvStorage.Nodes[0].Nodes[dm2.Channels[1].RealChannelID - 1].ImageIndex == 22)
                                     {
                                         if (this.dm2.SupportMultiPlay)
                                         {
