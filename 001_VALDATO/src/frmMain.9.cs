@@ -52,7 +52,7 @@ namespace VALDATO
 					{
 						this.WindowState =System.Windows.Forms.FormWindowState.Normal;
 						this.Location = new System.Drawing.Point((int)dr[this.ds.USER_SET.WIN_POS_XColumn],(int)dr[this.ds.USER_SET.WIN_POS_YColumn]);
-						this.ClientSize = new System.Drawing.Size((int)dr[this.ds.USER_SET.WIN_WIDTHColumn],(int)dr[this.ds.USER_SET.WIN_HEIGHTColumn]);
+						this.Size = new System.Drawing.Size((int)dr[this.ds.USER_SET.WIN_WIDTHColumn],(int)dr[this.ds.USER_SET.WIN_HEIGHTColumn]);
 
 					}
 					else
@@ -473,8 +473,7 @@ namespace VALDATO
 			DataRow dr=this.ds.USER_SET.Rows.Find(this.msUSER_ID);
 
 			// Position and size are saved only for a normal window. A maximized window keeps its
-			// last normal bounds. This saves Width/Height, but LoadInitForm restores them into
-			// ClientSize.
+			// last normal bounds.
 			if(this.WindowState == System.Windows.Forms.FormWindowState.Maximized)
 			{
 				dr[this.ds.USER_SET.WIN_MAXColumn]=true;

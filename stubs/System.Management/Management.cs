@@ -73,7 +73,8 @@ namespace System.Management
 		}
 
 		/// <summary>
-		/// Only Win32_NetworkAdapterConfiguration is answered: one object per adapter.
+		/// Only Win32_NetworkAdapterConfiguration is answered: one object per adapter. The
+		/// loopback interface is no adapter there, so it is left out.
 		/// </summary>
 		public ManagementObjectCollection GetInstances()
 		{
@@ -84,6 +85,10 @@ namespace System.Management
 			ArrayList alObjects = new ArrayList();
 			foreach(NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
 			{
+				if(ni.NetworkInterfaceType == NetworkInterfaceType.Loopback)
+				{
+					continue;
+				}
 				alObjects.Add(new ManagementObject(ni));
 			}
 			return new ManagementObjectCollection(alObjects);
