@@ -77,6 +77,33 @@ namespace SYBEVEL.Tests
 			}
 		}
 
+		/// <summary>Answers the next n message boxes one after another, keeping their texts.</summary>
+		private static void WhenMessageBoxes(int n, DialogResult result, List<string> texts)
+		{
+			WhenMessageBoxes(n, result, texts, null);
+		}
+
+		private static void WhenMessageBoxes(int n, DialogResult result, List<string> texts, Form answered)
+		{
+			Ui.WhenShown(f => f.GetType().Name == "MessageBoxForm" && f != answered, f =>
+			{
+				if (n > 1)
+				{
+					WhenMessageBoxes(n - 1, result, texts, f);
+				}
+				string text = f.Text;
+				foreach (System.Reflection.FieldInfo fi in f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+				{
+					if (fi.FieldType == typeof(string))
+					{
+						text += "|" + fi.GetValue(f);
+					}
+				}
+				texts.Add(text);
+				f.DialogResult = result;
+			});
+		}
+
 		[Fact]
 		public void Job17_capture_a_tile_and_save_the_frame_to_a_file()
 		{
@@ -136,6 +163,40 @@ namespace SYBEVEL.Tests
 					s.ClickTileMenu("ctxChannel", s.Dm1.Channels[2].ScreenControl, "miFull_Click");
 					Assert.Equal("Division1 Back", seen[3]);
 					Assert.Equal(DivisionMonitor.ChannelStatus.Run, s.Dm1.Channels[2].ChannelState);
+				}
+			});
+		}
+
+		[Fact]
+		public void Job22_record_on_the_DVR_start_and_stop_then_disk_full_and_no_disk()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					List<string> texts = new List<string>();
+					ToolBarButton button = s.Main.FindToolBarButton(Ui.Get<ToolBar>(s.Main, "tbMain"), "Record");
+					WhenMessageBoxes(1, DialogResult.OK, texts);
+					s.ClickToolBar("Record");
+					Assert.True(s.Dvr.Recording);
+					Assert.Equal("Stop record", button.Tag);
+
+					WhenMessageBoxes(1, DialogResult.OK, texts);
+					s.ClickToolBar("Stop record");
+					Assert.False(s.Dvr.Recording);
+					Assert.Equal("Record", button.Tag);
+
+					s.Dvr.DiskState = DvrDiskState.Full;
+					WhenMessageBoxes(2, DialogResult.OK, texts);
+					s.ClickToolBar("Record");
+					s.Dvr.DiskState = DvrDiskState.None;
+					WhenMessageBoxes(2, DialogResult.OK, texts);
+					s.ClickToolBar("Record");
+					Assert.False(s.Dvr.Recording);
+					Assert.Equal("Record", button.Tag);
+					Assert.Equal(6, texts.Count);
+					Assert.Contains("The hard disk of the DVR is full.", texts[3]);
+					Assert.Contains("The DVR has no hard disk.", texts[5]);
 				}
 			});
 		}
