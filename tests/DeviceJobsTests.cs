@@ -200,5 +200,49 @@ namespace SYBEVEL.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void Job23_PTZ_side_panel_and_dialog_send_their_commands_for_the_chosen_channel()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("1340"))
+				{
+					StringWriter log = new StringWriter();
+					s.Dvr.Log = TextWriter.Synchronized(log);
+					PtzControl panel = Ui.Get<PtzControl>(s.Main, "PtzControlPanel");
+					MouseEventArgs mouse = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+					Ui.Get<ComboBox>(panel, "cboChannel").SelectedIndex = 1;
+					foreach (string button in new[] { "btnleft", "btnzoomin", "btnfocusout", "btnaperturein" })
+					{
+						Ui.Call(panel, button + "_MouseDown", null, mouse);
+						Ui.Call(panel, button + "_MouseUp", null, mouse);
+					}
+					Ui.Click(panel, "btnset2_Click", null);
+					Ui.Click(panel, "btngoto2_Click", null);
+					Ui.Click(panel, "btnpattern1_Click", null);
+
+					Ui.WhenShown<frmPTZ>(f =>
+					{
+						PtzControl dialog = Ui.Get<PtzControl>(f, "ptzControl1");
+						Ui.Get<ComboBox>(dialog, "cboChannel").SelectedIndex = 3;
+						Ui.Call(dialog, "btnup_MouseDown", null, mouse);
+						Ui.Call(dialog, "btnup_MouseUp", null, mouse);
+						f.Close();
+					});
+					s.ClickToolBar("PTZ");
+
+					List<string> sent = new List<string>();
+					foreach (string line in log.ToString().Split('\n'))
+					{
+						if (line.Contains("ptz.set="))
+						{
+							sent.Add(line.Substring(line.IndexOf("ptz.set=") + 8).Split(' ')[0]);
+						}
+					}
+					Assert.Equal(new[] { "2:3", "2:11", "2:6", "2:13", "2:8", "2:15", "2:9", "2:14", "2:42", "2:22", "2:101", "4:1", "4:12" }, sent);
+				}
+			});
+		}
 	}
 }
