@@ -82,6 +82,7 @@ namespace DvrStandIn
 		private bool[] m_abNetIds = new bool[8];
 		private List<Rec> m_alRecs = new List<Rec>();
 		private int m_iPage;
+		private int m_iRecsPerDisk = 12;
 
 		// Play state: m_iMode 0 live, 1 playing, 2 paused. While playing, the position is
 		// m_dtAnchor plus the time since m_dtWall times m_iRate.
@@ -156,6 +157,15 @@ namespace DvrStandIn
 		public string DeviceTitle { get { return m_strTitle; } set { m_strTitle = value; } }
 		/// <summary>Where one line per served request goes; null for none.</summary>
 		public TextWriter Log { get { return m_log; } set { m_log = value; } }
+		/// <summary>
+		/// How many recordings each of the two disks holds (12 unless set), spread evenly over its
+		/// 24 hours; setting it makes the recordings again from the current time.
+		/// </summary>
+		public int RecordingsPerDisk
+		{
+			get { return m_iRecsPerDisk; }
+			set { lock(m_oLock) { m_iRecsPerDisk = value; m_alRecs.Clear(); MakeRecordings(DateTime.Now); } }
+		}
 
 		/// <summary>
 		/// Starts the HTTP server on 127.0.0.1:iHttpPort (0 = any free port) and, unless iUdpPort
@@ -810,24 +820,26 @@ namespace DvrStandIn
 		}
 
 		/// <summary>
-		/// Two disks of twelve one-hour recordings, every two hours over the last two days: disk 0
-		/// the day before yesterday's 24 hours, disk 1 the last 24 hours.
+		/// Two disks of RecordingsPerDisk recordings over the last two days: disk 0 the day before
+		/// yesterday's 24 hours, disk 1 the last 24 hours. Each lasts half the time between two
+		/// starts: with twelve a disk, one-hour recordings every two hours.
 		/// </summary>
 		private void MakeRecordings(DateTime dtNow)
 		{
 			DateTime dtBase = new DateTime(dtNow.Year, dtNow.Month, dtNow.Day, dtNow.Hour, 0, 0);
 			string strCauses = "MTA";
+			double dSpacing = 1440.0 / m_iRecsPerDisk;
 			for(int iHdd = 0; iHdd < 2; iHdd++)
 			{
-				for(int i = 0; i < 12; i++)
+				for(int i = 0; i < m_iRecsPerDisk; i++)
 				{
 					Rec rec = new Rec();
 					rec.m_iHdd = iHdd;
 					rec.m_iNumber = m_alRecs.Count + 1;
 					rec.m_iEntryId = 10000 * (iHdd + 1) + i + 1;
 					rec.m_cCause = strCauses[i % 3];
-					rec.m_dtStart = dtBase.AddHours(-48 + 24 * iHdd + 2 * i).AddMinutes((i * 5) % 30);
-					rec.m_dtEnd = rec.m_dtStart.AddHours(1);
+					rec.m_dtStart = dtBase.AddHours(-48 + 24 * iHdd).AddMinutes(i * dSpacing + ((i * 5) % 30) * dSpacing / 120);
+					rec.m_dtEnd = rec.m_dtStart.AddMinutes(dSpacing / 2);
 					m_alRecs.Add(rec);
 				}
 			}

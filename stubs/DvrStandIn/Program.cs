@@ -8,12 +8,13 @@ namespace DvrStandIn
 	/// <summary>
 	/// DvrStandIn.exe &lt;code&gt; [--port N] [--udp-port N] [--user U] [--password P] [--brand B]
 	/// [--motion] [--sensor] [--vloss MASK] [--diskfull] [--diskerror N] [--disk ok|full|none]
+	/// [--recordings N]
 	/// </summary>
 	public class Program
 	{
 		private const string Usage = "usage: DvrStandIn.exe <2234|2235|2236|1340|1240> [--port N] [--udp-port N (0 = none)] " +
 			"[--user U] [--password P] [--brand B] [--motion] [--sensor] [--vloss MASK] [--diskfull] [--diskerror N] " +
-			"[--disk ok|full|none] [--title T] [--record]";
+			"[--disk ok|full|none] [--title T] [--record] [--recordings N (a disk)]";
 
 		public static int Main(string[] args)
 		{
@@ -53,6 +54,7 @@ namespace DvrStandIn
 						case "--motion": dvr.MotionAlarm = true; break;
 						case "--sensor": dvr.SensorAlarm = true; break;
 						case "--record": dvr.Recording = true; break;
+						case "--recordings": dvr.RecordingsPerDisk = Int32.Parse(args[++i]); break;
 						case "--diskfull": dvr.DiskFull = true; break;
 						case "--diskerror": dvr.DiskError = Int32.Parse(args[++i]); break;
 						case "--vloss":
