@@ -119,6 +119,7 @@ namespace SYBEVEL.Tests
 
 						main = app.Start("admin", "");
 						mi = ModelItem(main, "2234");
+						Assert.True(mi.Visible);
 						Assert.False(mi.Checked);
 						Assert.Null(Listed(main, dvr));
 						Ui.Click(main, "menuSupportedDevices_Click", mi);
