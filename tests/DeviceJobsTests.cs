@@ -244,5 +244,49 @@ namespace SYBEVEL.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void Job27_status_display_of_record_video_loss_disks_alarms_fps_buzzer_and_popup()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					frmMain m = s.Main;
+					StatusBar bar = Ui.Get<StatusBar>(m, "statusBar1");
+					s.Dvr.Recording = true;
+					s.Dvr.MotionAlarm = true;
+					s.Dvr.VideoLossMask = 0x2;
+					s.Dvr.DiskFull = true;
+					s.Dvr.DiskError = 4;
+					Assert.True(Ui.Pump(() => Ui.Get<Label>(m, "lblRecState").Text == "Recording" && s.Dm1.Channels[1].ImageMotionEnable
+						&& Ui.Get<PictureBox>(m, "picDiskFullState").Visible && Ui.Get<PictureBox>(m, "picDiskErrorState").Visible
+						&& s.Tree.Nodes[0].Nodes[1].ImageIndex != s.Tree.Nodes[0].Nodes[0].ImageIndex, 20000), "no status shown");
+					Assert.Equal("REC", bar.Panels[4].Text);
+					Assert.Same(Ui.Get(m, "imgDiskFull"), Ui.Get<PictureBox>(m, "picDiskFullState").Image);
+					Assert.Same(Ui.Get(m, "imgDiskError3"), Ui.Get<PictureBox>(m, "picDiskErrorState").Image);
+					Assert.True(Ui.Pump(() => bar.Panels[5].Text.EndsWith(" fps") && !bar.Panels[5].Text.StartsWith("0 "), 5000));
+
+					// The buzzer sounds while a channel is in alarm.
+					object player = typeof(lordaTor.AudioPlayer.AudioPlayerProxy).GetField("wavePlayer",
+						System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+					Assert.True(Ui.Pump(() => Ui.Get(player, "m_lastWave") != null, 5000), "no buzzer");
+
+					// A pop-up while minimised; a click on it restores the window.
+					s.Dvr.MotionAlarm = false;
+					Assert.True(Ui.Pump(() => !s.Dm1.Channels[1].ImageMotionEnable, 10000));
+					Ui.Minimize(m);
+					Assert.True(Ui.Pump(() => m.WindowState == FormWindowState.Minimized, 5000));
+					Ui.Pump(2000);
+					s.Dvr.SensorAlarm = true;
+					PopupInfo popup = null;
+					Assert.True(Ui.Pump(() => (popup = (PopupInfo)Array.Find(Ui.OpenForms(), f => f is PopupInfo && f.Visible)) != null, 20000), "no pop-up");
+					Assert.Contains("sensor alarm", Ui.Get<Label>(popup, "lblText").Text);
+					Ui.Click(popup, "lblText_Click", null);
+					// (Set as asked: with no window manager the X window itself stays iconified.)
+					Assert.True(Ui.Pump(() => (FormWindowState)Ui.Get(m, "window_state") == FormWindowState.Maximized, 5000));
+				}
+			});
+		}
 	}
 }

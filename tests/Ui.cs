@@ -179,6 +179,34 @@ namespace SYBEVEL.Tests
 			});
 		}
 
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern IntPtr XOpenDisplay(IntPtr name);
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, IntPtr[] data, int count);
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern int XCloseDisplay(IntPtr display);
+
+		/// <summary>
+		/// Minimises a form as a window manager does (the EWMH state _NET_WM_STATE_HIDDEN on its
+		/// X window, which Mono reads as Minimized and answers with SizeChanged); a bare Xvfb has
+		/// no window manager to carry out WindowState = Minimized.
+		/// </summary>
+		public static void Minimize(Form f)
+		{
+			object hwnd = typeof(Form).Assembly.GetType("System.Windows.Forms.Hwnd").GetMethod("ObjectFromHandle",
+				BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { f.Handle });
+			IntPtr window = (IntPtr)Get(hwnd, "whole_window");
+			IntPtr display = XOpenDisplay(IntPtr.Zero);
+			XChangeProperty(display, window, XInternAtom(display, "_NET_WM_STATE", false), (IntPtr)4, 32, 0,
+				new IntPtr[] { XInternAtom(display, "_NET_WM_STATE_HIDDEN", false) }, 1);
+			XCloseDisplay(display);
+		}
+
 		public static object Get(object o, string name)
 		{
 			Type t = o.GetType();
