@@ -40,9 +40,27 @@ namespace SYBEVEL.Tests
 			});
 			Ui.Click(main, "miAddNewDVR_Click", null);
 			Assert.True(Ui.Pump(() => State(main) == DvrWorkStatus.Live && Channels(main).Count == dvr.NumberOfChannels, 30000), "no live view");
-			// The pictures run a moment, as a user sees them before a click.
-			Ui.Pump(3000);
 			return main;
+		}
+
+		/// <summary>The stand-in's request lines, read while the device writes them.</summary>
+		private class RequestLog : StringWriter
+		{
+			public override void WriteLine(string value)
+			{
+				lock (this)
+				{
+					base.WriteLine(value);
+				}
+			}
+
+			public override string ToString()
+			{
+				lock (this)
+				{
+					return base.ToString();
+				}
+			}
 		}
 
 		private static DvrDevice Dvr(string code, StringWriter log)
@@ -73,22 +91,30 @@ namespace SYBEVEL.Tests
 		private static Exception m_failure;
 
 		/// <summary>
-		/// Runs answer in the dialog T once it opens; a failure in it closes the dialog and is
-		/// thrown by the Toolbar click that opened it.
+		/// Runs answer in the dialog T once it is open and its Load has ended (frmPlay's Load
+		/// pumps messages before it starts its list worker); a failure in it closes the dialog
+		/// and is thrown by the Toolbar click that opened it.
 		/// </summary>
 		private static void When<T>(Action<T> answer) where T : Form
 		{
 			Ui.WhenShown<T>(f =>
 			{
-				try
+				Timer later = new Timer();
+				later.Interval = 300;
+				later.Tick += (s, e) =>
 				{
-					answer(f);
-				}
-				catch (Exception ex)
-				{
-					m_failure = ex;
-					f.Close();
-				}
+					later.Dispose();
+					try
+					{
+						answer(f);
+					}
+					catch (Exception ex)
+					{
+						m_failure = ex;
+						f.Close();
+					}
+				};
+				later.Start();
 			});
 		}
 
@@ -110,10 +136,18 @@ namespace SYBEVEL.Tests
 			return s.Length == 0 ? 0 : int.Parse(s);
 		}
 
-		/// <summary>Waits until the device is in the state and the tree shows its channels.</summary>
+		/// <summary>
+		/// Waits until the device is in the state and the toolbar shows it: Play and Rewind or
+		/// Forward for playing, resume and the step buttons for paused.
+		/// </summary>
 		private static void WaitFor(frmMain main, DvrWorkStatus state)
 		{
-			Assert.True(Ui.Pump(() => State(main) == state && Channels(main).Count > 0, 20000), "not " + state);
+			ToolBarButton play = Ui.Get<ToolBarButton>(main, "tbtmPlay");
+			ToolBarButton forward = Ui.Get<ToolBarButton>(main, "tbtmForward");
+			Assert.True(Ui.Pump(() => State(main) == state && Channels(main).Count > 0
+				&& (state != DvrWorkStatus.Live || (play.Enabled && play.ImageIndex == 0))
+				&& (state != DvrWorkStatus.Play || (forward.Enabled && forward.ImageIndex == 6))
+				&& (state != DvrWorkStatus.Pause || (play.ImageIndex == 1 && forward.ImageIndex == 8)), 20000), "not " + state);
 		}
 
 		private static void WaitForRequest(StringWriter log, string request)
@@ -148,7 +182,7 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				StringWriter log = new StringWriter();
+				StringWriter log = new RequestLog();
 				DvrDevice dvr = Dvr("2234", log);
 				dvr.RecordingsPerDisk = 60;
 				using (AppFolder app = new AppFolder())
@@ -209,7 +243,7 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				StringWriter log = new StringWriter();
+				StringWriter log = new RequestLog();
 				DvrDevice dvr = Dvr("1340", log);
 				using (AppFolder app = new AppFolder())
 				{
@@ -257,7 +291,7 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				StringWriter log = new StringWriter();
+				StringWriter log = new RequestLog();
 				DvrDevice dvr = Dvr("2236", log);
 				using (AppFolder app = new AppFolder())
 				{
@@ -327,7 +361,7 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				StringWriter log = new StringWriter();
+				StringWriter log = new RequestLog();
 				DvrDevice dvr = Dvr("2234", log);
 				using (AppFolder app = new AppFolder())
 				{
@@ -393,7 +427,7 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				StringWriter log = new StringWriter();
+				StringWriter log = new RequestLog();
 				DvrDevice dvr = Dvr("1340", log);
 				using (AppFolder app = new AppFolder())
 				{
