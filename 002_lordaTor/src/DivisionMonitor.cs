@@ -3394,13 +3394,15 @@ namespace lordaTor
                 return;
             }
 
-            // KeyState bit 1 is the left mouse button. Move is preferred over Copy when both are
-            // allowed, and both lead to the same action on drop.
-            if ((e.KeyState & 1) == 1 && (e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
+            // KeyState bit 1 is the left mouse button (Mono leaves it out of KeyState, so the
+            // button state is read too). Move is preferred over Copy when both are allowed, and
+            // both lead to the same action on drop.
+            bool bLeft = (e.KeyState & 1) == 1 || (Control.MouseButtons & MouseButtons.Left) == MouseButtons.Left;
+            if (bLeft && (e.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
             {
                 e.Effect = DragDropEffects.Move;
             }
-            else if ((e.KeyState & 1) == 1 && (e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
+            else if (bLeft && (e.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
             {
                 e.Effect = DragDropEffects.Copy;
             }
