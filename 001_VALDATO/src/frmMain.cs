@@ -368,7 +368,7 @@ namespace VALDATO
             this.dm2.DisplayRecordData = 0;
             this.dm2.DisplayRTBorderColor = System.Drawing.Color.FromArgb(((System.Byte) (255)), ((System.Byte) (255)), ((System.Byte) (255)));
             this.dm2.DisplayRTColor = System.Drawing.Color.Red;
-            this.dm2.DivisionMode = DivisionMode.Division4;
+            this.dm2.DivisionMode = DivisionMode.Division1;
             this.dm2.Location = new System.Drawing.Point(296, 49);
             this.dm2.MonitorDiskErrorWorkState = ImgDiskErrorState.NoDiskError;
             this.dm2.MonitorDiskFullWorkState = ImgDiskFullState.NoDiskFull;
