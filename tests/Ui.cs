@@ -52,12 +52,14 @@ namespace SYBEVEL.Tests
 				psi.RedirectStandardOutput = true;
 				psi.WorkingDirectory = Path.GetDirectoryName(exe);
 				Process p = Process.Start(psi);
-				string output = p.StandardOutput.ReadToEndAsync().Result;
+				// The output is read while waiting, so that a child that hangs is still killed.
+				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
 				if (!p.WaitForExit(280000))
 				{
 					p.Kill();
+					p.WaitForExit();
 				}
-				Assert.True(p.ExitCode == 0, output);
+				Assert.True(p.ExitCode == 0, output.Result);
 				return;
 			}
 
