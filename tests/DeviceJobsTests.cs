@@ -288,5 +288,53 @@ namespace SYBEVEL.Tests
 				}
 			});
 		}
+
+		[Fact]
+		public void Job30_web_viewer_tab_shows_the_DVR_page_and_blanks_it_on_leaving()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					TabControl tab = Ui.Get<TabControl>(s.Main, "tabWork");
+					AxSHDocVw.AxWebBrowser web = Ui.Get<AxSHDocVw.AxWebBrowser>(s.Main, "axWebBrowser1");
+					tab.SelectedIndex = 2;
+					Ui.Pump(200);
+					Assert.Equal(@"http:\\127.0.0.1:" + s.Dvr.HttpPort + @"\", web.LocationURL);
+					Assert.Equal("networkviewer", ((mshtml.IHTMLDocument2)web.Document).title);
+					Assert.Equal(DivisionMonitor.ChannelStatus.Pause, s.Dm1.Channels[1].ChannelState);
+
+					tab.SelectedIndex = 0;
+					Ui.Pump(200);
+					Assert.Equal(@"http:\\127.0.0.1:" + s.Dvr.HttpPort + @"\blank.htm", web.LocationURL);
+					Assert.Equal(DivisionMonitor.ChannelStatus.Run, s.Dm1.Channels[1].ChannelState);
+				}
+			});
+		}
+
+		[Fact]
+		public void Job32_minimise_stops_playback_and_goes_back_to_live()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (Session s = new Session("2234"))
+				{
+					Ui.WhenShown<frmPlay>(f =>
+					{
+						DataGrid grid = Ui.Get<DataGrid>(f, "dataGrid1");
+						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 20000);
+						f.DialogResult = DialogResult.OK;
+						Ui.Click(f, "butConfirm_Click", null);
+					});
+					s.ClickToolBar("Play");
+					Assert.True(Ui.Pump(() => s.Dw.WorkState == VALDATO.Class.DvrWorkStatus.Play, 20000), "no playback");
+
+					Ui.Minimize(s.Main);
+					Assert.True(Ui.Pump(() => s.Dw.WorkState == VALDATO.Class.DvrWorkStatus.Live
+						&& s.Dm1.MonitorWorkState == ImgWorkStatus.Live, 20000), "not back to live");
+					Assert.Equal("Stop playing.", Ui.Get<StatusBar>(s.Main, "statusBar1").Panels[0].Text);
+				}
+			});
+		}
 	}
 }
