@@ -88,12 +88,11 @@ namespace SYBEVEL.Tests
 			return tv.Nodes.Count == 0 ? new TreeNode().Nodes : tv.Nodes[0].Nodes;
 		}
 
-		private static Exception m_failure;
-
 		/// <summary>
 		/// Runs answer in the dialog T once it is open and its Load has ended (frmPlay's Load
-		/// pumps messages before it starts its list worker); a failure in it closes the dialog
-		/// and is thrown by the Toolbar click that opened it.
+		/// pumps messages before it starts its list worker). A failure in it ends the test's
+		/// process with the failure as its output, since closing a dialog may ask a question
+		/// (frmBackup while a backup runs).
 		/// </summary>
 		private static void When<T>(Action<T> answer) where T : Form
 		{
@@ -110,8 +109,8 @@ namespace SYBEVEL.Tests
 					}
 					catch (Exception ex)
 					{
-						m_failure = ex;
-						f.Close();
+						Console.WriteLine(ex);
+						Environment.Exit(1);
 					}
 				};
 				later.Start();
@@ -124,10 +123,6 @@ namespace SYBEVEL.Tests
 			ToolBarButton b = Ui.Get<ToolBarButton>(main, button);
 			Assert.True(Ui.Pump(() => b.Enabled, 20000), button + " is disabled");
 			Ui.Call(main, "tbMain_ButtonClick", Ui.Get(main, "tbMain"), new ToolBarButtonClickEventArgs(b));
-			if (m_failure != null)
-			{
-				throw new Exception("in the dialog", m_failure);
-			}
 		}
 
 		private static int Frames(StatusBar sb)
