@@ -172,6 +172,16 @@ namespace SYBEVEL.Tests
 			return main;
 		}
 
+		private static string Tiles(DivisionMonitor dm)
+		{
+			string text = "";
+			for (int i = 1; i <= dm.Channels.Count; i++)
+			{
+				text += i + "=" + dm.Channels[i].RealChannelID + "/" + dm.Channels[i].ChannelState + "/" + (dm.Channels[i].ScreenControl.Image != null) + " ";
+			}
+			return text;
+		}
+
 		private static DivisionMonitor Dm(frmMain main, string name)
 		{
 			return Ui.Get<DivisionMonitor>(main, name);
@@ -312,7 +322,7 @@ namespace SYBEVEL.Tests
 						ClickToolBar(main, "Division" + n);
 						Assert.Equal((DivisionMode)n, dm1.DivisionMode);
 						Assert.Equal(n, dm1.Channels.Count);
-						Assert.True(WaitLive(main, 16));
+						Assert.True(WaitLive(main, 16), "layout " + n + ": " + Tiles(dm1));
 						Assert.Equal(n, dm1.Channels[n].RealChannelID);
 						Assert.True(NewFrame(dm1, n));
 					}
