@@ -50,16 +50,18 @@ namespace SYBEVEL.Tests
 				ProcessStartInfo psi = new ProcessStartInfo("mono", "--debug \"" + exe + "\" " + test.FullName + " " + method);
 				psi.UseShellExecute = false;
 				psi.RedirectStandardOutput = true;
+				psi.RedirectStandardError = true;
 				psi.WorkingDirectory = Path.GetDirectoryName(exe);
 				Process p = Process.Start(psi);
 				// The output is read while waiting, so that a child that hangs is still killed.
 				System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
+				System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
 				if (!p.WaitForExit(280000))
 				{
 					p.Kill();
 					p.WaitForExit();
 				}
-				Assert.True(p.ExitCode == 0, output.Result);
+				Assert.True(p.ExitCode == 0, output.Result + errors.Result);
 				return;
 			}
 

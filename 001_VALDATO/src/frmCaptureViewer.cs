@@ -101,7 +101,10 @@ namespace VALDATO
 					m_img = null;
 				}
 			}
-			base.Dispose( disposing );
+			// Not from the finalizer: there Mono's Form.Dispose takes the dialog from its
+			// owner on the finalizer thread, which lays out the owner's controls and fails.
+			if( disposing )
+				base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
@@ -242,7 +245,6 @@ namespace VALDATO
 			this.Controls.Add(this.picImage);
 			this.Controls.Add(this.pnlButtons);
 			this.Controls.Add(this.pnlTop);
-			this.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(440, 300);
 			this.Name = "frmCaptureViewer";

@@ -163,7 +163,6 @@ namespace VALDATO
 			this.Controls.Add(this.txtPassword);
 			this.Controls.Add(this.butOK);
 			this.Controls.Add(this.butCancel);
-			this.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;

@@ -71,7 +71,10 @@ namespace VALDATO
 					components.Dispose();
 				}
 			}
-			base.Dispose( disposing );
+			// Not from the finalizer: there Mono's Form.Dispose takes the dialog from its
+			// owner on the finalizer thread, which lays out the owner's controls and fails.
+			if( disposing )
+				base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
@@ -166,7 +169,6 @@ namespace VALDATO
 			this.Controls.Add(this.txtPassword);
 			this.Controls.Add(this.butOK);
 			this.Controls.Add(this.butCancel);
-			this.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;

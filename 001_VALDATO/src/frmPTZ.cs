@@ -69,7 +69,10 @@ namespace VALDATO
 					components.Dispose();
 				}
 			}
-			base.Dispose( disposing );
+			// Not from the finalizer: there Mono's Form.Dispose takes the dialog from its
+			// owner on the finalizer thread, which lays out the owner's controls and fails.
+			if( disposing )
+				base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
@@ -121,7 +124,6 @@ namespace VALDATO
 			this.ClientSize = new System.Drawing.Size(232, 616);
 			this.Controls.Add(this.ptzControl1);
 			this.Controls.Add(this.pnlButtons);
-			this.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(200, 200);

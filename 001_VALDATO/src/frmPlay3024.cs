@@ -112,7 +112,10 @@ namespace VALDATO
 				if( components != null )
 					components.Dispose();
 			}
-			base.Dispose( disposing );
+			// Not from the finalizer: there Mono's Form.Dispose takes the dialog from its
+			// owner on the finalizer thread, which lays out the owner's controls and fails.
+			if( disposing )
+				base.Dispose( disposing );
 		}
 
 		#region Windows Form Designer generated code
