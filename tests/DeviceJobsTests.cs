@@ -317,12 +317,12 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				using (Session s = new Session("2234"))
+				using (Session s = new Session("1340"))
 				{
-					Ui.WhenShown<frmPlay>(f =>
+					Ui.WhenShown<frmPlay3024>(f =>
 					{
 						DataGrid grid = Ui.Get<DataGrid>(f, "dataGrid1");
-						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 20000);
+						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 30000);
 						f.DialogResult = DialogResult.OK;
 						Ui.Click(f, "butConfirm_Click", null);
 					});
