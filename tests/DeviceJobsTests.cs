@@ -22,7 +22,7 @@ namespace SYBEVEL.Tests
 		/// The program with a DVR added by address (frmAddNewDVR, then frmLoginDVR) and its live
 		/// video on the tiles.
 		/// </summary>
-		private class Session : IDisposable
+		internal class Session : IDisposable
 		{
 			public AppFolder App = new AppFolder();
 			public DvrDevice Dvr;
@@ -78,7 +78,7 @@ namespace SYBEVEL.Tests
 		}
 
 		/// <summary>Answers the next n message boxes one after another, keeping their texts.</summary>
-		private static void WhenMessageBoxes(int n, DialogResult result, List<string> texts)
+		internal static void WhenMessageBoxes(int n, DialogResult result, List<string> texts)
 		{
 			WhenMessageBoxes(n, result, texts, null);
 		}
