@@ -128,6 +128,18 @@ namespace SYBEVEL.Tests
 					{
 						Assert.Equal(tile.Image.Size, img.Size);
 					}
+
+					// The same from the enlarged tile's menu.
+					Ui.Call(s.Main, "dm1_ScreenControl_MouseDown", tile, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+					DivisionMonitor dm2 = Ui.Get<DivisionMonitor>(s.Main, "dm2");
+					Assert.True(Ui.Pump(() => dm2.Visible && dm2.Channels[1].ImageRecordTime != "", 20000), "not enlarged");
+					Ui.WhenShown<frmCaptureViewer>(f =>
+					{
+						title = f.Text + "|";
+						f.Close();
+					});
+					s.ClickTileMenu("ctxDm2Channel", dm2.Channels[1].ScreenControl, "miCapture2_Click");
+					Assert.Equal("Capture / Print - Front|", title);
 				}
 			});
 		}
