@@ -22,7 +22,7 @@ namespace SYBEVEL.Tests
 		/// The program with a DVR added by address (frmAddNewDVR, then frmLoginDVR) and its live
 		/// video on the tiles.
 		/// </summary>
-		private class Session : IDisposable
+		internal class Session : IDisposable
 		{
 			public AppFolder App = new AppFolder();
 			public DvrDevice Dvr;
@@ -78,7 +78,7 @@ namespace SYBEVEL.Tests
 		}
 
 		/// <summary>Answers the next n message boxes one after another, keeping their texts.</summary>
-		private static void WhenMessageBoxes(int n, DialogResult result, List<string> texts)
+		internal static void WhenMessageBoxes(int n, DialogResult result, List<string> texts)
 		{
 			WhenMessageBoxes(n, result, texts, null);
 		}
@@ -128,6 +128,18 @@ namespace SYBEVEL.Tests
 					{
 						Assert.Equal(tile.Image.Size, img.Size);
 					}
+
+					// The same from the enlarged tile's menu.
+					Ui.Call(s.Main, "dm1_ScreenControl_MouseDown", tile, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+					DivisionMonitor dm2 = Ui.Get<DivisionMonitor>(s.Main, "dm2");
+					Assert.True(Ui.Pump(() => dm2.Visible && dm2.Channels[1].ImageRecordTime != "", 20000), "not enlarged");
+					Ui.WhenShown<frmCaptureViewer>(f =>
+					{
+						title = f.Text + "|";
+						f.Close();
+					});
+					s.ClickTileMenu("ctxDm2Channel", dm2.Channels[1].ScreenControl, "miCapture2_Click");
+					Assert.Equal("Capture / Print - Front|", title);
 				}
 			});
 		}
@@ -317,12 +329,12 @@ namespace SYBEVEL.Tests
 		{
 			Ui.Run(GetType(), () =>
 			{
-				using (Session s = new Session("2234"))
+				using (Session s = new Session("1340"))
 				{
-					Ui.WhenShown<frmPlay>(f =>
+					Ui.WhenShown<frmPlay3024>(f =>
 					{
 						DataGrid grid = Ui.Get<DataGrid>(f, "dataGrid1");
-						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 20000);
+						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 30000);
 						f.DialogResult = DialogResult.OK;
 						Ui.Click(f, "butConfirm_Click", null);
 					});
