@@ -34,19 +34,7 @@ namespace SYBEVEL.Tests
 				Dvr.Log = null;
 				Dvr.Start(0, 0);
 				Main = App.Start("admin", "");
-				Ui.WhenShown<frmAddNewDVR>(f =>
-				{
-					Ui.Get<TextBox>(f, "txtAddress").Text = "127.0.0.1";
-					Ui.Get<TextBox>(f, "txtPort").Text = Dvr.HttpPort.ToString();
-					Ui.WhenShown<frmLoginDVR>(l =>
-					{
-						l.txtUsername.Text = "admin";
-						l.txtPassword.Text = "1234";
-						Ui.Click(l, "butOK_Click", null);
-					});
-					Ui.Click(f, "butOK_Click", null);
-				});
-				Ui.Click(Main, "butAddNewDvr_Click", null);
+				LiveJobsTests.AddByAddress(Main, Dvr);
 				Assert.True(Ui.Pump(() => Tree.Nodes.Count == 1 && Tree.Nodes[0].Nodes.Count == Dvr.NumberOfChannels
 					&& Dm1.Channels[1].ScreenControl.Image != null, 30000), "no live video");
 			}

@@ -26,19 +26,7 @@ namespace SYBEVEL.Tests
 		private static frmMain Connect(AppFolder app, DvrDevice dvr)
 		{
 			frmMain main = app.Start("admin", "");
-			Ui.WhenShown<frmAddNewDVR>(f =>
-			{
-				Ui.Get<TextBox>(f, "txtAddress").Text = "127.0.0.1";
-				Ui.Get<TextBox>(f, "txtPort").Text = dvr.HttpPort.ToString();
-				Ui.Click(f, "butOK_Click", null);
-			});
-			Ui.WhenShown<frmLoginDVR>(f =>
-			{
-				f.txtUsername.Text = "admin";
-				f.txtPassword.Text = "1234";
-				Ui.Click(f, "butOK_Click", null);
-			});
-			Ui.Click(main, "miAddNewDVR_Click", null);
+			LiveJobsTests.AddByAddress(main, dvr);
 			Assert.True(Ui.Pump(() => State(main) == DvrWorkStatus.Live && Channels(main).Count == dvr.NumberOfChannels, 30000), "no live view");
 			return main;
 		}
@@ -148,17 +136,6 @@ namespace SYBEVEL.Tests
 		private static void WaitForRequest(StringWriter log, string request)
 		{
 			Assert.True(Ui.Pump(() => log.ToString().Contains(request), 20000), "no " + request);
-		}
-
-		/// <summary>Answers the next open or save file dialog with a file name.</summary>
-		private static void AnswerFileDialog(string path)
-		{
-			Ui.WhenShown(f => f.GetType().Name == "DialogForm", f =>
-			{
-				object dlg = Ui.Get(f, "owner");
-				Ui.Get<ComboBox>(dlg, "fileNameComboBox").Text = path;
-				Ui.Get<Button>(dlg, "openSaveButton").PerformClick();
-			});
 		}
 
 		private static void SetTime(Form f, string date, string time, DateTime dt)
@@ -496,7 +473,7 @@ namespace SYBEVEL.Tests
 						Ui.Click(f, "butStopPreview_Click", null);
 						Assert.True(Ui.Pump(() => Ui.Get<Button>(f, "butSaveEditFile").Enabled, 10000));
 
-						AnswerFileDialog(saved);
+						Ui.WhenFileDialog(saved);
 						Ui.Click(f, "butSaveEditFile_Click", null);
 						Assert.Equal("0", Ui.Get<Label>(f, "lblTotalFrames").Text);
 						Ui.Click(f, "butClose1_Click", null);

@@ -364,19 +364,7 @@ namespace SYBEVEL.Tests
 		/// </summary>
 		private static void AddDvr(frmMain main, DvrDevice dvr)
 		{
-			Ui.WhenShown<frmAddNewDVR>(f =>
-			{
-				Ui.Get<TextBox>(f, "txtAddress").Text = "127.0.0.1";
-				Ui.Get<TextBox>(f, "txtPort").Text = dvr.HttpPort.ToString();
-				Ui.Click(f, "butOK_Click", null);
-			});
-			Ui.WhenShown<frmLoginDVR>(f =>
-			{
-				f.txtUsername.Text = "admin";
-				f.txtPassword.Text = "1234";
-				Ui.Click(f, "butOK_Click", null);
-			});
-			Ui.Click(main, "miAddNewDVR_Click", null);
+			LiveJobsTests.AddByAddress(main, dvr);
 			Assert.True(Ui.Pump(() => Channels(main) == dvr.NumberOfChannels, 30000));
 		}
 

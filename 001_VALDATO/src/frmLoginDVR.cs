@@ -213,14 +213,7 @@ namespace VALDATO
 			}
 
 			this.Refresh();
-			if (DoLoginWork())
-			{
-				this.DialogResult = DialogResult.OK;
-				return;
-			}
-			MessageBox.Show(this, MsgLoginDVR1, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			txtPassword.Focus();
-			txtPassword.SelectAll();
+			butOK_Click(sender, e);
 		}
 
 		private void butOK_Click(object sender, System.EventArgs e)
