@@ -169,6 +169,41 @@ namespace SYBEVEL.Tests
 		}
 
 		[Fact]
+		public void Deleting_one_of_two_dvrs_on_one_address_keeps_the_other()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				using (AppFolder app = new AppFolder())
+				{
+					DvrDevice kept = StartDvr(null);
+					DvrDevice gone = LiveJobsTests.StartDvr("1340", 0);
+					try
+					{
+						frmMain main = app.Start("admin", "");
+						AddDvr(main, kept);
+						AddDvr(main, gone);
+						main.Close();
+
+						main = app.Start("admin", "");
+						Listed(main, gone).Selected = true;
+						Ui.Click(main, "miDelDVRRec_Click", null);
+						main.Close();
+
+						main = app.Start("admin", "");
+						Assert.Null(Listed(main, gone));
+						Assert.NotNull(Listed(main, kept));
+						main.Close();
+					}
+					finally
+					{
+						kept.Stop();
+						gone.Stop();
+					}
+				}
+			});
+		}
+
+		[Fact]
 		public void The_settings_tab_is_kept_per_user_when_the_window_closes()
 		{
 			Ui.Run(GetType(), () =>

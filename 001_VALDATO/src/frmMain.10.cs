@@ -207,7 +207,8 @@ namespace VALDATO
         private void DelNonUseDevice()
         {
             string strDvrIP = ((DevicePacket)lvAvDevices.SelectedItems[0].Tag).DeviceIPAddress.ToString();
-            string strFilter = "USER_ID = '" + msUSER_ID + "' and DVR_IP ='" + strDvrIP + "'";
+            int iDvrPort = ((DevicePacket)lvAvDevices.SelectedItems[0].Tag).Port;
+            string strFilter = "USER_ID = '" + msUSER_ID + "' and DVR_IP ='" + strDvrIP + "' and DVR_PORT='" + iDvrPort.ToString() + "'";
 
             DataRow[] rows = ds.OWNER_DVR.Select(strFilter);
             if (rows.Length != 0)
