@@ -351,7 +351,8 @@ namespace SYBEVEL.Tests
 					ClickToolBar(main, "Division1");
 					Assert.True(WaitLive(main, 4));
 					Assert.Equal(1, dm1.Channels[1].RealChannelID);
-					foreach (int next in new int[] { 2, 3, 4, 1 })
+					// Two rounds: each click stops the sequence request that is under way.
+					foreach (int next in new int[] { 2, 3, 4, 1, 2, 3, 4, 1 })
 					{
 						ClickToolBar(main, "Reconfigure");
 						Assert.Equal(next, dm1.Channels[1].RealChannelID);

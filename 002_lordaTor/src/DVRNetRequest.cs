@@ -482,18 +482,10 @@ namespace lordaTor
 						m_request.Proxy = m_WebProxy;
 					}
 				
-					// Started without the caller's SynchronizationContext, so that the completion
-					// is not posted back to a UI thread that a WaitRequest is blocking.
-					SynchronizationContext callerContext = SynchronizationContext.Current;
-					SynchronizationContext.SetSynchronizationContext(null);
-					try
-					{
-						rs = m_request.BeginGetResponse(cb,this);
-					}
-					finally
-					{
-						SynchronizationContext.SetSynchronizationContext(callerContext);
-					}
+					// Started on a pool thread. There the completion is not posted back to a UI
+					// thread that a WaitRequest is blocking, and under Mono an Interrupt of the
+					// caller (a channel being stopped) cannot stop the address's request queue.
+					rs = System.Threading.Tasks.Task.Run(() => m_request.BeginGetResponse(cb,this)).GetAwaiter().GetResult();
 					// Fires timeoutCb once after miTimeOut ms if the response has not arrived; the
 					// request is passed as its state.
 					ThreadPool.RegisterWaitForSingleObject(rs.AsyncWaitHandle, timeoutCb,m_request,miTimeOut, true);
