@@ -47,7 +47,7 @@ namespace SYBEVEL.Tests
 			if (!m_bChild)
 			{
 				// A job that fails twice fails the test: once may be the timing of a busy
-				// machine (a request timing out behind the live streams).
+				// machine.
 				string first = RunChild(test, method, out bool bPassed);
 				if (!bPassed)
 				{
