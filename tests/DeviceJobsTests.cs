@@ -319,10 +319,9 @@ namespace SYBEVEL.Tests
 			{
 				using (Session s = new Session("1340"))
 				{
-					Ui.WhenShown<frmPlay3024>(f =>
+					PlayJobsTests.When<frmPlay3024>(f =>
 					{
-						DataGrid grid = Ui.Get<DataGrid>(f, "dataGrid1");
-						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 30000);
+						Assert.True(Ui.Pump(() => Ui.Get<Button>(f, "butConfirm").Enabled, 20000));
 						f.DialogResult = DialogResult.OK;
 						Ui.Click(f, "butConfirm_Click", null);
 					});

@@ -55,6 +55,19 @@ namespace SYBEVEL.Tests
 		}
 
 		[Fact]
+		public void An_alarm_popup_goes_away_when_its_display_period_ends()
+		{
+			Ui.Run(GetType(), () =>
+			{
+				PopupMessageHandler handler = new PopupMessageHandler();
+				handler.AddMessage("sensor alarm", 1);
+				PopupInfo popup = null;
+				Assert.True(Ui.Pump(() => (popup = (PopupInfo)Array.Find(Ui.OpenForms(), f => f is PopupInfo && f.Visible)) != null, 5000), "no pop-up");
+				Assert.True(Ui.Pump(() => popup.IsDisposed, 5000), "still shown");
+			});
+		}
+
+		[Fact]
 		public void Play_rate_shows_in_the_status_bar_and_follows_fast_forward()
 		{
 			Ui.Run(GetType(), () =>
@@ -62,10 +75,9 @@ namespace SYBEVEL.Tests
 				using (DeviceJobsTests.Session s = new DeviceJobsTests.Session("1340"))
 				{
 					StatusBar bar = Ui.Get<StatusBar>(s.Main, "statusBar1");
-					Ui.WhenShown<frmPlay3024>(f =>
+					PlayJobsTests.When<frmPlay3024>(f =>
 					{
-						DataGrid grid = Ui.Get<DataGrid>(f, "dataGrid1");
-						Ui.Pump(() => grid.DataSource is System.Data.DataView && ((System.Data.DataView)grid.DataSource).Count > 0, 30000);
+						Assert.True(Ui.Pump(() => Ui.Get<Button>(f, "butConfirm").Enabled, 20000));
 						f.DialogResult = DialogResult.OK;
 						Ui.Click(f, "butConfirm_Click", null);
 					});

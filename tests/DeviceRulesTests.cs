@@ -112,13 +112,14 @@ namespace SYBEVEL.Tests
 			Assert.False(new DvrWork3024Block().Set(block1340));
 			Assert.False(new DvrWork3024Block().Set(new byte[255]));
 
-			// The 1240 block is taken at its own length even with a bad CRC.
 			byte[] block1240 = ReadSystemData("1240");
 			Assert.Equal(861, block1240.Length);
-			block1240[0] ^= 0x01;
 			DvrWork3014Block dw1240 = new DvrWork3014Block();
 			Assert.True(dw1240.Set(block1240));
 			Assert.Equal("Yard", dw1240.ChannelTitles[3]);
+
+			block1240[0] ^= 0x01;
+			Assert.False(new DvrWork3014Block().Set(block1240));
 			Assert.False(new DvrWork3014Block().Set(new byte[300]));
 		}
 

@@ -80,11 +80,12 @@ namespace SYBEVEL.Tests
 		[Fact]
 		public void Header3014_reads_its_state_byte_and_play_rate()
 		{
-			byte[] frame = Frames.Build(RecTime, f => { f[46] = 23; f[31] = 4; });
+			byte[] frame = Frames.Build(RecTime, f => { f[46] = 23; f[31] = 4; f[35] = 0x10; f[40] = 0x0F; });
 			JpegHeader3014 h = new JpegHeader3014();
 
 			Assert.True(h.SetData(new MemoryStream(frame)));
-			Assert.True(h.Playing);
+			Assert.True(h.Playing && h.MotionAlarm);
+			Assert.False(h.VideolossAlarm);
 			Assert.False(h.Recording || h.DVRPlaying);
 			Assert.Equal(4, h.PlayRate);
 			Assert.Equal(ImageStatus.Normal, h.Status);

@@ -55,6 +55,29 @@ namespace SYBEVEL.Tests
 		}
 
 		[Fact]
+		public void WaitRequest_after_a_finished_DoRequest_waits_for_its_own_reply()
+		{
+			using (LoopbackHttp http = new LoopbackHttp(t =>
+			{
+				LoopbackHttp.Reply r = LoopbackHttp.Reply.Text("OK " + t + "\n");
+				r.DelayMs = t.EndsWith("getstate") ? 500 : 0;
+				return r;
+			}))
+			{
+				DVRNetRequest req = new DVRNetRequest("127.0.0.1", http.Port, null);
+				req.SpecifiedRespType = "text/html";
+				ManualResetEvent done = new ManualResetEvent(false);
+				req.AddOnRequestComplete((s, e) => done.Set());
+
+				req.DoRequest("/vb.htm?", "keepalive");
+				Assert.True(done.WaitOne(5000));
+				Thread.Sleep(200);
+
+				Assert.Equal("OK /vb.htm?getstate\n", req.WaitRequest("/vb.htm?", "getstate"));
+			}
+		}
+
+		[Fact]
 		public void WaitRequest_flags_a_proxy_authentication_demand()
 		{
 			using (LoopbackHttp http = new LoopbackHttp(t => { LoopbackHttp.Reply r = new LoopbackHttp.Reply(); r.Status = 407; return r; }))

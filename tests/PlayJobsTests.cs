@@ -82,7 +82,7 @@ namespace SYBEVEL.Tests
 		/// process with the failure as its output, since closing a dialog may ask a question
 		/// (frmBackup while a backup runs).
 		/// </summary>
-		private static void When<T>(Action<T> answer) where T : Form
+		internal static void When<T>(Action<T> answer) where T : Form
 		{
 			Ui.WhenShown<T>(f =>
 			{

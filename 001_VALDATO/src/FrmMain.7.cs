@@ -731,7 +731,7 @@ namespace VALDATO
         {
 		    // Login is offered only when the response starts with "UA" in any case and bLoginFlag
 		    // is false. BeginInvoke moves the call onto the UI thread without blocking the raiser.
-		    if(e.ResponseString.Substring(0, 2).ToUpper() == "UA" && !this.bLoginFlag)
+		    if(e.ResponseString.ToUpper().StartsWith("UA") && !this.bLoginFlag)
             {
 				Object[] objArgs = {true};
 				CallLoginUIInvoker d = new CallLoginUIInvoker(this.CallLoginForm);
@@ -741,7 +741,7 @@ namespace VALDATO
 
         private void dm2_ConnectFail(object sender, DivisionMonitor.ConnectFailEventArgs e)
         {
-            if (e.ResponseString.Substring(0, 2).ToUpper() == "UA" && !this.bLoginFlag)
+            if (e.ResponseString.ToUpper().StartsWith("UA") && !this.bLoginFlag)
             {
                 Object[] objArgs = { true };
                 CallLoginUIInvoker d = new CallLoginUIInvoker(this.CallLoginForm);
@@ -832,6 +832,11 @@ namespace VALDATO
         {
             lock (typeof(IDvrWorkOrg))
             {
+                if (m_dw == null)
+                {
+                    return;
+                }
+
                 // The same precedence applies: (neither Live nor None) or machine code "1240".
                 // This handler has no DVRPlay case and never resets the division layout.
                 if (m_dw.WorkState != DvrWorkStatus.Live && DvrWorkStatus.None != this.m_dw.WorkState || m_dw.MachineCode == "1240")

@@ -116,7 +116,7 @@ namespace VALDATO
 			
 			public bool Dead()
 			{
-				if (!box.Enabled) 
+				if (!box.Enabled || --ticksLeft <= 0) 
 				{
 					return true;
 				}
@@ -162,11 +162,10 @@ namespace VALDATO
 		      }
 		      
 		      PopupInfo newBox = new PopupInfo(text, pd, receiver, arg);
-		      if (showTimeInTitle) { newBox.Text = "Info "+DateTime.Now.ToLongTimeString(); }
+		      if (showTimeInTitle) { newBox.Text = title+" "+DateTime.Now.ToLongTimeString(); }
 		       
-		      // Converts seconds to loop ticks, e.g. 5 s with a 10 ms tick gives 500 ticks. The
-		      // count is stored but nothing shown counts it down, so boxes leave only when
-		      // disabled or replaced.
+		      // Converts seconds to loop ticks, e.g. 5 s with a 10 ms tick gives 500 ticks. Dead
+		      // counts it down, so a box leaves when its period ends, or when disabled or replaced.
 		      int ticks = ttl*1000/timerInterval;
 
 		      boxContainer newBoxCont = new boxContainer(newBox, ticks);
@@ -210,12 +209,15 @@ namespace VALDATO
 					// The box belongs to the UI thread, so disposal is marshalled with BeginInvoke
 					// instead of being called from this loop thread.
 					if (bc.box.Created && !bc.box.Disposing) { bc.box.BeginInvoke(new CallMethod0(bc.box.DisposeHandler),null); }
-					deadBoxes.Add(bc); 
+					lock(this) { deadBoxes.Add(bc); }
 					}
 				}
-				foreach(boxContainer bc in deadBoxes) 
+				lock(this)
 				{
-					activeBoxes.Remove(bc);
+					foreach(boxContainer bc in deadBoxes) 
+					{
+						activeBoxes.Remove(bc);
+					}
 				}
 				
 				boxContainer boxcont;
@@ -239,7 +241,7 @@ namespace VALDATO
 				Thread.Sleep(timerInterval);
 				if (activeBoxes.Count == 0) 
 				{
-					if (boxes.Count == 0) { hasPopups.Reset(); }
+					lock(this) { if (boxes.Count == 0) { hasPopups.Reset(); } }
 				}
 			}
 		}
@@ -247,7 +249,7 @@ namespace VALDATO
 		private void RemoveMessage(boxContainer bc)
 		{
 			if (bc.box.Created && !bc.box.Disposing) { bc.box.BeginInvoke(new CallMethod0(bc.box.DisposeHandler),null); }
-			deadBoxes.Add(bc); 
+			lock(this) { deadBoxes.Add(bc); }
 		}
 
 
@@ -258,7 +260,9 @@ namespace VALDATO
 				// A new box appears InitialDrop pixels above where it will settle, then falls into
 				// place on later ticks.
 				int y = top - box.Height - initialDrop;
-				box.Location = new Point(Screen.PrimaryScreen.WorkingArea.Right - box.Width, y);
+				Point np = new Point(Screen.PrimaryScreen.WorkingArea.Right - box.Width, y);
+				if (box.InvokeRequired) { box.BeginInvoke(new CallMethod1(bc.box.SetLocationHandler), new object[] {np}); }
+				else { box.Location = np; }
 				bc.started = true;
 				return y;
 			}

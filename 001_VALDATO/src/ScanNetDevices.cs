@@ -19,12 +19,8 @@ namespace VALDATO
 		private const int OutDatagramLength  = 84;
 		private const int InDatagramLength = 88;
 
-		/// <summary>
-		/// These fields are static, so a second instance changes the target address of every
-		/// instance.
-		/// </summary>
-		private static IPAddress m_ip;
-		private static IPEndPoint m_endp;
+		private IPAddress m_ip;
+		private IPEndPoint m_endp;
 
 		private const int miEndPoint = 8992;
 
@@ -184,9 +180,9 @@ namespace VALDATO
 
 		private void threadScan()
 		{
-		    try
+			for(;;)
 			{
-				for(;;)
+				try
 				{
 					IPEndPoint rep = null;
 					byte[] bbuf = m_udpcli.Receive(ref rep);
@@ -197,14 +193,18 @@ namespace VALDATO
 						{
 							DevicePacket dt;
 							dt = new DevicePacket(bbuf);
-							if(dt != null)
+							if(dt != null && f != null)
 								f(this, dt);
 						}
 					}
 				}
-			}
-			catch 
-			{
+				catch 
+				{
+					// Only Stop, which closes the socket, ends the loop; after a failed receive or
+					// handler the next reply is still taken.
+					if(m_udpcli.Client == null)
+						return;
+				}
 			}
 		}
 	}

@@ -229,7 +229,13 @@ namespace VALDATO
 				lock(syncRoot)
 					bStopBackupWork = true;
 
-				CompleteEndBackupWork.WaitOne(500,false);
+				// Waits until the worker has ended, so that a new worker never runs beside it.
+				// DoEvents lets the worker's Invoke calls run meanwhile.
+				while(tBackupWork.IsAlive)
+				{
+					CompleteEndBackupWork.WaitOne(100,false);
+					Application.DoEvents();
+				}
 				CloseVideo();
 			}
 		}
@@ -241,7 +247,11 @@ namespace VALDATO
 				lock(syncRoot)
 					bJpgStopBackupWork = true;
 
-                CompleteJpgEndBackupWork.WaitOne(500, false);
+				while(tJpgBackupWork.IsAlive)
+				{
+					CompleteJpgEndBackupWork.WaitOne(100, false);
+					Application.DoEvents();
+				}
 			}
 		}
 
@@ -851,8 +861,8 @@ namespace VALDATO
 		{
 			this.Cursor = Cursors.WaitCursor;
 
+			// The JPG work writes no AVI, so a running AVI backup is left open.
 			CompleteJpgEndBackupWork.WaitOne(500, false);
-			CloseVideo();
 
 			MessageBox.Show(strInfoMessage, "Backup Work Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			SetDvrWorkUI();

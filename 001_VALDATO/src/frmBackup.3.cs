@@ -16,14 +16,14 @@ namespace VALDATO
 		/// </summary>
 		private string GetDefaultAviFileName()
 		{
-			// DateTime.Now is read once for each field, so each part comes from its own clock
-			// reading.
-			return DateTime.Now.Year.ToString()+
-				   DateTime.Now.Month.ToString().PadLeft(2,'0')+
-				   DateTime.Now.Day.ToString().PadLeft(2,'0')+"-"+
-				   DateTime.Now.Hour.ToString().PadLeft(2,'0')+"-"+
-				   DateTime.Now.Minute.ToString().PadLeft(2,'0')+"-"+
-				   DateTime.Now.Second.ToString().PadLeft(2,'0')+".avi";
+			// DateTime.Now is read once, so every part comes from the same clock reading.
+			DateTime dtNow = DateTime.Now;
+			return dtNow.Year.ToString()+
+				   dtNow.Month.ToString().PadLeft(2,'0')+
+				   dtNow.Day.ToString().PadLeft(2,'0')+"-"+
+				   dtNow.Hour.ToString().PadLeft(2,'0')+"-"+
+				   dtNow.Minute.ToString().PadLeft(2,'0')+"-"+
+				   dtNow.Second.ToString().PadLeft(2,'0')+".avi";
 		}
 		/// <summary>
 		/// Gives the same timestamp pattern as the AVI name, without an extension, for use as a new
@@ -31,12 +31,13 @@ namespace VALDATO
 		/// </summary>
 		private string GetDefaultJpgFolderName()
 		{
-			return DateTime.Now.Year.ToString()+
-				DateTime.Now.Month.ToString().PadLeft(2,'0')+
-				DateTime.Now.Day.ToString().PadLeft(2,'0')+"-"+
-				DateTime.Now.Hour.ToString().PadLeft(2,'0')+"-"+
-				DateTime.Now.Minute.ToString().PadLeft(2,'0')+"-"+
-				DateTime.Now.Second.ToString().PadLeft(2,'0');
+			DateTime dtNow = DateTime.Now;
+			return dtNow.Year.ToString()+
+				dtNow.Month.ToString().PadLeft(2,'0')+
+				dtNow.Day.ToString().PadLeft(2,'0')+"-"+
+				dtNow.Hour.ToString().PadLeft(2,'0')+"-"+
+				dtNow.Minute.ToString().PadLeft(2,'0')+"-"+
+				dtNow.Second.ToString().PadLeft(2,'0');
 		}
 
 		#region GUI Method Functions
@@ -371,7 +372,7 @@ namespace VALDATO
 					txtJpgPath.Text = strFolderName + @"\" +GetDefaultJpgFolderName();
 					// Free space is measured on the root of the chosen drive.
 					decimal dFreeSize = (decimal)GetDiskSpace(Path.GetPathRoot(strFolderName))/1024/1024;
-					UpdateStateBar(string.Format("{0:N} MB",dFreeSize),null,null);
+					UpdateJpgStateBar(string.Format("{0:N} MB",dFreeSize),null,null);
 					SetMaxSizeControl(dFreeSize);
 					return;
 				}
@@ -569,6 +570,7 @@ namespace VALDATO
 					if (!m_dw.DoPause(false))
 					{
 						MessageBox.Show(MsgbutStartPlay2,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+						this.Cursor = Cursors.Default;
 						return;
 					}
 					dm1.Channels[1].Run();
@@ -643,6 +645,7 @@ namespace VALDATO
 					if (!m_dw.DoPause(false))
 					{
 						MessageBox.Show(MsgbutJpgStartPlay2,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+						this.Cursor = Cursors.Default;
 						return;
 					}
 					dm2.Channels[1].Run();

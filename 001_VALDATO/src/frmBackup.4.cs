@@ -144,10 +144,13 @@ namespace VALDATO
                 mfCloseWaitingBox();
                 this.Cursor = Cursors.Default;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 StopAction();
                 SetDvrWorkUI();
+                mfCloseWaitingBox();
+                this.Cursor = Cursors.Default;
+                MessageBox.Show(ex.Message);
             }
 		}
 
@@ -175,10 +178,13 @@ namespace VALDATO
                 mfCloseWaitingBox();
                 this.Cursor = Cursors.Default;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 StopAction();
                 SetDvrWorkUI();
+                mfCloseWaitingBox();
+                this.Cursor = Cursors.Default;
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -667,21 +673,32 @@ namespace VALDATO
                 FileInfo srcfileInfo = new FileInfo(txtEditAviFile.Text); ;
                 FileInfo desfileInfo = new FileInfo(saveFileDialog1.FileName);
 
-                // Full paths are compared, so a relative or differently written name for the
-                // source file is still refused. Writing over the file being read is never
-                // attempted.
-                if (srcfileInfo.FullName == desfileInfo.FullName)
+                // Full paths are compared without regard to case, so a relative or differently
+                // written name for the source file is still refused. Writing over the file being
+                // read is never attempted.
+                if (String.Compare(srcfileInfo.FullName, desfileInfo.FullName, true) == 0)
                 {
                     MessageBox.Show(this, "Please give a new file name.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 mfShowWaitingBox();
-                // Any existing destination file is removed before the new file is written.
-                if (desfileInfo.Exists == true)
-                    desfileInfo.Delete();
-
                 this.Cursor = Cursors.WaitCursor;
-                AviManager.MakeFileFromStream(saveFileDialog1.FileName, editableStream);
+                try
+                {
+                    // Any existing destination file is removed before the new file is written.
+                    if (desfileInfo.Exists == true)
+                        desfileInfo.Delete();
+
+                    AviManager.MakeFileFromStream(saveFileDialog1.FileName, editableStream);
+                }
+                catch (Exception ex)
+                {
+                    // The edit stays open, so another name can be given.
+                    mfCloseWaitingBox();
+                    this.Cursor = Cursors.Default;
+                    MessageBox.Show(this, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
                 CloseEdit();
                 mfCloseWaitingBox();
@@ -761,6 +778,7 @@ namespace VALDATO
                 if (picWaiting != null)
                 {
                     this.Controls.Remove(picWaiting);
+                    picWaiting.Image.Dispose();
                     picWaiting.Dispose();
                     picWaiting = null;
                 }

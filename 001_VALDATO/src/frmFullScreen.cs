@@ -273,6 +273,7 @@ namespace VALDATO
                 dm2.Channels[1].Uri = uUri;
                 dm2.Channels[1].RealChannelID = intRealChannelID;
                 dm2.Channels[1].ChannelTitle = maAllChannelsTitle[dm2.Channels[1].RealChannelID - 1];
+                dm2.Channels[1].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                 dm2.Channels[1].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                 dm2.Channels[1].Run();
             }
@@ -305,6 +306,7 @@ namespace VALDATO
                     dm2.Channels[intI].Uri = uaUri[intI - 1];
                     dm2.Channels[intI].RealChannelID = aRealChannelID[intI - 1];
                     dm2.Channels[intI].ChannelTitle = maAllChannelsTitle[dm2.Channels[intI].RealChannelID - 1];
+                    dm2.Channels[intI].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                 }
                 dm2.Channels[intI].Run();
@@ -504,6 +506,7 @@ namespace VALDATO
                 dm2.Channels[1].Uri = muCurUri;
                 dm2.Channels[1].RealChannelID = miRealChannelID;
                 dm2.Channels[1].ChannelTitle = maAllChannelsTitle[dm2.Channels[1].RealChannelID - 1];
+                dm2.Channels[1].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                 dm2.Channels[1].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                 dm2.Channels[1].Run();
             }
@@ -520,6 +523,7 @@ namespace VALDATO
                     dm2.Channels[intI].Uri = maCurUris[intI - 1];
                     dm2.Channels[intI].RealChannelID = intTempID;
                     dm2.Channels[intI].ChannelTitle = maAllChannelsTitle[dm2.Channels[intI].RealChannelID - 1];
+                    dm2.Channels[intI].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].Run();
                 }
@@ -548,6 +552,7 @@ namespace VALDATO
                     if (intSel == 0) continue;
                     if (maDefaultUris[intSel - 1] == null) continue;
 
+                    dm2.Channels[intI].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].Uri = maDefaultUris[intSel - 1];
                     dm2.Channels[intI].RealChannelID = intSel;
@@ -563,6 +568,7 @@ namespace VALDATO
                 {
                     if (maDefaultUris[intI - 1] == null) continue;
 
+                    dm2.Channels[intI].ScreenControl.DoubleClick -= new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].ScreenControl.DoubleClick += new EventHandler(this.ScreenControl_DoubleClick);
                     dm2.Channels[intI].Uri = maDefaultUris[intI - 1];
                     dm2.Channels[intI].RealChannelID = intI;

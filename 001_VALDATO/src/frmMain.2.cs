@@ -144,7 +144,8 @@ namespace VALDATO
                     notifyIcon1.Visible=false;
                 }
                 timerUDPScan.Enabled=false;
-                scaner.Stop();
+                if(scaner!=null)
+                    scaner.Stop();
                 if(MyNormalCursor!=null)
                     MyNormalCursor.Dispose();
                 if(MyNoDropCursor!=null)
@@ -440,6 +441,7 @@ namespace VALDATO
 
 			// Blocks until the full screen form closes; the code after it resumes the main view.
 			formFull.ShowDialog(this);
+			formFull.Dispose();
 			
 			dm1.AllRun();
 			if(scaner!=null)
@@ -476,6 +478,7 @@ namespace VALDATO
                         bufHeader, (short)this.cboDisplayMode3.SelectedIndex,
                         this.m_dw.NPterm);
 			        fCViewer.ShowDialog(this);
+			        fCViewer.Dispose();
                 }
                 fCViewer=null;
 			}
@@ -607,12 +610,12 @@ namespace VALDATO
 			Panel pnl=(Panel) sender;
 			if(pnl.Width!=0)
 			{
-				// X is used for both coordinates; the gradient only spans the panel width
-				// horizontally.
-				Rectangle r=new Rectangle(pnl.Location.X,pnl.Location.X,pnl.Width,pnl.Height);
+				// The gradient fills the panel in its own coordinates.
+				Rectangle r=new Rectangle(0,0,pnl.Width,pnl.Height);
 				System.Drawing.Drawing2D.LinearGradientBrush brush=new System.Drawing.Drawing2D.LinearGradientBrush(r,Color.SteelBlue,Color.LightSteelBlue,System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 				
 				e.Graphics.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 		}
 		private void pnlDevice2_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -622,10 +625,11 @@ namespace VALDATO
 			Panel pnl=(Panel) sender;
 			if(pnl.Width!=0)
 			{
-				Rectangle r=new Rectangle(pnl.Location.X,pnl.Location.X,pnl.Width,pnl.Height);
+				Rectangle r=new Rectangle(0,0,pnl.Width,pnl.Height);
 				System.Drawing.Drawing2D.LinearGradientBrush brush=new System.Drawing.Drawing2D.LinearGradientBrush(r,Color.SteelBlue,Color.LightSteelBlue,System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 				
 				e.Graphics.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 		}
 		private void pnlInfo_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -635,9 +639,10 @@ namespace VALDATO
 			Panel pnl=(Panel) sender;
 			if(pnl.Width!=0)
 			{
-				Rectangle r=new Rectangle(pnl.Location.X,pnl.Location.X,pnl.Width,pnl.Height);
+				Rectangle r=new Rectangle(0,0,pnl.Width,pnl.Height);
 				System.Drawing.Drawing2D.LinearGradientBrush brush=new System.Drawing.Drawing2D.LinearGradientBrush(r,Color.LightSteelBlue,Color.SteelBlue,System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 				e.Graphics.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 		}
 		private void pnlInfo2_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -647,9 +652,10 @@ namespace VALDATO
 			Panel pnl=(Panel) sender;
 			if(pnl.Width!=0)
 			{
-				Rectangle r=new Rectangle(pnl.Location.X,pnl.Location.X,pnl.Width,pnl.Height);
+				Rectangle r=new Rectangle(0,0,pnl.Width,pnl.Height);
 				System.Drawing.Drawing2D.LinearGradientBrush brush=new System.Drawing.Drawing2D.LinearGradientBrush(r,Color.SteelBlue,Color.LightSteelBlue,System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 				e.Graphics.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 		}
 		private void pnlInfo3_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -659,10 +665,11 @@ namespace VALDATO
 			Panel pnl=(Panel) sender;
 			if(pnl.Width!=0)
 			{
-				Rectangle r=new Rectangle(pnl.Location.X,pnl.Location.X,pnl.Width,pnl.Height);
+				Rectangle r=new Rectangle(0,0,pnl.Width,pnl.Height);
 				System.Drawing.Drawing2D.LinearGradientBrush brush=new System.Drawing.Drawing2D.LinearGradientBrush(r,Color.SteelBlue,Color.LightSteelBlue,System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 				
 				e.Graphics.FillRectangle(brush,r);
+				brush.Dispose();
 			}
 		}
 		#endregion	

@@ -266,9 +266,8 @@ namespace VALDATO
                     case "Play":
                         if (m_dw == null)
                         {
-                            // This returns rather than breaks, so the cursor stays as the wait
-                            // cursor and the button stays disabled.
-                            return;
+                            // With no device the button stays disabled.
+                            break;
                         }
                         // The Play button's image index holds its state: 0 starts a new playback
                         // through the selection dialog, 1 resumes a paused playback.
@@ -333,24 +332,24 @@ namespace VALDATO
                         }
                         else if (e.Button.ImageIndex == 1)
                         {
-                             // DoPause(false) resumes a paused playback; on failure the method
-                             // returns, leaving the wait cursor and the disabled button in place.
+                             // DoPause(false) resumes a paused playback; on failure the button is
+                             // enabled again for another try.
                              if (!m_dw.DoPause(false))
                             {
                                 System.Windows.Forms.MessageBox.Show(MsgtbmainResumePlay, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                return;
+                                e.Button.Enabled = true;
+                                break;
                             }
                             QueryPlay();
                             statusBar1.Panels[0].Text = "Playing...";
                         }
                         break;
                     case "Pause":
-                        // With no device node or no channel nodes there is nothing to pause; the
-                        // return also leaves the wait cursor in place.
+                        // With no device node or no channel nodes there is nothing to pause.
                         if (tvStorage.Nodes.Count == 0
                             || tvStorage.Nodes[0].Nodes.Count == 0)
                         {
-                            return;
+                            break;
                         }
                         if (m_dw == null)
                             break;
@@ -371,7 +370,8 @@ namespace VALDATO
                         if (!m_dw.DoPause(true))
                         {
                             System.Windows.Forms.MessageBox.Show(MsgtbmainPause, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                            return;
+                            e.Button.Enabled = true;
+                            break;
                         }
                         // QueryPause and SetDvrWorkUI bring the toolbar in line with the paused
                         // state.
@@ -625,9 +625,9 @@ namespace VALDATO
                         SetDvrWorkUI();
                         break;
 #endregion                    
-                    // This branch does not check m_dw for null; a null device throws when the
-                    // titles are copied, and the outer catch swallows it.
                     case "Backup":
+                        if (m_dw == null)
+                            break;
                         EndAutoScanChannels();
                         if (dm1.Visible)
                         {
@@ -667,12 +667,13 @@ namespace VALDATO
                         e.Button.Enabled = true;
                         break;
                 }
-                // The cursor is reset only on the normal path; early returns and caught exceptions
-                // leave the wait cursor showing.
                 this.Cursor = Cursors.Default;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                this.Cursor = Cursors.Default;
+                e.Button.Enabled = true;
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
 

@@ -162,6 +162,7 @@ namespace VALDATO
 					if(this.m_dw.PlayRate == 1 || this.m_dw.PlayRate == 0)
 					{
 						this.lblPlayRate.Text = "[Rate: " + "1X]" ;
+						this.statusBar1.Panels[3].Text = "1X";
 					}
 					else
 					{
@@ -238,7 +239,8 @@ namespace VALDATO
 					}
 					else if(this.m_dw.PlayRate > 1)
 					{
-						this.FindToolBarButton(this.tbMain,"Play").Enabled = true;
+						// Play goes back to 1X, which only a user with control rights may do.
+						this.FindToolBarButton(this.tbMain,"Play").Enabled = this.m_dw.DvrRight == "0";
 						this.FindToolBarButton(this.tbMain,"Play").ImageIndex = 1;
 						this.FindToolBarButton(this.tbMain,"Play").ToolTipText = this.Tip22;
 						// On "1340" and "1240" only rates 2 and 4 have labels, as Forward 1 and
@@ -269,7 +271,8 @@ namespace VALDATO
 					}
 					else
 					{
-						this.FindToolBarButton(this.tbMain,"Play").Enabled = true;
+						// Play goes back to 1X, which only a user with control rights may do.
+						this.FindToolBarButton(this.tbMain,"Play").Enabled = this.m_dw.DvrRight == "0";
 						this.FindToolBarButton(this.tbMain,"Play").ImageIndex = 1;
 						this.FindToolBarButton(this.tbMain,"Play").ToolTipText = this.Tip22;
 						if ((this.m_dw.MachineCode == "1340") || (this.m_dw.MachineCode == "1240"))
@@ -516,8 +519,10 @@ namespace VALDATO
 					if(this.m_dw.WorkState == DvrWorkStatus.Pause)
 						this.dm2.Channels[1].Pause();
 					// Copies the last frame from the small screen, so the enlarged view shows a
-					// picture before its own stream delivers one.
-					this.dm2.Channels[1].ScreenControl.Image = this.dm1.Channels[idx].ScreenControl.Image;
+					// picture before its own stream delivers one. Each screen releases the frame
+					// it replaces, so the enlarged view gets its own copy.
+					if(this.dm1.Channels[idx].ScreenControl.Image != null)
+						this.dm2.Channels[1].ScreenControl.Image = (Image)this.dm1.Channels[idx].ScreenControl.Image.Clone();
 					dm2.StartDetectAlarm();
 
 					this.statusBar1.Panels[0].Text = "Display mode : Enlarged.";
@@ -583,6 +588,7 @@ namespace VALDATO
                     {
                         fCViewer = new frmCaptureViewer(img, imgTime, channelname, header, (short)this.cboDisplayMode3.SelectedIndex, this.m_dw.NPterm);
                         fCViewer.ShowDialog(this);
+                        fCViewer.Dispose();
                     }
                     fCViewer = null;
             }

@@ -211,7 +211,7 @@ namespace VALDATO
                 if (m_dw != null)
                 {
                     dm1.AllClose();
-                    dm2.AllPause();
+                    dm2.AllClose();
                     
                     m_dw.DoLogout();
                    
@@ -657,8 +657,9 @@ namespace VALDATO
             }
 
             m_dw = VALDATO.Class.DeviceFactory.CreateDevice(pkt.MachineCode);
-            // This runs before the null check below, so CreateDevice must return a device here.
-            m_dw.WorkState = (VALDATO.Class.DvrWorkStatus.None);
+            // A code with no device class leaves m_dw null; the check below reports it.
+            if (m_dw != null)
+                m_dw.WorkState = (VALDATO.Class.DvrWorkStatus.None);
             SetDvrWorkUI();
 
             tbtmRecord.Enabled = false;
@@ -889,8 +890,9 @@ namespace VALDATO
 
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -243,6 +243,13 @@ namespace VALDATO
             // proxy.
             if (strReturnValue == "PA")
             {
+                // The reply comes on a worker thread; the dialog and the controls below belong to
+                // the UI thread, so the reply is handled again there.
+                if (this.InvokeRequired)
+                {
+                    BeginInvoke(new DVRWorkCallBack(onGetInfo), new object[] { obj });
+                    return;
+                }
                 frmProxyAuthentication frmProxy = new frmProxyAuthentication();
                 DialogResult drRetValue = frmProxy.ShowDialog(this);
                 if (drRetValue == DialogResult.OK)
@@ -1227,7 +1234,7 @@ namespace VALDATO
 
             #region Exec
 
-            if (m_dw.WorkState != DvrWorkStatus.Live || m_dw.WorkState != DvrWorkStatus.None)
+            if (m_dw.WorkState != DvrWorkStatus.Live && m_dw.WorkState != DvrWorkStatus.None)
             {
                 AskStopWork();
             }

@@ -158,6 +158,11 @@ namespace VALDATO
 			if(m_dw.MachineCode=="1340" || m_dw.MachineCode=="1240")
 			{
 				m_dw.SetChannelsState(e.NewVlossWorkState);			
+				object[] paras = new object[1];
+				paras[0] = "OK";
+				UpdateUIInvoker updateUI = null;					
+				updateUI = new UpdateUIInvoker(this.UpdateVlossUI); 
+				this.BeginInvoke(updateUI, paras);
 			}
 		}
 
@@ -455,6 +460,11 @@ namespace VALDATO
 				catch( Exception ex )
 				{
 					MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
+				finally
+				{
+					// A failed insert leaves the connection open; later Opens need it closed.
+					conn.Close( );
 				}
 				dv.AllowNew = false;		// 關閉編輯權限
 			}

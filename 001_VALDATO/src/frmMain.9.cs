@@ -335,6 +335,12 @@ namespace VALDATO
 		  
 			System.Drawing.Pen borderPen =new Pen( clrBorder );
 			myGraphics.DrawPath(borderPen , gp);
+
+			borderPen.Dispose();
+			gp.Dispose();
+			blueBrush.Dispose();
+			consolas.Dispose();
+			sf.Dispose();
 		}
 
 		private void cboDisplayMode2_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -469,6 +469,7 @@ namespace VALDATO
                         }
                     }
                 }
+                sr.Close();
             }
             
 			// Runs after the settings file has been applied.

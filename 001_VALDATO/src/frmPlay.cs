@@ -674,8 +674,10 @@ namespace VALDATO
 							break;
 						}
 
+						// With no disk present the list is left empty; UpdatePlayList and the next
+						// load both read dsPlayList1.
 						if ( m_dw.HDDsState[0] == false && m_dw.HDDsState[1] == false  && m_dw.HDDsState[2] == false )
-							dsPlayList1 = null;
+							dsPlayList1.Tables[0].Rows.Clear();
 						else
 							dsPlayList1 = m_dw.PlayList;
 					}

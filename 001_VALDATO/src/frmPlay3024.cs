@@ -580,7 +580,8 @@ namespace VALDATO
 			// buttons disabled afterwards.
 			if (m_dw.HardNumber == "01" || m_dw.HardNumber == "02")
 			{
-				lblHddNum.Text = Ui21 + m_dw.HardNumber.Substring(1,1);
+				MethodInvoker updateHddNum = new MethodInvoker(UpdateHddNum);
+				this.BeginInvoke(updateHddNum);
 			}
 			else
 			{
@@ -591,6 +592,11 @@ namespace VALDATO
 			// queued there rather than called directly.
 			MethodInvoker updateUI = new MethodInvoker(UpdatePlayList);
 			this.BeginInvoke(updateUI);
+		}
+
+		private void UpdateHddNum()
+		{
+			lblHddNum.Text = Ui21 + m_dw.HardNumber.Substring(1,1);
 		}
 
 		private void mfBeginDownloadUI()
@@ -693,9 +699,10 @@ namespace VALDATO
 			this.Cursor = Cursors.WaitCursor;
 			DataView dv = (DataView)dataGrid1.DataSource;
 			// Column 3 is a fourth table column that the three grid column styles don't display.
-			string soNum = dv[dataGrid1.CurrentRowIndex][3].ToString().Trim();
+			// An empty list has no current row, and fails like a refused play.
+			string soNum = (dataGrid1.CurrentRowIndex < 0) ? "" : dv[dataGrid1.CurrentRowIndex][3].ToString().Trim();
 			
-			if (!m_dw.DoPlay("0",soNum))
+			if (soNum == "" || !m_dw.DoPlay("0",soNum))
 			{
 				MessageBox.Show(MsgbutConfirm,
 					"Play Error",

@@ -208,6 +208,8 @@ namespace lordaTor
 				m_AbsolutePath = strAbsolutePath;
 				RState = new RequestState(m_hostname, m_port, m_AbsolutePath, strRequest, m_timeout, m_WebProxy);
 				RState.SpecifiedRespType = this.SpecifiedRespType;
+				// A signal left by an earlier DoRequest on this object must not end this wait.
+				CompleteSignal.Reset();
 				RState.BeginGetResponse(new AsyncCallback(respCallback), new WaitOrTimerCallback(TimeoutCallback));
 				
 				// No timeout here; a wait ends only once OnComplete runs, and the timer callback
@@ -250,6 +252,7 @@ namespace lordaTor
 				m_AbsolutePath = strAbsolutePath;
 				RState = new RequestState(m_hostname, m_port, m_AbsolutePath, strRequest, m_timeout, m_WebProxy);
 				RState.SpecifiedRespType = this.SpecifiedRespType;
+				CompleteSignal.Reset();
 				RState.BeginGetResponse(new AsyncCallback(respCallback), new WaitOrTimerCallback(TimeoutCallback));
 				
 
@@ -288,6 +291,7 @@ namespace lordaTor
 				m_AbsolutePath = strAbsolutePath;
 				RState = new RequestState(m_hostname, m_port, m_AbsolutePath, strRequest, m_timeout, m_WebProxy);
 				RState.SpecifiedRespType = this.SpecifiedRespType;
+				CompleteSignal.Reset();
 				RState.BeginGetResponse(new AsyncCallback(respCallback), new WaitOrTimerCallback(TimeoutCallback));
 				
 
@@ -522,6 +526,8 @@ namespace lordaTor
 						{
 							bProxyAuthenticationRequired = true;
 						}
+						// The error reply is released, so its connection goes back to the pool.
+						hwr.Close();
 					}
 					// Rethrown after recording the flag so that respCallback reports the failure.
 					throw e;
@@ -594,6 +600,11 @@ namespace lordaTor
 				}
 				catch(Exception e)
 				{					
+					// A failed read releases the stream and response, so the connection is not held.
+					if(m_streamResponse != null)
+						m_streamResponse.Close();
+					if(m_response != null)
+						m_response.Close();
 					throw e;
 				}
 				return 0;

@@ -1869,8 +1869,13 @@ namespace lordaTor
                             if (ijh == null)
                                 continue;
 
+                            // A refused frame moves on to the next channel like a shown one, so
+                            // one channel sending bad frames does not hold the others.
                             if (!ijh.SetData(memStream))
+                            {
+                                getChannel = (getChannel == this.Channels.Count) ? 1 : getChannel + 1;
                                 continue;
+                            }
 
                             // Frames flagged GifIsPic skip all state decoding and overlay updates,
                             // and are only drawn as a bitmap.
@@ -2041,7 +2046,10 @@ namespace lordaTor
                                 //process read image status
                                 if (ijh.Status == ImageStatus.None || ijh.Status == ImageStatus.Bad
                                     || ijh.Length != memStream.Length)
+                                {
+                                    getChannel = (getChannel == this.Channels.Count) ? 1 : getChannel + 1;
                                     continue;
+                                }
 
                                 // The play rate is compared with the monitor-wide last rate.
                                 // OnPlayRateChanged stores the new value only when a handler is
@@ -2087,7 +2095,8 @@ namespace lordaTor
                             }
 
                             // The bitmap is built from the whole stream for every frame that
-                            // reaches here, including GifIsPic frames.
+                            // reaches here, including GifIsPic frames. The stream stays open,
+                            // because GDI+ reads it for as long as the bitmap is drawn.
                             bmp = new System.Drawing.Bitmap(memStream);
 
                             //update image onto monitor's screen
@@ -2140,19 +2149,6 @@ namespace lordaTor
                     {
                         System.Diagnostics.Debug.Assert(false, ex.Message);
                         continue;
-                    }
-                    finally
-                    {
-                        //close memory stream
-                        try
-                        {
-                            // The stream from the last request is closed on every path, including
-                            // continue. The bitmap made from it is still assigned to the
-                            // PictureBox at that point.
-                            if (memStream != null)
-                                memStream.Close();
-                        }
-                        catch { }
                     }
                 }
             }
@@ -2777,11 +2773,10 @@ namespace lordaTor
                 {
                     //設定讀取Channel數量
                     i = 0;
-                    // The loop bound is LinkCount, the number of channels with a Uri, while the
-                    // index is a grid position. With gaps in the grid, trailing positions are not
-                    // checked. The flag arrays hold 16 entries, so a grid of more than 16 cells
-                    // would index past them.
-                    for (; i < this.Channels.LinkCount; i++)
+                    // The index is a grid position, so every cell of the grid is checked, also
+                    // behind empty ones. The flag arrays hold 16 entries, one for each cell of the
+                    // largest grid.
+                    for (; i < this.Channels.Count; i++)
                     {
                         if (this.Channels[i + 1].ChannelState != ChannelStatus.Run)
                         {
@@ -2791,7 +2786,7 @@ namespace lordaTor
                     }
 
                     i = 0;
-                    for (; i < this.Channels.LinkCount; i++)
+                    for (; i < this.Channels.Count; i++)
                     {
                         if (mImgChannelsSensorAlarmState[i] == true || mImgChannelsMotionAlarmState[i] == true)
                         {
@@ -3673,6 +3668,9 @@ namespace lordaTor
                 lock (this)
                 {
                     bool bQueued = this.mPendingFrame != null;
+                    // A frame replaced before it was shown is released.
+                    if (bQueued)
+                        this.mPendingFrame.Dispose();
                     this.mPendingFrame = img;
                     if (bQueued)
                         return;
@@ -3701,7 +3699,11 @@ namespace lordaTor
                 }
                 if (this.chState == ChannelStatus.Run || this.chState == ChannelStatus.Pause)
                 {
+                    // The frame shown before is released; the brand image is shared and stays.
+                    Image imgShown = this.picScreen.Image;
                     this.picScreen.Image = img;
+                    if (imgShown != null && imgShown != this.mBrandImage)
+                        imgShown.Dispose();
                 }
             }
 
@@ -4170,10 +4172,9 @@ namespace lordaTor
                             ijh.Length == mStream.Length)
                         {
                             RecordTime = ijh.DateAndTime;
-                            // The bitmap is built before the stream is closed. GDI+ reads lazily
-                            // from its source stream, so closing first would break the copy.
+                            // The stream stays open: GDI+ reads lazily from the source stream
+                            // of the bitmap for as long as it lives.
                             CopyImage = new Bitmap(mStream);
-                            mStream.Close();
                             bSucc = true;
                         }
                     }
@@ -4390,6 +4391,8 @@ namespace lordaTor
                         this.JPEGHeader = ijh.JPEGHeader;
                     }
 
+                    // The stream stays open, because GDI+ reads it for as long as the bitmap is
+                    // drawn.
                     System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(memStream);
 
 
@@ -4412,16 +4415,6 @@ namespace lordaTor
                 catch (Exception ex)
                 {
                     System.Diagnostics.Debug.Assert(false, ex.Message);
-                }
-                finally
-                {
-                    //close memory stream
-                    try
-                    {
-                        if (memStream != null)
-                            memStream.Close();
-                    }
-                    catch { }
                 }
             }
 
@@ -4484,7 +4477,12 @@ namespace lordaTor
                                 fontChNo.Size, pf, stringFormat);
 
                             graphics.FillPath(sbChFill, sPathText);
-                            graphics.DrawPath(new Pen(GetParent().DisplayCHBorderColor), sPathText);//API
+                            Pen penChBorder = new Pen(GetParent().DisplayCHBorderColor);
+                            graphics.DrawPath(penChBorder, sPathText);//API
+                            penChBorder.Dispose();
+                            sPathText.Dispose();
+                            sbChFill.Dispose();
+                            fontChNo.Dispose();
                         }
                     }
 
@@ -4504,7 +4502,12 @@ namespace lordaTor
                             fontRTime.Size, pf, stringFormat);
 
                         graphics.FillPath(sbRTFill, sPathText);
-                        graphics.DrawPath(new Pen(GetParent().DisplayRTBorderColor), sPathText);//API
+                        Pen penRTBorder = new Pen(GetParent().DisplayRTBorderColor);
+                        graphics.DrawPath(penRTBorder, sPathText);//API
+                        penRTBorder.Dispose();
+                        sPathText.Dispose();
+                        sbRTFill.Dispose();
+                        fontRTime.Dispose();
                     }
 
 
@@ -4520,6 +4523,7 @@ namespace lordaTor
                             // through the outer catch.
                             Image imageTemp = Image.FromFile(asppath + "AlarmOnPic.gif");
                             graphics.DrawImage(imageTemp, new PointF(iXLocation, 2));
+                            imageTemp.Dispose();
                             iXLocation -= 30;
                         }
 
@@ -4528,8 +4532,10 @@ namespace lordaTor
                             string asppath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
                             Image imageTemp = Image.FromFile(asppath + "MotionOnPic.gif");
                             graphics.DrawImage(imageTemp, new PointF(iXLocation, 2));
+                            imageTemp.Dispose();
                         }
                     }
+                    stringFormat.Dispose();
                 }
                 catch (System.Exception ex) 
                 {

@@ -52,7 +52,9 @@ namespace lordaTor
 
 		protected override void checkVideoLossAlarm(byte[] buffer)
 		{
-			m_bVideolossAlarm = (buffer[35] & 0x10)>0;
+			// Byte 40 is the video-present mask, as in the sequence reply; only a zero byte
+			// raises video loss.
+			m_bVideolossAlarm = buffer[40] == 0;
 		}
 
 		protected override void getImageStatus(byte[] buffer)

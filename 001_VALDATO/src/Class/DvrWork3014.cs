@@ -106,8 +106,8 @@ namespace VALDATO.Class
 			m_memStream = memStream;
 			byte[] setting = m_memStream.ToArray();
 
-            // The block is rejected only when both the CRC check fails and the length is not 861.
-            if (Check_crc(setting) == false && m_memStream.Length != DataLength)
+            // The block is refused when its length is not 861 or its CRC check fails.
+            if (m_memStream.Length != DataLength || Check_crc(setting) == false)
 			{
 				return false;
 			}

@@ -53,9 +53,8 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					// Substring(0,2) throws if the reply is shorter than two characters. The
-					// callback then gets only the two-letter status.
-					callBack(strResp.Substring(0,2),(DVRWorkCallBack)e.Context);
+					// The callback gets only the two-letter status, or "NE" for a shorter reply.
+					callBack(strResp.Length >= 2 ? strResp.Substring(0,2) : "NE",(DVRWorkCallBack)e.Context);
 				}
 			}
 			else
@@ -82,7 +81,7 @@ namespace VALDATO.Class
 
 					string strResp = rd.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
@@ -147,13 +146,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						string[] strArr = strResp.Split('=', '\0', '\n');
 						if(strArr.Length >= 2)
@@ -201,13 +200,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						string[] strArr = strResp.Split('=', '\0', '\n');
 						if(strArr.Length >= 2)
@@ -251,13 +250,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						string[] strArr = strResp.Split('=', '\0', '\n');
 						if(strArr.Length >= 2)
@@ -304,7 +303,7 @@ namespace VALDATO.Class
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
 					string strResp = e.Data.ReceviceString ;
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						if(strResp.Length >= 14)
 						{
@@ -321,7 +320,7 @@ namespace VALDATO.Class
 					if(m_DvrRight != "0" && m_DvrRight != "2")
 						m_DvrRight = "2" ;	// 根據"Image_Server_Communication_Protocol_Native_C1.0.pdf"之" 2.3.2.1 帳號登入(account login)"， e.Data.ReceviceString.Chars(14) 返回 0( 標準帳號)或 1( Guest 帳號)，但機器似乎有回 DVR...
 
-					callBack(strResp.Substring(0,2),(DVRWorkCallBack)e.Context);
+					callBack(strResp.Length >= 2 ? strResp.Substring(0,2) : "NE",(DVRWorkCallBack)e.Context);
 				}
 			}
 			else
@@ -930,13 +929,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						fillChannelsState(strResp);
 					}
@@ -978,13 +977,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						fillPTZChannelsState(strResp);
 					}
@@ -1025,13 +1024,13 @@ namespace VALDATO.Class
 				{
 					string strResp = e.Data.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
 					}
 
-					if(strResp.Substring(0,2) == "OK")
+					if(strResp.StartsWith("OK"))
 					{
 						string[] strArr = strResp.Split('=', '\0', '\n');
 						if(strArr.Length >= 2)
@@ -1087,7 +1086,7 @@ namespace VALDATO.Class
 
 					string strResp = rd.ReceviceString ;
 
-					if(strResp.Substring(0,2).ToUpper() == "UA")
+					if(strResp.ToUpper().StartsWith("UA"))
 					{
 						callBack("UA",(DVRWorkCallBack)e.Context);
 						return ;
@@ -1109,7 +1108,7 @@ namespace VALDATO.Class
 
 					// The callback receives the first two characters of the title reply, whatever
 					// they are, not a fixed "OK".
-					callBack(strResp.Substring(0,2),(DVRWorkCallBack)e.Context);
+					callBack(strResp.Length >= 2 ? strResp.Substring(0,2) : "NE",(DVRWorkCallBack)e.Context);
 				}
 			}
 			else

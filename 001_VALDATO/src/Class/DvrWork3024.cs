@@ -927,9 +927,7 @@ namespace VALDATO.Class
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
-					// Unlike onGetInfo1 and onGetInfo2, there is no length check here, so a reply
-					// shorter than two characters makes Substring throw.
-					if(strReturnValue.Substring(0 , 2).ToUpper() == "UA")
+					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
 						return;
@@ -1129,7 +1127,7 @@ namespace VALDATO.Class
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
-					if(strReturnValue.Substring(0 , 2).ToUpper() == "UA")
+					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
 						return;
@@ -1215,11 +1213,10 @@ namespace VALDATO.Class
 						{
 							this.callBack("NE" , (DVRWorkCallBack)e.Context);
 						}
+						return;
 					}
 				}
 			}
-			// This is reached both on failure and after the short-reply branch above. In that
-			// branch the form therefore receives a second callback, "NE", after "PA" or "NE".
 			this.callBack("NE" , (DVRWorkCallBack)e.Context);
 		}
 
@@ -1231,16 +1228,16 @@ namespace VALDATO.Class
 				{
 					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
 					string strReturnValue = data.ReceviceString;
-					if(strReturnValue.Substring(0 , 2).ToUpper() == "UA")
+					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
 						return;
 					}
 					// Any non-"OK" status is passed through unchanged. Only an "OK" keepalive goes
 					// on to fetch the binary system data.
-					if(strReturnValue.Substring(0 , 2).ToUpper() != "OK")
+					if(!strReturnValue.ToUpper().StartsWith("OK"))
 					{
-						this.callBack(strReturnValue.Substring(0,2) , (DVRWorkCallBack)e.Context);
+						this.callBack(strReturnValue.Length >= 2 ? strReturnValue.Substring(0,2) : "NE" , (DVRWorkCallBack)e.Context);
 						return;
 					}
 				}
@@ -1279,10 +1276,8 @@ namespace VALDATO.Class
 					}
 					else
 					{
-						// After "NG" there is no return, so execution falls through and the form
-						// can also get "PA", "TE" or "NE".
 						this.callBack("NG" , (DVRWorkCallBack)e.Context);
-	
+						return;
 					}
 				}
 			}

@@ -63,7 +63,8 @@ namespace VALDATO.Class
 		{
 			try
 			{
-                req.AbortRequest();
+                if(req != null)
+                    req.AbortRequest();
 				m_tScan.Join();
 			}
 			catch(Exception)

@@ -69,6 +69,7 @@ namespace lordaTor.AudioPlayer
             // A single Read may return fewer bytes than requested; the return value is not
             // checked, so the buffer tail could stay zero.
             RscStream.Read(buffer, 0, (int)RscStream.Length);
+            RscStream.Close();
             return buffer;
         }
     }
