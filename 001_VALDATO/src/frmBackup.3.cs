@@ -16,14 +16,7 @@ namespace VALDATO
 		/// </summary>
 		private string GetDefaultAviFileName()
 		{
-			// DateTime.Now is read once, so every part comes from the same clock reading.
-			DateTime dtNow = DateTime.Now;
-			return dtNow.Year.ToString()+
-				   dtNow.Month.ToString().PadLeft(2,'0')+
-				   dtNow.Day.ToString().PadLeft(2,'0')+"-"+
-				   dtNow.Hour.ToString().PadLeft(2,'0')+"-"+
-				   dtNow.Minute.ToString().PadLeft(2,'0')+"-"+
-				   dtNow.Second.ToString().PadLeft(2,'0')+".avi";
+			return GetDefaultJpgFolderName()+".avi";
 		}
 		/// <summary>
 		/// Gives the same timestamp pattern as the AVI name, without an extension, for use as a new
@@ -31,6 +24,7 @@ namespace VALDATO
 		/// </summary>
 		private string GetDefaultJpgFolderName()
 		{
+			// DateTime.Now is read once, so every part comes from the same clock reading.
 			DateTime dtNow = DateTime.Now;
 			return dtNow.Year.ToString()+
 				dtNow.Month.ToString().PadLeft(2,'0')+
