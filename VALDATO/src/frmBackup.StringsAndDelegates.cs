@@ -94,7 +94,7 @@ namespace VALDATO
 		#region Delegates
 
 		// Signatures of the calls that the worker threads and the preview player marshal to the UI
-		// thread with Invoke or BeginInvoke (targets in frmBackup.2.cs and frmBackup.4.cs).
+		// thread with Invoke or BeginInvoke (targets in frmBackup.BackupWorkers.cs and frmBackup.EventsAndAviEdit.cs).
 		private delegate void OpenVideoInvoker(Bitmap bmpFirst);
 		private delegate bool AddVideoInvoker(Bitmap newBitmap);
 		private delegate void UpdateStateBarInvoker(string strFreeDiskSpace, string strAviFileSize, string strBackupTotalFrames);
