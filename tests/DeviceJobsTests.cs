@@ -146,7 +146,7 @@ namespace SYBEVEL.Tests
 						seen.Add(f.dm2.DivisionMode + " " + f.dm2.Channels[16].ChannelTitle);
 						Ui.Click(f, "menuItemDiv4_Click", Ui.Get(f, "menuItemDiv4"));
 						seen.Add(f.dm2.DivisionMode + " " + f.dm2.Channels[4].ChannelTitle);
-						Ui.Click(f, "menuCurrectItem_Click", Ui.Get(f, "menuCurrectItem"));
+						Ui.Click(f, "menuCurrentItem_Click", Ui.Get(f, "menuCurrentItem"));
 						seen.Add(f.dm2.DivisionMode.ToString());
 						Ui.Click(f, "menuClose_Click", null);
 					});

@@ -102,7 +102,7 @@ namespace SYBEVEL.Tests
 					string expected = "127.0.0.1:" + dvr.HttpPort + " (DVR-2234)";
 					Assert.True(Ui.Pump(() => lv.Items.Count == 1 && lv.Items[0].Text == expected, 10000));
 
-					Ui.Click(main, "btnReseach_Click", null);
+					Ui.Click(main, "btnResearch_Click", null);
 					Assert.True(Ui.Pump(() => lv.Items.Count == 1 && lv.Items[0].Text == expected, 10000));
 					main.Close();
 				}

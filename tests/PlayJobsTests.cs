@@ -247,7 +247,7 @@ namespace SYBEVEL.Tests
 					{
 						Assert.True(Ui.Pump(() => Ui.Get<Button>(f, "butSearch").Enabled, 20000));
 						SetTime(f, "dateTimePicker1", "dateTimePicker2", dtSearch);
-						Ui.Click(f, "ButSearch_Click", null);
+						Ui.Click(f, "butSearch_Click", null);
 					});
 					Toolbar(main, "tbtmPlay");
 					WaitFor(main, DvrWorkStatus.Play);

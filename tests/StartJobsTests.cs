@@ -372,7 +372,7 @@ namespace SYBEVEL.Tests
 					SelectUser(main, "admin");
 					Assert.False(Ui.Get<Button>(main, "btnDelUser").Enabled);
 					Assert.False(Ui.Get<TextBox>(main, "txtUSER_ID").Enabled);
-					Ui.Click(main, "btnCanelEditUser_Click", null);
+					Ui.Click(main, "btnCancelEditUser_Click", null);
 
 					List<string> shown = new List<string>();
 					Ui.WhenMessageBox(DialogResult.OK, shown);

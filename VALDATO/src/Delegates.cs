@@ -10,5 +10,5 @@ namespace VALDATO
     internal delegate void CallMethod1(object data);
     public delegate void PIDelegate(object data);
     public delegate void DelegateDeviceFound(object sender, DevicePacket devicePacket);
-    public delegate void MainThreadInvork(byte[] p);
+    public delegate void MainThreadInvoke(byte[] p);
 }

@@ -28,12 +28,12 @@ namespace VALDATO
 			{
 				bool bFirewallEnabled = false;
 
-				NetSharingManagerClass m_ICF = new NetSharingManagerClass();
-				System.Collections.IEnumerator o = m_ICF.EnumEveryConnection.GetEnumerator();
-				if(o.MoveNext())
+				NetSharingManagerClass objNetSharingManager = new NetSharingManagerClass();
+				System.Collections.IEnumerator objIEnm2 = objNetSharingManager.EnumEveryConnection.GetEnumerator();
+				if(objIEnm2.MoveNext())
 				{
 					INetSharingConfiguration objNetSharingConfiguration;
-					objNetSharingConfiguration = m_ICF.get_INetSharingConfigurationForINetConnection((INetConnection)(o.Current));
+					objNetSharingConfiguration = objNetSharingManager.get_INetSharingConfigurationForINetConnection((INetConnection)(objIEnm2.Current));
 					if(objNetSharingConfiguration.InternetFirewallEnabled)
 					{
 						bFirewallEnabled = true;
@@ -47,7 +47,7 @@ namespace VALDATO
 		/// True only when a mapping has this port as both its internal and external port and uses
 		/// protocol 17, which is UDP.
 		/// </summary>
-		public bool isUdpPortEnabled(ushort intPortNumber)
+		public bool isUdpPortEnabled(ushort usPortNumber)
 		{
 			NetSharingManagerClass objNetSharingManager;
 			System.Collections.IEnumerator objIEnm2;
@@ -61,7 +61,7 @@ namespace VALDATO
 			INetSharingConfiguration objNetSharingConfiguration = objNetSharingManager.get_INetSharingConfigurationForINetConnection((INetConnection)objIEnm2.Current);
 
 			INetSharingPortMappingCollection objINetSharingPortMappingCollection;
-			objINetSharingPortMappingCollection = objNetSharingConfiguration.get_EnumPortMappings((tagSHARINGCONNECTION_ENUM_FLAGS)0);
+			objINetSharingPortMappingCollection = objNetSharingConfiguration.get_EnumPortMappings(tagSHARINGCONNECTION_ENUM_FLAGS.ICSSC_DEFAULT);
 
 			System.Collections.IEnumerator objPortMappings; 
 			objPortMappings = objINetSharingPortMappingCollection.GetEnumerator();
@@ -69,8 +69,8 @@ namespace VALDATO
 			while(objPortMappings.MoveNext())
 			{
 				INetSharingPortMapping objINetSharingPortMapping = (INetSharingPortMapping) objPortMappings.Current;
-				if(intPortNumber == objINetSharingPortMapping.Properties.InternalPort 
-					&& intPortNumber == objINetSharingPortMapping.Properties.ExternalPort
+				if(usPortNumber == objINetSharingPortMapping.Properties.InternalPort 
+					&& usPortNumber == objINetSharingPortMapping.Properties.ExternalPort
 					&& objINetSharingPortMapping.Properties.IPProtocol == 17)
 				{
 					return true;
@@ -129,7 +129,7 @@ namespace VALDATO
 				return false;
 
 			INetSharingConfiguration objNetSharingConfiguration = objNetSharingManager.get_INetSharingConfigurationForINetConnection((INetConnection)objIEnm2.Current);
-			INetSharingPortMappingCollection objINetSharingPortMappingCollection = objNetSharingConfiguration.get_EnumPortMappings((tagSHARINGCONNECTION_ENUM_FLAGS)0);
+			INetSharingPortMappingCollection objINetSharingPortMappingCollection = objNetSharingConfiguration.get_EnumPortMappings(tagSHARINGCONNECTION_ENUM_FLAGS.ICSSC_DEFAULT);
 
 			System.Collections.IEnumerator objPortMappings; 
 			objPortMappings = objINetSharingPortMappingCollection.GetEnumerator();

@@ -296,7 +296,7 @@ namespace VALDATO
 				}
 				else if(strLines[i] == "OK net.dhcp")
 				{
-					m_dhcp = !(int.Parse(strLines[++i].Substring(0, 1)) == 0);
+					m_dhcp = int.Parse(strLines[++i].Substring(0, 1)) != 0;
 				}
 				else if(strLines[i] == "OK net.ip")
 				{
@@ -368,7 +368,7 @@ namespace VALDATO
 					// Image keys are followed by an extra line, so the value is two lines on; the
 					// loop then skips past it.
 					i=i+2;
-					m_imgFilter = (byte.Parse(strLines[i].Substring(0, 1)) == 0)? false : true;
+					m_imgFilter = byte.Parse(strLines[i].Substring(0, 1)) != 0;
 				}
 				else if ("OK img.brightness" == strLines[i])
 				{

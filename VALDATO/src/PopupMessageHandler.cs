@@ -282,6 +282,7 @@ namespace VALDATO
 				// follow it down as it falls.
 				return box.DesktopBounds.Top;
 				}
+				else
 				{
 				return top;
 				}

@@ -67,8 +67,8 @@ namespace VALDATO
 		private System.Net.WebProxy m_WebProxy = null;
 
 		/// <summary>
-		/// One entry per channel, 16 in all. The property can replace the whole array, and no code
-		/// shown here reads it.
+		/// One entry per channel, 16 in all. The property can replace the whole array; nothing
+		/// reads it.
 		/// </summary>
 		private bool[] m_bPTZChannelsState = new bool[16];
 		private System.Windows.Forms.Label channeltext;
@@ -1386,9 +1386,9 @@ namespace VALDATO
 				int iMaxc = 0;
 				// Code "2234" gives 16 channels, "2235" gives 9, and any other value, including
 				// null, gives 4.
-				if( strMCode == "2234" )
+				if( strMCode == Class.DeviceFactory.MachineCode3016 )
 					iMaxc = 16;
-				else if( strMCode == "2235" )
+				else if( strMCode == Class.DeviceFactory.MachineCode3009 )
 					iMaxc = 9;
 				else
 					iMaxc = 4;

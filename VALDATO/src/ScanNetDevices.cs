@@ -12,8 +12,8 @@ namespace VALDATO
 	/// </summary>
 	public class ScanNetDevices
 	{
-		public delegate void DelegateDeviceFound(ScanNetDevices iices, DevicePacket dp); 
-		private DelegateDeviceFound f;
+		public delegate void DelegateDeviceFound(ScanNetDevices sender, DevicePacket dp); 
+		private DelegateDeviceFound m_OnDeviceFound;
 		
 		//Packet length
 		private const int OutDatagramLength  = 84;
@@ -37,11 +37,11 @@ namespace VALDATO
 		{
 			add
 			{
-				f += value;
+				m_OnDeviceFound += value;
 			}
 			remove 
 			{
-				f -= value;
+				m_OnDeviceFound -= value;
 			}
 		}
 
@@ -191,10 +191,9 @@ namespace VALDATO
 						// Byte 19 set to 0x41 marks an accepted reply; any other reply is ignored.
 						if(bbuf[ 19 ] == 0x41) //Check the OK
 						{
-							DevicePacket dt;
-							dt = new DevicePacket(bbuf);
-							if(dt != null && f != null)
-								f(this, dt);
+							DevicePacket dt = new DevicePacket(bbuf);
+							if(dt != null && m_OnDeviceFound != null)
+								m_OnDeviceFound(this, dt);
 						}
 					}
 				}

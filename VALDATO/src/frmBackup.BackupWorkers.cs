@@ -119,9 +119,9 @@ namespace VALDATO
             //監看視窗的位置
 			string picfolder = Application.StartupPath + "\\Brand\\";
 			// One brand image instance is shared by both monitors.
-			if(File.Exists(picfolder+"ChannelBrand.jpg")==true)
+			if(File.Exists(picfolder+"ChannelBrand.jpg"))
 			{
-				Image imgChannelImage =((Image)(Image.FromFile(picfolder+"ChannelBrand.jpg")));
+				Image imgChannelImage = Image.FromFile(picfolder+"ChannelBrand.jpg");
 				dm1.ChannelBrandImage = imgChannelImage;
 				dm2.ChannelBrandImage = imgChannelImage;
 			}
@@ -136,8 +136,8 @@ namespace VALDATO
 				cboSelChannel.Items.Add(j.ToString());
                 cboJpgSelChannel.Items.Add(j.ToString());
 			}
-            ((ComboBox)cboSelChannel).SelectedIndex =0;
-            ((ComboBox)cboJpgSelChannel).SelectedIndex =0;
+            cboSelChannel.SelectedIndex =0;
+            cboJpgSelChannel.SelectedIndex =0;
 
             // On Windows 98 and ME the size limit is replaced by a frame limit, shown in the same
             // place on the form. The worker makes the same operating-system check.
@@ -291,12 +291,11 @@ namespace VALDATO
 
 		private void BackupWorkThread()
 		{
-			bool bRet = true;
 			int CurrentFrames =0 ;
 			Size NewSize = new Size(0,0);
 			long iFileSize =0;
 
-			int an = Convert.ToInt16(cboSelChannel.Text)-1;
+			int iChannelIndex = Convert.ToInt16(cboSelChannel.Text)-1;
 
 			OpenVideoInvoker delegateOpenVideo = new OpenVideoInvoker(OpenVideo);
 			AddVideoInvoker delegateAddVideo = new AddVideoInvoker(AddVideo);
@@ -322,8 +321,8 @@ namespace VALDATO
 					{
 						// Channels[1] is the only channel slot this window reads, whichever
 						// channel is selected. The selected channel is passed through the step
-						// string as a zero-based index in "an".
-						bGetActualImageOK = dm1.DisplayImageOnce(m_dw.GetStepImageString(an,true),dm1.Channels[1],out bmpActualFirstStep);
+						// string as a zero-based index in "iChannelIndex".
+						bGetActualImageOK = dm1.DisplayImageOnce(m_dw.GetStepImageString(iChannelIndex,true),dm1.Channels[1],out bmpActualFirstStep);
 
 						strRecordTime = dm1.Channels[1].ImageRecordTime;
 						strChannelTitle = dm1.Channels[1].ChannelTitle;
@@ -332,9 +331,7 @@ namespace VALDATO
 					else
 					{
 
-						// Success is a comparison of the call's result with bRet, which is always
-						// true here.
-						bGetActualImageOK = dm1.Channels[1].GetImageOnce(m_dw.GetStepImageString(an,true),out dtActualFirstStep,out bmpActualFirstStep)==bRet;
+						bGetActualImageOK = dm1.Channels[1].GetImageOnce(m_dw.GetStepImageString(iChannelIndex,true),out dtActualFirstStep,out bmpActualFirstStep);
 						strRecordTime = dm1.Channels[1].ImageRecordTime;
 						strChannelTitle = dm1.Channels[1].ChannelTitle;
 					}
@@ -465,12 +462,11 @@ namespace VALDATO
 
 		private void JpgBackupWorkThread()
 		{
-			bool bRet = true;
 			int CurrentFrames = 0;
 			Size NewSize = new Size(0, 0);
 			long iFileSize = 0;
 
-			int an = Convert.ToInt16(cboJpgSelChannel.Text) - 1;
+			int iChannelIndex = Convert.ToInt16(cboJpgSelChannel.Text) - 1;
 			byte[] btJPEGHeader;
 
 			AddJpegInvoker delegateAddJpeg = new AddJpegInvoker(AddJpeg);
@@ -492,7 +488,7 @@ namespace VALDATO
 
 					if (!dm2.SupportMultiPlay)
 					{
-						bGetActualImageOK = dm2.DisplayImageOnce(m_dw.GetStepImageString(an, true), dm2.Channels[1], out bmpActualFirstStep);
+						bGetActualImageOK = dm2.DisplayImageOnce(m_dw.GetStepImageString(iChannelIndex, true), dm2.Channels[1], out bmpActualFirstStep);
 
 						strRecordTime = dm2.Channels[1].ImageRecordTime;
 						strChannelTitle = dm2.Channels[1].ChannelTitle;
@@ -501,7 +497,7 @@ namespace VALDATO
 					else
 					{
 
-						bGetActualImageOK = dm2.Channels[1].GetImageOnce(m_dw.GetStepImageString(an, true), out dtActualFirstStep, out bmpActualFirstStep) == bRet;
+						bGetActualImageOK = dm2.Channels[1].GetImageOnce(m_dw.GetStepImageString(iChannelIndex, true), out dtActualFirstStep, out bmpActualFirstStep);
 						strRecordTime = dm2.Channels[1].ImageRecordTime;
 						strChannelTitle = dm2.Channels[1].ChannelTitle;
 					}

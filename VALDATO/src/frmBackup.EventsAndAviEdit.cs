@@ -25,7 +25,7 @@ namespace VALDATO
             m_dw.ImgPlayRate = dm1.MonitorPlayRate;
             // At rate 1 the plain image address is used. Any other rate asks for the forward-play
             // address.
-            if (m_dw.PlayRate.ToString() == "1")
+            if (m_dw.PlayRate == 1)
             {
                 // The channel box shows 1-based numbers and the call takes a 0-based index, so
                 // channel "1" becomes index 0.
@@ -51,7 +51,7 @@ namespace VALDATO
 
             m_dw.DoForward();
             m_dw.ImgPlayRate = dm2.MonitorPlayRate;
-            if (m_dw.PlayRate.ToString() == "1")
+            if (m_dw.PlayRate == 1)
             {
                 // The channel box shows 1-based numbers and the call takes a 0-based index, so
                 // channel "1" becomes index 0.
@@ -233,9 +233,7 @@ namespace VALDATO
         {
             // The lock on typeof(IDvrWorkOrg) is also taken by the play-rate handlers of both
             // monitors, so changes to m_dw state are made one at a time.
-            System.Type type = typeof(IDvrWorkOrg);
-            Monitor.Enter(type);
-            try
+            lock (typeof(IDvrWorkOrg))
             {
                 switch (e.NewWorkState)
                 {
@@ -265,10 +263,6 @@ namespace VALDATO
                         break;
                 }
             }
-            finally
-            {
-                Monitor.Exit(type);
-            }
             // BeginInvoke queues the UI refresh on the form's thread without waiting. The refresh
             // runs after the lock is released, so the UI update never holds it.
             MethodInvoker method = new MethodInvoker(SetDvrWorkUI);
@@ -282,9 +276,7 @@ namespace VALDATO
         {
             // The rate is stored and the UI is refreshed only when the value actually changed.
             // Repeated events with the same rate do no work.
-            System.Type type = typeof(IDvrWorkOrg);
-            Monitor.Enter(type);
-            try
+            lock (typeof(IDvrWorkOrg))
             {
                 if (m_dw.PlayRate != e.NewPlayRate)
                 {
@@ -295,10 +287,6 @@ namespace VALDATO
                     this.BeginInvoke(method);
                 }
             }
-            finally
-            {
-                Monitor.Exit(type);
-            }
         }
 
         /// <summary>
@@ -308,9 +296,7 @@ namespace VALDATO
         {
             // BeginInvoke takes the delegate's arguments as an object array. The single element
             // maps to the string sInfo parameter of ToEndHappenedUI.
-            object[] objArray = new object[1];
-            objArray[0] = e.EndInfo;
-            object[] args = objArray;
+            object[] args = new object[] { e.EndInfo };
             UpdateEndUIInvoker method = new UpdateEndUIInvoker(this.ToEndHappenedUI);
             this.BeginInvoke(method, args);
         }
@@ -349,9 +335,7 @@ namespace VALDATO
         {
             // This is the same shared lock as in the dm1 handlers. Both monitors write the one
             // m_dw object.
-            System.Type type = typeof(IDvrWorkOrg);
-            Monitor.Enter(type);
-            try
+            lock (typeof(IDvrWorkOrg))
             {
                 switch (e.NewWorkState)
                 {
@@ -381,10 +365,6 @@ namespace VALDATO
                         break;
                 }
             }
-            finally
-            {
-                Monitor.Exit(type);
-            }
             // BeginInvoke queues the refresh on the form's thread without waiting, after the lock
             // is released.
             MethodInvoker method = new MethodInvoker(SetDvrWorkUI);
@@ -396,9 +376,7 @@ namespace VALDATO
         /// </summary>
         private void dm2_PlayRateChanged(object sender, DivisionMonitor.PlayRateChangedEventArgs e)
         {
-            System.Type type = typeof(IDvrWorkOrg);
-            Monitor.Enter(type);
-            try
+            lock (typeof(IDvrWorkOrg))
             {
                 // The rate is stored and the UI is refreshed only when the value actually changed.
                 if (m_dw.PlayRate != e.NewPlayRate)
@@ -408,10 +386,6 @@ namespace VALDATO
                     this.BeginInvoke(method);
                 }
             }
-            finally
-            {
-                Monitor.Exit(type);
-            }
         }
 
         /// <summary>
@@ -420,9 +394,7 @@ namespace VALDATO
         private void dm2_ToEndHappened(object sender, DivisionMonitor.ToEndHappenedEventArgs e)
         {
             // The single element maps to the string sInfo parameter of ToJpgEndHappenedUI.
-            object[] objArray = new object[1];
-            objArray[0] = e.EndInfo;
-            object[] args = objArray;
+            object[] args = new object[] { e.EndInfo };
             UpdateEndUIInvoker method = new UpdateEndUIInvoker(this.ToJpgEndHappenedUI);
             this.BeginInvoke(method, args);
         }
@@ -487,12 +459,12 @@ namespace VALDATO
 
             try
             {
-                AviManager aviManager = new AviManager(txtEditAviFile.Text, true);
-                VideoStream stream = aviManager.GetVideoStream();
+                AviManager aviEditManager = new AviManager(txtEditAviFile.Text, true);
+                VideoStream stream = aviEditManager.GetVideoStream();
                 editableStream = new EditableVideoStream(stream);
                 // The editable stream wraps the video stream, and only that wrapper is used after
                 // the manager is closed.
-                aviManager.Close();
+                aviEditManager.Close();
 
                 // The maximum is raised first, because setting a Value above Maximum throws. A
                 // file recorded at a rate above the current limit still loads this way.
@@ -529,7 +501,7 @@ namespace VALDATO
             {
                 d.InitialDirectory = GetEditFilePath();
                 FileInfo fileInfo = new FileInfo(txtEditAviFile.Text);
-                if (fileInfo.Exists == true)
+                if (fileInfo.Exists)
                     d.FileName = fileInfo.Name;
             }
             if (d.ShowDialog(this) == DialogResult.OK)
@@ -573,7 +545,7 @@ namespace VALDATO
             editableStream.SetInfo(si);
 
             //初始化進度條
-            InitProgessBar();
+            InitProgressBar();
             
             gbChangeFrameRate.Enabled = false;
 
@@ -621,12 +593,12 @@ namespace VALDATO
         /// <summary>
         /// 初始化進度條
         /// </summary>
-        private void InitProgessBar()
+        private void InitProgressBar()
         {
             progressBar1.Visible = true;
             progressBar1.Minimum = 0;
             // The bar has one step per frame, and PerformStep is called on each frame change.
-            progressBar1.Maximum = (int)editableStream.CountFrames;
+            progressBar1.Maximum = editableStream.CountFrames;
             progressBar1.Value = 1;
             progressBar1.Step = 1;
         }
@@ -670,7 +642,7 @@ namespace VALDATO
 
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                FileInfo srcfileInfo = new FileInfo(txtEditAviFile.Text); ;
+                FileInfo srcfileInfo = new FileInfo(txtEditAviFile.Text);
                 FileInfo desfileInfo = new FileInfo(saveFileDialog1.FileName);
 
                 // Full paths are compared without regard to case, so a relative or differently
@@ -686,7 +658,7 @@ namespace VALDATO
                 try
                 {
                     // Any existing destination file is removed before the new file is written.
-                    if (desfileInfo.Exists == true)
+                    if (desfileInfo.Exists)
                         desfileInfo.Delete();
 
                     AviManager.MakeFileFromStream(saveFileDialog1.FileName, editableStream);

@@ -46,7 +46,7 @@ namespace VALDATO
 			if (dFreeSize > 1)
 			{
 				//Set maxsize Interval.
-				numMaxSize.Maximum=(decimal)(int)dFreeSize;
+				numMaxSize.Maximum=(int)dFreeSize;
 				numMaxSize.Minimum=1;
 			}
 			else
@@ -57,7 +57,7 @@ namespace VALDATO
 				numMaxSize.Minimum=0;
 			}
 			// Defaults the limit to all of the free space. With no usable space this is 0.
-			numMaxSize.Value=(decimal)numMaxSize.Maximum;
+			numMaxSize.Value=numMaxSize.Maximum;
 		}
 
 		#endregion
@@ -133,8 +133,8 @@ namespace VALDATO
 					gbJpgBackupSettings.Enabled = true;
 					butClose1.Enabled = true;
 					butCloseJpg.Enabled = true;
-					// A WorkState of 0 is handled like Live, meaning nothing is being played back.
-					if (m_dw.WorkState == DvrWorkStatus.Live || m_dw.WorkState == 0)
+					// A WorkState of None is handled like Live, meaning nothing is being played back.
+					if (m_dw.WorkState == DvrWorkStatus.Live || m_dw.WorkState == DvrWorkStatus.None)
 					{
 						
 						// MPG	Controls		
@@ -160,8 +160,8 @@ namespace VALDATO
 						gbJpgPlayOptions.Enabled = true;
 						statusBar1.Panels[0].Text = Ui58;
 						statusBar2.Panels[0].Text = Ui59;
-						((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui79;
-						((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui79;
+						gbPlayMonitor.Text = Ui79;
+						gbJpgPlayMonitor.Text = Ui79;
 					}						
 					else if (m_dw.WorkState == DvrWorkStatus.Play)
 					{
@@ -191,34 +191,34 @@ namespace VALDATO
 						{
 							if(m_dw.PlayRate == 1)
 							{
-								((System.Windows.Forms.Control)gbPlayMonitor).Text = "";
-								((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = "";
+								gbPlayMonitor.Text = "";
+								gbJpgPlayMonitor.Text = "";
 							}
 							if(m_dw.PlayRate == 2)
 							{
-								((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui80;
-								((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui80;
+								gbPlayMonitor.Text = Ui80;
+								gbJpgPlayMonitor.Text = Ui80;
 							}
 							if(m_dw.PlayRate == 4)
 							{
-								((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui81;
-								((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui81;
+								gbPlayMonitor.Text = Ui81;
+								gbJpgPlayMonitor.Text = Ui81;
 							}
 							if(m_dw.PlayRate == -2)
 							{
-								((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui82;
-								((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui82;
+								gbPlayMonitor.Text = Ui82;
+								gbJpgPlayMonitor.Text = Ui82;
 							}
 							if(m_dw.PlayRate == -4)
 							{
-								((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui83;
-								((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui83;
+								gbPlayMonitor.Text = Ui83;
+								gbJpgPlayMonitor.Text = Ui83;
 							}
 						}
 						else
 						{
-							((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui84 + m_dw.PlayRate.ToString() + Ui85;
-							((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui84 + m_dw.PlayRate.ToString() + Ui85;
+							gbPlayMonitor.Text = Ui84 + m_dw.PlayRate.ToString() + Ui85;
+							gbJpgPlayMonitor.Text = Ui84 + m_dw.PlayRate.ToString() + Ui85;
 						}
 					}
 					else if (m_dw.WorkState == DvrWorkStatus.Pause)
@@ -245,8 +245,8 @@ namespace VALDATO
 
 						gbPlayOptions.Enabled = false;
 						gbJpgPlayOptions.Enabled = false;
-						((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui86;
-						((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui86;
+						gbPlayMonitor.Text = Ui86;
+						gbJpgPlayMonitor.Text = Ui86;
 					}
 					// A backup may start only at normal-speed playback or while paused. Fast
 					// forward and rewind disable both backup buttons.
@@ -300,8 +300,8 @@ namespace VALDATO
 
 					statusBar1.Panels[0].Text = Ui49;
 					statusBar2.Panels[0].Text = Ui57;
-					((System.Windows.Forms.Control)gbPlayMonitor).Text = Ui78;
-					((System.Windows.Forms.Control)gbJpgPlayMonitor).Text = Ui78;
+					gbPlayMonitor.Text = Ui78;
+					gbJpgPlayMonitor.Text = Ui78;
 				}
 			}
 			catch(Exception)
@@ -391,7 +391,7 @@ namespace VALDATO
 				}
 				// JPG-side playback is stopped only when no AVI backup is in progress. Both tabs
 				// drive the same m_dw.
-				if (tBackupWork == null || (tBackupWork != null && !tBackupWork.IsAlive))
+				if (tBackupWork == null || !tBackupWork.IsAlive)
 				{
 					butJpgStopPlay_Click(null,null);
 				}
@@ -442,7 +442,7 @@ namespace VALDATO
 					tabBackup.SelectedTab = tpBackup;
 					return;
 				}
-				if (tJpgBackupWork == null || (tJpgBackupWork != null && !tJpgBackupWork.IsAlive))
+				if (tJpgBackupWork == null || !tJpgBackupWork.IsAlive)
 				{
 					butStopPlay_Click(null,null);
 				}
@@ -552,7 +552,7 @@ namespace VALDATO
 					// 0-based. Monitor slot 1 is the only one used.
 					dm1.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboSelChannel.Text) - 1));
 					dm1.Channels[1].RealChannelID = Convert.ToInt16(cboSelChannel.Text) ;
-					dm1.Channels[1].ChannelTitle = (string) m_ChannelTitle[Convert.ToInt16(cboSelChannel.Text) - 1];
+					dm1.Channels[1].ChannelTitle = m_ChannelTitle[Convert.ToInt16(cboSelChannel.Text) - 1];
 					dm1.Channels[1].Run();
 					// Enable or Disable New UI state
 					SetDvrWorkUI();	
@@ -571,7 +571,7 @@ namespace VALDATO
 					m_dw.ImgPlayRate = dm1.MonitorPlayRate;
 					// Normal speed uses the plain image stream. Any other rate uses the
 					// forward-play stream.
-					if (m_dw.PlayRate.ToString() == "1")
+					if (m_dw.PlayRate == 1)
 					{
 						dm1.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboSelChannel.Text) - 1));
 						dm1.SequencePlayUri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboSelChannel.Text) - 1));
@@ -629,7 +629,7 @@ namespace VALDATO
 					m_dw.WorkState = DvrWorkStatus.Play;
 					dm2.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboJpgSelChannel.Text) - 1));
 					dm2.Channels[1].RealChannelID = Convert.ToInt16(cboJpgSelChannel.Text);
-					dm2.Channels[1].ChannelTitle = (string) m_ChannelTitle[Convert.ToInt16(cboJpgSelChannel.Text) - 1];
+					dm2.Channels[1].ChannelTitle = m_ChannelTitle[Convert.ToInt16(cboJpgSelChannel.Text) - 1];
 					dm2.Channels[1].Run();
 					// Enable or Disable New UI state
 					SetDvrWorkUI();
@@ -644,7 +644,7 @@ namespace VALDATO
 					}
 					dm2.Channels[1].Run();
 					m_dw.ImgPlayRate = dm2.MonitorPlayRate;
-					if (m_dw.PlayRate.ToString() == "1")
+					if (m_dw.PlayRate == 1)
 					{
 						dm2.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboJpgSelChannel.Text) - 1));
 						dm2.SequencePlayUri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboJpgSelChannel.Text) - 1));
@@ -725,7 +725,7 @@ namespace VALDATO
 			// the monitor reports.
 			m_dw.DoReward();
 			m_dw.ImgPlayRate = dm1.MonitorPlayRate;
-			if (m_dw.PlayRate.ToString() == "1")
+			if (m_dw.PlayRate == 1)
 			{
 				dm1.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboSelChannel.Text) - 1));
 				dm1.SequencePlayUri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboSelChannel.Text) - 1));
@@ -745,7 +745,7 @@ namespace VALDATO
 			this.Cursor = Cursors.WaitCursor;
 			m_dw.DoReward();
 			m_dw.ImgPlayRate = dm2.MonitorPlayRate;
-			if (m_dw.PlayRate.ToString() == "1")
+			if (m_dw.PlayRate == 1)
 			{
 				dm2.Channels[1].Uri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboJpgSelChannel.Text) - 1));
 				dm2.SequencePlayUri = new Uri(m_dw.GetImageString(Convert.ToInt16(cboJpgSelChannel.Text) - 1));

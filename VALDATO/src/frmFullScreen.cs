@@ -30,7 +30,7 @@ namespace VALDATO
         private MenuItem menuItemDiv4;
         private MenuItem menuItemDiv1;
         private MenuItem menuItem1;
-        private MenuItem menuCurrectItem;
+        private MenuItem menuCurrentItem;
         private MenuItem menuItem2;
         private MenuItem menuClose;
         private MenuItem menuItemDiv6;
@@ -120,7 +120,7 @@ namespace VALDATO
             this.ctxMenuDivision = new System.Windows.Forms.ContextMenu();
             this.menuClose = new System.Windows.Forms.MenuItem();
             this.menuItem2 = new System.Windows.Forms.MenuItem();
-            this.menuCurrectItem = new System.Windows.Forms.MenuItem();
+            this.menuCurrentItem = new System.Windows.Forms.MenuItem();
             this.menuItem1 = new System.Windows.Forms.MenuItem();
             this.menuItemDiv1 = new System.Windows.Forms.MenuItem();
             this.menuItemDiv4 = new System.Windows.Forms.MenuItem();
@@ -161,7 +161,7 @@ namespace VALDATO
             this.ctxMenuDivision.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
                                                                                              this.menuClose,
                                                                                              this.menuItem2,
-                                                                                             this.menuCurrectItem,
+                                                                                             this.menuCurrentItem,
                                                                                              this.menuItem1,
                                                                                              this.menuItemDiv1,
                                                                                              this.menuItemDiv4,
@@ -183,12 +183,12 @@ namespace VALDATO
             this.menuItem2.Index = 1;
             this.menuItem2.Text = "-";
             //
-            // menuCurrectItem
+            // menuCurrentItem
             //
-            this.menuCurrectItem.Checked = true;
-            this.menuCurrectItem.Index = 2;
-            this.menuCurrectItem.Text = "Now";
-            this.menuCurrectItem.Click += new System.EventHandler(this.menuCurrectItem_Click);
+            this.menuCurrentItem.Checked = true;
+            this.menuCurrentItem.Index = 2;
+            this.menuCurrentItem.Text = "Now";
+            this.menuCurrentItem.Click += new System.EventHandler(this.menuCurrentItem_Click);
             //
             // menuItem1
             //
@@ -486,7 +486,7 @@ namespace VALDATO
         /// cleared before being reassigned. In multi-channel mode, slots whose real ID is 0 are
         /// skipped.
         /// </summary>
-        private void menuCurrectItem_Click(object sender, EventArgs e)
+        private void menuCurrentItem_Click(object sender, EventArgs e)
         {
             if (((MenuItem)sender).Checked) return;
 
@@ -666,12 +666,11 @@ namespace VALDATO
                 while (true)
                 {
                     System.Threading.Thread.Sleep(intInterval * 1000);
-                    bool bSuccess;
-                    if (!(bSuccess = m_dw.GetChannelsState(out Err)))
+                    bool bSuccess = m_dw.GetChannelsState(out Err);
+                    if (!bSuccess)
                     {
                         MethodInvoker mi = new MethodInvoker(this.TryLogin);
                         this.Invoke(mi);
-                        continue;
                     }
                     else
                     {
@@ -746,7 +745,7 @@ namespace VALDATO
             dm2.AllStop();
 
             // The owner must be a frmMain. Its first mode entry selects multi-play.
-            frmMain f = (frmMain)base.Owner;
+            frmMain f = (frmMain)this.Owner;
             dm2.SupportMultiPlay = this.m_dw.SupportMultiPlay;
             dm2.UseMultiPlay = f.cmbMode.SelectedIndex == 0;
             dm2.AllRun();
@@ -776,7 +775,7 @@ namespace VALDATO
             menuClose.Text = Ui1;
 
             Ui2 = rm.GetString("frmFullScreenUi2", ci);
-            menuCurrectItem.Text = Ui2;
+            menuCurrentItem.Text = Ui2;
 
             Ui3 = rm.GetString("frmFullScreenUi3", ci);
             menuItemDiv1.Text = Ui3;

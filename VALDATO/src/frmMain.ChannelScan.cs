@@ -142,27 +142,27 @@ namespace VALDATO
                                         bResult = m_dw.GetChannelsState(out sResponseString);
                                         // Each mode maps to one refresh handler. Unknown or None
                                         // state refreshes as live.
-                                        UpdateChannelsInvoker vdDeletage = null;
+                                        UpdateChannelsInvoker vdDelegate = null;
                                         Object[] objArgs = { bResult };
                                         if (m_dw.WorkState == DvrWorkStatus.Play)
                                         {
-                                            vdDeletage = new UpdateChannelsInvoker(RefreshPlayUI);
+                                            vdDelegate = new UpdateChannelsInvoker(RefreshPlayUI);
                                         }
                                         else if (m_dw.WorkState == DvrWorkStatus.DVRPlay)
                                         {
-                                            vdDeletage = new UpdateChannelsInvoker(RefreshDVRPlayUI);
+                                            vdDelegate = new UpdateChannelsInvoker(RefreshDVRPlayUI);
                                         }
                                         else if (m_dw.WorkState == DvrWorkStatus.Pause)
                                         {
-                                            vdDeletage = new UpdateChannelsInvoker(RefreshPauseUI);
+                                            vdDelegate = new UpdateChannelsInvoker(RefreshPauseUI);
                                         }
                                         else
                                         {
-                                            vdDeletage = new UpdateChannelsInvoker(RefreshLiveUI);
+                                            vdDelegate = new UpdateChannelsInvoker(RefreshLiveUI);
                                         }
                                         // Invoke waits for the UI update to finish, so the next
                                         // sleep and poll never overlap it.
-                                        this.Invoke(vdDeletage, objArgs);
+                                        this.Invoke(vdDelegate, objArgs);
                                     }
                                     else
                                     {
@@ -172,23 +172,23 @@ namespace VALDATO
                                         bResult = m_dw.GetChannelsState(out sResponseString);
                                         if (bResult)
                                         {
-                                            UpdateChannelsInvoker vdDeletage;
+                                            UpdateChannelsInvoker vdDelegate;
                                             Object[] objArgs = { bResult };
                                             // This branch has no DVRPlay case, so DVRPlay falls
                                             // through to RefreshLiveUI here.
                                             if (m_dw.WorkState == DvrWorkStatus.Play)
                                             {
-                                                vdDeletage = new UpdateChannelsInvoker(RefreshPlayUI);
+                                                vdDelegate = new UpdateChannelsInvoker(RefreshPlayUI);
                                             }
                                             else if (m_dw.WorkState == DvrWorkStatus.Pause)
                                             {
-                                                vdDeletage = new UpdateChannelsInvoker(RefreshPauseUI);
+                                                vdDelegate = new UpdateChannelsInvoker(RefreshPauseUI);
                                             }
                                             else
                                             {
-                                                vdDeletage = new UpdateChannelsInvoker(RefreshLiveUI);
+                                                vdDelegate = new UpdateChannelsInvoker(RefreshLiveUI);
                                             }
-                                            this.Invoke(vdDeletage, objArgs);
+                                            this.Invoke(vdDelegate, objArgs);
                                         }
                                         else
                                         {
@@ -361,7 +361,7 @@ namespace VALDATO
                                     {
                                         // Panes for machine codes "1340" and "1240" are not paused
                                         // when their channel goes inactive.
-                                        if (m_dw.MachineCode != "1340" && m_dw.MachineCode != "1240")
+                                        if (m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3024 && m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3014)
                                         {
                                             dm1.Channels[i].Pause();
                                         }
@@ -521,7 +521,7 @@ namespace VALDATO
                                 {
                                     if (dm1.Channels[i].RealChannelID == (iChannelId + 1))
                                     {
-                                        if (m_dw.MachineCode != "1340" && m_dw.MachineCode != "1240")
+                                        if (m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3024 && m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3014)
                                         {
                                             dm1.Channels[i].Pause();
                                         }
@@ -674,7 +674,7 @@ namespace VALDATO
                                 {
                                     if (dm1.Channels[i].RealChannelID == (iChannelId + 1))
                                     {
-                                        if (m_dw.MachineCode != "1340" && m_dw.MachineCode != "1240")
+                                        if (m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3024 && m_dw.MachineCode != VALDATO.Class.DeviceFactory.MachineCode3014)
                                         {
                                             dm1.Channels[i].Pause();
                                         }
@@ -763,7 +763,7 @@ namespace VALDATO
                 // && binds tighter than ||, so this reads (state is neither Live nor None) or
                 // machine code is "1240" or "1340". While live or idle, only those two machine
                 // codes react to pane state changes.
-                if (m_dw.WorkState != DvrWorkStatus.Live && DvrWorkStatus.None != this.m_dw.WorkState || m_dw.MachineCode == "1240" || m_dw.MachineCode == "1340")
+                if (m_dw.WorkState != DvrWorkStatus.Live && DvrWorkStatus.None != this.m_dw.WorkState || m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014 || m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     switch (e.NewWorkState)
                     {
@@ -839,7 +839,7 @@ namespace VALDATO
 
                 // The same precedence applies: (neither Live nor None) or machine code "1240".
                 // This handler has no DVRPlay case and never resets the division layout.
-                if (m_dw.WorkState != DvrWorkStatus.Live && DvrWorkStatus.None != this.m_dw.WorkState || m_dw.MachineCode == "1240")
+                if (m_dw.WorkState != DvrWorkStatus.Live && DvrWorkStatus.None != this.m_dw.WorkState || m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014)
                 {
                     switch (e.NewWorkState)
                     {
@@ -897,7 +897,7 @@ namespace VALDATO
                         return;
                     }
 
-                    // The record state is stored on every event, but ChangeRec is queued only when
+                    // The record state is stored on every event, but UpdateRecUI is queued only when
                     // it actually changes.
                     m_dw.RecordState = (DvrRecordStatus)e.NewRecWorkState;
 
@@ -961,10 +961,9 @@ namespace VALDATO
                     {
                         if (m_dw.MotionAlarmState == DvrMotionAlarmStatus.Motioning)
                         {
-                            string s = "";
-							s = Ui59;
+                            string s = Ui59;
 							// These arguments go to AddMessage in order: the text, this form,
-							// MaxWindows as the callback, and the caption.
+							// MaxWindows as the callback, and the argument passed back to MaxWindows.
 							Object[] args = { s, this, new PIDelegate(this.MaxWindows),"Motion Alarm !!!"};
                             CallAlarmMessageBoxInvoker d = new CallAlarmMessageBoxInvoker(popupMessageHandler.AddMessage);
                             this.BeginInvoke(d, args);
@@ -994,8 +993,7 @@ namespace VALDATO
                         if (m_dw.SensorAlarmState == DvrSensorAlarmStatus.SensorAlarming)
                         {
                             
-                            string s = "";
-							s = Ui61;
+                            string s = Ui61;
 							Object[] args = { s, this, new PIDelegate(this.MaxWindows),"Sensor Alarm !!!"};
                             CallAlarmMessageBoxInvoker d = new CallAlarmMessageBoxInvoker(popupMessageHandler.AddMessage);
                             this.BeginInvoke(d, args);
@@ -1023,8 +1021,7 @@ namespace VALDATO
                 if (e.NewDiskFullWorkState != e.OldDiskFullWorkState)
                 {
                     Object[] objArgs = { "OK" };
-                    UpdateUIInvoker upi = null;
-                    upi = new UpdateUIInvoker(this.UpdateDiskFullUI);
+                    UpdateUIInvoker upi = new UpdateUIInvoker(this.UpdateDiskFullUI);
                     this.BeginInvoke(upi, objArgs);
                 }
             }

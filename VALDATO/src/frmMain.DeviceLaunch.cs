@@ -16,7 +16,7 @@ namespace VALDATO
 	{
         private void miAddNewDVR_Click(object sender, System.EventArgs e)
         {
-            bool b = false;
+            bool bProxyAuthRequired = false;
             frmAddNewDVR am = new frmAddNewDVR();
             if (am.ShowDialog() == DialogResult.OK)
             {
@@ -32,37 +32,37 @@ namespace VALDATO
                 dsSetting.OWNER_DVRDataTable ow_dvr_dt = ds.OWNER_DVR;
                 ow_dvr_dt.Select("USER_ID='" + (msUSER_ID ?? "").Replace("'", "''") + "' and DVR_IP='" + am.GetIP().ToString() + "'");
 
-                DVRNetRequest dvrNetRequestA = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WepProxy);
+                DVRNetRequest dvrNetRequestA = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WebProxy);
                 dvrNetRequestA.SpecifiedRespType = "text/html";
                 // The out flag reports that the request needs proxy credentials; when it is set
                 // the user is asked for proxy settings and the query is sent again.
-                string sRet2 = dvrNetRequestA.WaitRequest("/vb.htm?", "getmachinecode", out b);
-                if (b)
+                string sRet2 = dvrNetRequestA.WaitRequest("/vb.htm?", "getmachinecode", out bProxyAuthRequired);
+                if (bProxyAuthRequired)
                 {
                     //USER/PASSWORD 認證資訊有誤，請透過代理伺服器認証資訊詢問您系統的管理者
                     frmProxyAuthentication f = new frmProxyAuthentication();
                     if (f.ShowDialog(this) == DialogResult.OK)
                     {
-                        if (f.defineproxy == true)
+                        if (f.defineproxy)
                         {//不使用代理伺服器	
-                            m_WepProxy = null;
+                            m_WebProxy = null;
                         }
                         else
                         {
                             // int.Parse throws if the proxy port box is not numeric.
-                            m_WepProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
+                            m_WebProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
                             if (f.txtDomain.Text.Trim() != "")
                             {
-                                m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
+                                m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
                             }
                             else
                             {
-                                m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
+                                m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
                             }
                         }
 
-                        dm1.WebProxy = m_WepProxy;
-                        dm2.WebProxy = m_WepProxy;
+                        dm1.WebProxy = m_WebProxy;
+                        dm2.WebProxy = m_WebProxy;
                         // The network scanner is created at most once, after the proxy is known.
                         // Any failure is ignored, so scaner stays null and a later proxy prompt
                         // tries again.
@@ -80,7 +80,7 @@ namespace VALDATO
                             }
                         }
                     }
-                    DVRNetRequest r = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WepProxy);
+                    DVRNetRequest r = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WebProxy);
                     r.SpecifiedRespType = "text/html";
                     // This retry uses the updated proxy and has no out flag, so the user is
                     // prompted only once.
@@ -98,11 +98,11 @@ namespace VALDATO
                     }
                     else
                     {
-                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS().ToString() + MsgAddNewDVR2);
+                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS() + MsgAddNewDVR2);
                     }
                     return;
                 }
-                else if (((sRet2.Length <= 2) || (sRet2.Substring(0, 2) != "OK")))
+                else if ((sRet2.Length <= 2) || (sRet2.Substring(0, 2) != "OK"))
                 {
                     UpdNullMCDevice(am.GetIP().ToString(), am.GetPort(), am.GetDNS());
                     if (am.GetDNS() == "")
@@ -111,7 +111,7 @@ namespace VALDATO
                     }
                     else
                     {
-                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS().ToString() + MsgAddNewDVR2);
+                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS() + MsgAddNewDVR2);
                     }
                     return;
                 }
@@ -129,13 +129,13 @@ namespace VALDATO
                     }
                     else
                     {
-                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS().ToString() + MsgAddNewDVR2);
+                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS() + MsgAddNewDVR2);
                     }
                     return;
                 }
 
                 //ipcamera 判斷品牌
-                DVRNetRequest dvrNetRequestB = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WepProxy);
+                DVRNetRequest dvrNetRequestB = new DVRNetRequest(am.GetIP().ToString(), am.GetPort(), m_WebProxy);
                 dvrNetRequestB.SpecifiedRespType = "text/html";
                 string sRetB = dvrNetRequestB.WaitRequest("/vb.htm?", "sys.brand");
                 string[] asRetB = sRetB.Split('=', '\n', '\0');
@@ -153,7 +153,7 @@ namespace VALDATO
                         }
                         else
                         {
-                            MessageBox.Show(MsgAddNewDVR1 + am.GetDNS().ToString() + MsgAddNewDVR2);
+                            MessageBox.Show(MsgAddNewDVR1 + am.GetDNS() + MsgAddNewDVR2);
                         }
                         return;
                     }
@@ -177,7 +177,7 @@ namespace VALDATO
                         break;
                     }
                 }
-                if (bisFound == false)
+                if (!bisFound)
                 {
                     UpdNullMCDevice(am.GetIP().ToString(), am.GetPort(), am.GetDNS());
                     if (am.GetDNS() == "")
@@ -186,7 +186,7 @@ namespace VALDATO
                     }
                     else
                     {
-                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS().ToString() + MsgAddNewDVR2);
+                        MessageBox.Show(MsgAddNewDVR1 + am.GetDNS() + MsgAddNewDVR2);
                     }
                     
                     return;
@@ -198,7 +198,7 @@ namespace VALDATO
 
                 // A 1340 device must release its network ID before the division layout is saved
                 // and the session is logged out.
-                if (m_dw != null && m_dw.MachineCode == "1340")
+                if (m_dw != null && m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     m_dw.DestroyNetID();
                 }
@@ -226,7 +226,7 @@ namespace VALDATO
                     statusBar1.Panels[0].Text = "DVR is not supported by the viewer.";
                     return;
                 }
-                m_dw.WorkState = (VALDATO.Class.DvrWorkStatus.None);
+                m_dw.WorkState = VALDATO.Class.DvrWorkStatus.None;
 
 
                 SetDvrWorkUI();
@@ -244,8 +244,8 @@ namespace VALDATO
                 dm2.MonitorVlossWorkState = 255;
                 dm1.MonitorWorkState = lordaTor.ImgWorkStatus.None;
                 dm2.MonitorWorkState = lordaTor.ImgWorkStatus.None;
-                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord; ;
-                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord; ;
+                dm1.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
+                dm2.MonitorRecWorkState = lordaTor.ImgRecordState.NoRecord;
                 dm1.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
                 dm2.MonitorMotionAlarmWorkState = lordaTor.ImgMotionAlarmState.NoMotion;
                 dm1.MonitorSensorAlarmWorkState = lordaTor.ImgSensorAlarmState.NoSensorAlarm;
@@ -371,7 +371,7 @@ namespace VALDATO
                 {
                     // Multi-play is used only when the device supports it and mode index 0 is
                     // selected.
-                    dm1.UseMultiPlay = (cmbMode.SelectedIndex == 0) ? true : false;
+                    dm1.UseMultiPlay = cmbMode.SelectedIndex == 0;
                 }
                 else
                 {
@@ -385,7 +385,7 @@ namespace VALDATO
                 System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
                 // Model 1240 with firmware below 1.34 gets an error message, and the channels are
                 // loaded but not started.
-                if ((m_dw.MachineCode == "1240") && (Convert.ToSingle(m_dw.FirmwareVersion, ci.NumberFormat) < 1.34))
+                if ((m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014) && (Convert.ToSingle(m_dw.FirmwareVersion, ci.NumberFormat) < 1.34))
                 {
                     MessageBox.Show(MsgReconfigureChannels, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -421,9 +421,8 @@ namespace VALDATO
                 }
 
                 int miServChannelCount = tvStorage.Nodes[0].Nodes.Count;
-                int miMonChannelRealId = 0;
                 // The second monitor takes its page position only from pane 1.
-                miMonChannelRealId = dm2.Channels[1].RealChannelID;
+                int miMonChannelRealId = dm2.Channels[1].RealChannelID;
 
                 //關閉原有通道
                 dm2.AllClose();
@@ -457,7 +456,7 @@ namespace VALDATO
                 dm2.SupportMultiPlay = m_dw.SupportMultiPlay;
                 if (m_dw.SupportMultiPlay)
                 {
-                    dm2.UseMultiPlay = (cmbMode.SelectedIndex == 0) ? true : false;
+                    dm2.UseMultiPlay = cmbMode.SelectedIndex == 0;
                 }
                 else
                 {
@@ -499,7 +498,7 @@ namespace VALDATO
 
 		private void lvAvDevices_DoubleClick(object sender, System.EventArgs e)
 		{
-            bool b = false;
+            bool bProxyAuthRequired = false;
 			UpdWkDevice(false);
 
 			if(tabWork.SelectedIndex != 0)
@@ -515,13 +514,13 @@ namespace VALDATO
            
             // When the scanned device has a DNS name, it is resolved first. The stored record and
             // the packet then use the current IP for all later requests.
-            if (pkt.DNS.ToString() != "")
+            if (pkt.DNS != "")
             {
                 VALDATO.Class.ResDnsData rdnsd = new VALDATO.Class.ResDnsData();
-                rdnsd.StrDNS = pkt.DNS.ToString();
+                rdnsd.StrDNS = pkt.DNS;
                 VALDATO.Class.DNStoIP DtoIp = new VALDATO.Class.DNStoIP();
                 DtoIp.SearchDNStoIp(rdnsd);
-                if (rdnsd.bSearchIP == true)
+                if (rdnsd.bSearchIP)
                 {
                     EditWkDevice(pkt.DeviceIPAddress.ToString(), pkt.Port, rdnsd.StrNetIP);
                     pkt.DeviceIPAddress = IPAddress.Parse(rdnsd.StrNetIP);
@@ -529,36 +528,36 @@ namespace VALDATO
 
             }
 
-            DVRNetRequest dvrNetRequest = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+            DVRNetRequest dvrNetRequest = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
             dvrNetRequest.SpecifiedRespType = "text/html";
-            string sRet = dvrNetRequest.WaitRequest("/vb.htm?", "getmachinecode", out b);                               
+            string sRet = dvrNetRequest.WaitRequest("/vb.htm?", "getmachinecode", out bProxyAuthRequired);                               
 
-            if (b)
+            if (bProxyAuthRequired)
             {
                 //USER/PASSWORD 認證資訊有誤，請透過代理伺服器認証資訊詢問您系統的管理者
                 frmProxyAuthentication f = new frmProxyAuthentication();
                 if (f.ShowDialog(this) == DialogResult.OK)
                 {
-                    if (f.defineproxy == true)
+                    if (f.defineproxy)
                     {//不使用代理伺服器
-                        m_WepProxy = null;
+                        m_WebProxy = null;
                     }
                     else
                     {
-                        m_WepProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
+                        m_WebProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
                         if (f.txtDomain.Text.Trim() != "")
                         {
-                            m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
+                            m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
                         }
                         else
                         {
-                            m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
+                            m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
                         }
 
                     }
 
-                    dm1.WebProxy = m_WepProxy;
-                    dm2.WebProxy = m_WepProxy;
+                    dm1.WebProxy = m_WebProxy;
+                    dm2.WebProxy = m_WebProxy;
 
                     if (scaner == null)
                     {
@@ -576,7 +575,7 @@ namespace VALDATO
 
                 }
 
-                DVRNetRequest r = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+                DVRNetRequest r = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
                 r.SpecifiedRespType = "text/html";
                 sRet = r.WaitRequest("/vb.htm?", "getmachinecode");
             }
@@ -585,7 +584,7 @@ namespace VALDATO
             // earlier code, which the lookup below still checks.
             if (((sRet != "") && (sRet.Length > 2)) && (sRet.Substring(0, 2) == "OK"))
             {
-                DVRNetRequest dvrNetRequestA = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+                DVRNetRequest dvrNetRequestA = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
                 dvrNetRequestA.SpecifiedRespType = "text/html";
                 string sRetA = dvrNetRequestA.WaitRequest("/vb.htm?", "sys.brand");
                 string[] asRetA = sRetA.Split('=', '\n', '\0');
@@ -626,7 +625,7 @@ namespace VALDATO
 
             // A code missing from the MACHINE table is cleared, so the null check below rejects
             // it.
-            if (bisFound == false)
+            if (!bisFound)
             {
                 pkt.MachineCode = null;
             }
@@ -643,7 +642,7 @@ namespace VALDATO
 
             // Same teardown order as when adding by address: release the 1340 network ID, save the
             // layout, close monitors, then log out.
-            if (m_dw != null && m_dw.MachineCode == "1340")
+            if (m_dw != null && m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
             {
                 m_dw.DestroyNetID();
             }
@@ -659,7 +658,7 @@ namespace VALDATO
             m_dw = VALDATO.Class.DeviceFactory.CreateDevice(pkt.MachineCode);
             // A code with no device class leaves m_dw null; the check below reports it.
             if (m_dw != null)
-                m_dw.WorkState = (VALDATO.Class.DvrWorkStatus.None);
+                m_dw.WorkState = VALDATO.Class.DvrWorkStatus.None;
             SetDvrWorkUI();
 
             tbtmRecord.Enabled = false;
@@ -701,7 +700,7 @@ namespace VALDATO
 		}
         private void miAddDVR_Click(object sender, System.EventArgs e)
         {
-            bool b = false;
+            bool bProxyAuthRequired = false;
             try
             {
                 UpdWkDevice(false);
@@ -714,13 +713,13 @@ namespace VALDATO
                 // without a message.
                 DevicePacket pkt = lvAvDevices.SelectedItems[0].Tag as DevicePacket;
 
-                if (pkt.DNS.ToString() != "")
+                if (pkt.DNS != "")
                 {
                     VALDATO.Class.ResDnsData rdnsd = new VALDATO.Class.ResDnsData();
-                    rdnsd.StrDNS = pkt.DNS.ToString();
+                    rdnsd.StrDNS = pkt.DNS;
                     VALDATO.Class.DNStoIP DtoIp = new VALDATO.Class.DNStoIP();
                     DtoIp.SearchDNStoIp(rdnsd);
-                    if (rdnsd.bSearchIP == true)
+                    if (rdnsd.bSearchIP)
                     {
                         EditWkDevice(pkt.DeviceIPAddress.ToString(), pkt.Port, rdnsd.StrNetIP);
                         pkt.DeviceIPAddress = IPAddress.Parse(rdnsd.StrNetIP);
@@ -728,35 +727,35 @@ namespace VALDATO
 
                 }
 
-                DVRNetRequest dvrNetRequest = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+                DVRNetRequest dvrNetRequest = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
                 dvrNetRequest.SpecifiedRespType = "text/html";
-                string sRet = dvrNetRequest.WaitRequest("/vb.htm?", "getmachinecode", out b);
-                if (b)
+                string sRet = dvrNetRequest.WaitRequest("/vb.htm?", "getmachinecode", out bProxyAuthRequired);
+                if (bProxyAuthRequired)
                 {
                     //USER/PASSWORD 認證資訊有誤，請透過代理伺服器認証資訊詢問您系統的管理者
                     frmProxyAuthentication f = new frmProxyAuthentication();
                     if (f.ShowDialog(this) == DialogResult.OK)
                     {
-                        if (f.defineproxy == true)
+                        if (f.defineproxy)
                         {//不使用代理伺服器
-                            m_WepProxy = null;
+                            m_WebProxy = null;
                         }
                         else
                         {
-                            m_WepProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
+                            m_WebProxy = new WebProxy(f.txtProxyAddr.Text, int.Parse(f.txtProxyPort.Text));
                             if (f.txtDomain.Text.Trim() != "")
                             {
-                                m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
+                                m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text, f.txtDomain.Text.Trim());
                             }
                             else
                             {
-                                m_WepProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
+                                m_WebProxy.Credentials = new NetworkCredential(f.txtUserName.Text.Trim(), f.txtPassword.Text);
                             }
 
                         }
 
-                        dm1.WebProxy = m_WepProxy;
-                        dm2.WebProxy = m_WepProxy;
+                        dm1.WebProxy = m_WebProxy;
+                        dm2.WebProxy = m_WebProxy;
                         if (scaner == null)
                         {
                             try
@@ -773,7 +772,7 @@ namespace VALDATO
 
                     }
 
-                    DVRNetRequest r = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+                    DVRNetRequest r = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
                     r.SpecifiedRespType = "text/html";
                     sRet = r.WaitRequest("/vb.htm?", "getmachinecode");
                 }
@@ -784,7 +783,7 @@ namespace VALDATO
                 {
                     // A reply that is not "OK" leaves MachineCode unchanged. The brand check still
                     // runs.
-                    if (((sRet.Length > 2)) && (sRet.Substring(0, 2) == "OK"))
+                    if ((sRet.Length > 2) && (sRet.Substring(0, 2) == "OK"))
                     {
                         string[] asRet = sRet.Split('=', '\n', '\0');
                         if (asRet.Length >= 2)
@@ -797,7 +796,7 @@ namespace VALDATO
                         }
                     }
 
-                    DVRNetRequest dvrNetRequestA = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WepProxy);
+                    DVRNetRequest dvrNetRequestA = new DVRNetRequest(pkt.DeviceIPAddress.ToString(), pkt.Port, m_WebProxy);
                     dvrNetRequestA.SpecifiedRespType = "text/html";
                     string sRetA = dvrNetRequestA.WaitRequest("/vb.htm?", "sys.brand");
                     string[] asRetA = sRetA.Split('=', '\n', '\0');
@@ -823,7 +822,7 @@ namespace VALDATO
                             break;
                         }
                     }
-                    if (bisFound == false)
+                    if (!bisFound)
                     {
                         pkt.MachineCode = null;
                     }
@@ -840,7 +839,7 @@ namespace VALDATO
 
                 EndAutoScanChannels();
 
-                if (m_dw != null && m_dw.MachineCode == "1340")
+                if (m_dw != null && m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     m_dw.DestroyNetID();
                 }
@@ -854,7 +853,7 @@ namespace VALDATO
                 }
 
                 m_dw = VALDATO.Class.DeviceFactory.CreateDevice(pkt.MachineCode);
-                m_dw.WorkState = (VALDATO.Class.DvrWorkStatus.None);
+                m_dw.WorkState = VALDATO.Class.DvrWorkStatus.None;
                 SetDvrWorkUI();
 
                 tbtmRecord.Enabled = false;
@@ -959,7 +958,7 @@ namespace VALDATO
 				}
 
 				//暫停目前的工作狀態
-				if(m_dw.DoStop() == false)
+				if(!m_dw.DoStop())
 				{
 					statusBar1.Panels[1].Text = "Stop error";
 					return false;

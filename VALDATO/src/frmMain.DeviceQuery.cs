@@ -112,14 +112,14 @@ namespace VALDATO
 
                 #region Exec
 
-                m_dw.StartWork(dp.DeviceIPAddress.ToString(), dp.Port, this.m_WepProxy, dp.DNS);
-                this.PtzControlPanel.InitPTZWork(dp.DeviceIPAddress.ToString(), dp.Port, this.m_WepProxy);
+                m_dw.StartWork(dp.DeviceIPAddress.ToString(), dp.Port, this.m_WebProxy, dp.DNS);
+                this.PtzControlPanel.InitPTZWork(dp.DeviceIPAddress.ToString(), dp.Port, this.m_WebProxy);
                 tvStorage.Nodes.Clear();
                 TreeNode newNd = new TreeNode();
-                if (dp.DNS.ToString().Trim() == "")
+                if (dp.DNS.Trim() == "")
                     newNd.Text = dp.DeviceIPAddress.ToString() + ":" + dp.Port.ToString() + " (" + dp.Title + ")";
                 else
-                    newNd.Text = dp.DNS.ToString().Trim() + ":" + dp.Port.ToString() + " (" + dp.Title + ")";
+                    newNd.Text = dp.DNS.Trim() + ":" + dp.Port.ToString() + " (" + dp.Title + ")";
                 newNd.Tag = dp;
                 newNd.ImageIndex = 6;
                 newNd.SelectedImageIndex = 7;
@@ -129,7 +129,7 @@ namespace VALDATO
                 m_dw.DoGetInfo(new DVRWorkCallBack(onGetInfo));
                 // For MachineCode "1340" the net ID is destroyed and requested again after each
                 // start.
-                if (m_dw.MachineCode=="1340")
+                if (m_dw.MachineCode==VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     m_dw.DestroyNetID();
                     m_dw.GetNetID();
@@ -185,8 +185,8 @@ namespace VALDATO
 
             #region Exec
 
-            m_dw.StartWork(ipAddr.ToString(), usPort, this.m_WepProxy, strDNS);
-            this.PtzControlPanel.InitPTZWork(ipAddr.ToString(), usPort, this.m_WepProxy);
+            m_dw.StartWork(ipAddr.ToString(), usPort, this.m_WebProxy, strDNS);
+            this.PtzControlPanel.InitPTZWork(ipAddr.ToString(), usPort, this.m_WebProxy);
             DevicePacket packet = new DevicePacket(ipAddr, usPort, strDNS);
             packet.UserName = strUserName == null ? "" : strUserName;
             packet.UserPassword = strUserPassword == null ? "" : strUserPassword;
@@ -206,7 +206,7 @@ namespace VALDATO
             tvStorage.Cursor = Cursors.WaitCursor;
             miLogcount = 0;
             m_dw.DoGetInfo(new DVRWorkCallBack(onGetInfo));
-            if (m_dw.MachineCode == "1340")
+            if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
             {
                 m_dw.DestroyNetID();
                 m_dw.GetNetID();
@@ -254,27 +254,27 @@ namespace VALDATO
                 DialogResult drRetValue = frmProxy.ShowDialog(this);
                 if (drRetValue == DialogResult.OK)
                 {
-                    if (frmProxy.defineproxy == true)
+                    if (frmProxy.defineproxy)
                     {
-                        m_WepProxy = null;
+                        m_WebProxy = null;
                     }
                     else
                     {
                         // Convert.ToInt32 throws on an empty or non-numeric port. Nothing here
                         // catches it, so the retry below would not happen.
-                        m_WepProxy = new WebProxy(frmProxy.txtProxyAddr.Text, Convert.ToInt32(frmProxy.txtProxyPort.Text));
+                        m_WebProxy = new WebProxy(frmProxy.txtProxyAddr.Text, Convert.ToInt32(frmProxy.txtProxyPort.Text));
                         if (frmProxy.txtDomain.Text.Trim() != "")
                         {
-                            m_WepProxy.Credentials = new System.Net.NetworkCredential(frmProxy.txtUserName.Text.Trim(), frmProxy.txtPassword.Text, frmProxy.txtDomain.Text.Trim());
+                            m_WebProxy.Credentials = new System.Net.NetworkCredential(frmProxy.txtUserName.Text.Trim(), frmProxy.txtPassword.Text, frmProxy.txtDomain.Text.Trim());
                         }
                         else
                         {
-                            m_WepProxy.Credentials = new System.Net.NetworkCredential(frmProxy.txtUserName.Text.Trim(), frmProxy.txtPassword.Text);
+                            m_WebProxy.Credentials = new System.Net.NetworkCredential(frmProxy.txtUserName.Text.Trim(), frmProxy.txtPassword.Text);
                         }
 
                     }
-                    dm1.WebProxy = m_WepProxy;
-                    dm2.WebProxy = m_WepProxy;
+                    dm1.WebProxy = m_WebProxy;
+                    dm2.WebProxy = m_WebProxy;
 
                     #region Init Check Stuff
 
@@ -299,7 +299,7 @@ namespace VALDATO
                 }
 
                 tvStorage.Cursor = Cursors.Default;
-                m_dw.WebProxy= m_WepProxy;
+                m_dw.WebProxy= m_WebProxy;
                 m_dw.DoGetInfo(new DVRWorkCallBack(onGetInfo));
                 return;
             }
@@ -369,7 +369,7 @@ namespace VALDATO
                 PtzControlPanel.SetcboChannel(m_dw.MachineCode);
                 object[] args = new object[] { strReturnValue };
                 UpdateUIInvoker uii = null;
-                // Null is grouped with Live, so a device that has not yet started work gets the
+                // None is grouped with Live, so a device that has not yet started work gets the
                 // live tree.
                 if (m_dw.WorkState == DvrWorkStatus.None ||
                      m_dw.WorkState == DvrWorkStatus.Live)
@@ -392,10 +392,10 @@ namespace VALDATO
                 // FirmwareVersion is parsed with en-US number rules, so "1.3" reads the same on
                 // machines that use a comma as the decimal separator. A non-numeric version makes
                 // Convert.ToSingle throw here.
-                CultureInfo Inv = new CultureInfo("en-US");
+                CultureInfo ci = new CultureInfo("en-US");
                 // With MachineCode "1240" and firmware below 1.34, the channel list is never
                 // shown. The user gets an error message and the wait cursor is cleared.
-                if (m_dw.MachineCode == "1240" && Convert.ToSingle(m_dw.FirmwareVersion,Inv.NumberFormat) < 1.34)
+                if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014 && Convert.ToSingle(m_dw.FirmwareVersion,ci.NumberFormat) < 1.34)
                 {
                     MessageBox.Show(MsgonGetChannelsState, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     tvStorage.Cursor = Cursors.Default;
@@ -420,8 +420,7 @@ namespace VALDATO
             }
             if (strReturnValue == "TE")
             {
-                object [] argsUpdHostAddr = null;
-                argsUpdHostAddr =new object[] { dp.DeviceIPAddress.ToString() };
+                object[] argsUpdHostAddr = new object[] { dp.DeviceIPAddress.ToString() };
                 UpdateTimedOutUIInvoker uti = new UpdateTimedOutUIInvoker(this.UpdateTimedOutUI);
                 Invoke(uti, argsUpdHostAddr);
                 return;
@@ -733,7 +732,7 @@ namespace VALDATO
                     tbtmRecord.ToolTipText = Tip28;
                     tbtmRecord.Tag = "Stop record";
                     statusBar1.Panels[4].Text = "REC";
-                    if (m_dw.MachineCode == "1240" && m_dw.WorkState == DvrWorkStatus.Live)
+                    if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014 && m_dw.WorkState == DvrWorkStatus.Live)
                     {
                         FindToolBarButton(tbMain, "Play").Enabled = false;
                         FindToolBarButton(tbMain, "Play").ImageIndex = 0;
@@ -750,7 +749,7 @@ namespace VALDATO
                     tbtmRecord.ToolTipText = Tip27;
                     tbtmRecord.Tag = "Record";
                     statusBar1.Panels[4].Text = "";
-                    if (m_dw.MachineCode == "1240" && m_dw.WorkState == DvrWorkStatus.Live)
+                    if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014 && m_dw.WorkState == DvrWorkStatus.Live)
                     {
                         FindToolBarButton(tbMain, "Play").Enabled = true;
                         FindToolBarButton(tbMain, "Play").ImageIndex = 0;
@@ -1161,8 +1160,8 @@ namespace VALDATO
             {
                 // check the brand of the device
                 lordaTor.DVRNetRequest req = new lordaTor.DVRNetRequest(dp.DeviceIPAddress.ToString(),
-                                                        (int)dp.Port,
-                                                        m_WepProxy);
+                                                        dp.Port,
+                                                        m_WebProxy);
                 // The device brand is read from the sys.brand parameter. The reply is split on '='
                 // and newline, so the value sits in strParts[1]. If the brand differs, login is
                 // refused. Request errors are ignored, and login then goes on.
@@ -1191,20 +1190,20 @@ namespace VALDATO
                 bCanAuto = false;
             }
             
-            frmLoginDVR frmLoin = new frmLoginDVR(
+            frmLoginDVR frmLoginDvr = new frmLoginDVR(
                        dp.DeviceIPAddress.ToString(),
                         dp.Port,
                         bCanAuto,
                         m_dw,
-                        m_WepProxy);
+                        m_WebProxy);
 
             if (dp.DNS == "")
             {
-                frmLoin.SetLoginCaption("Login EDVR: " + dp.DeviceIPAddress.ToString());
+                frmLoginDvr.SetLoginCaption("Login EDVR: " + dp.DeviceIPAddress.ToString());
             }
             else
             {
-                frmLoin.SetLoginCaption("Login EDVR: " + dp.DNS.ToString());
+                frmLoginDvr.SetLoginCaption("Login EDVR: " + dp.DNS.ToString());
             }
 
             // The null check comes after the Trim call above, which would already have thrown on a
@@ -1216,8 +1215,8 @@ namespace VALDATO
 
             if (bCanAuto && dp.UserName.Trim()!="")
             {
-                frmLoin.txtUsername.Text = dp.UserName.Trim();
-                frmLoin.txtPassword.Text = dp.UserPassword.Trim();
+                frmLoginDvr.txtUsername.Text = dp.UserName.Trim();
+                frmLoginDvr.txtPassword.Text = dp.UserPassword.Trim();
             }
 
             try
@@ -1239,12 +1238,12 @@ namespace VALDATO
                 AskStopWork();
             }
 
-            DialogResult drRetValue = frmLoin.ShowDialog();
+            DialogResult drRetValue = frmLoginDvr.ShowDialog();
 
             if (drRetValue == DialogResult.OK)
             {
-                dp.UserName = frmLoin.txtUsername.Text.Trim();
-                dp.UserPassword = frmLoin.txtPassword.Text.Trim();
+                dp.UserName = frmLoginDvr.txtUsername.Text.Trim();
+                dp.UserPassword = frmLoginDvr.txtPassword.Text.Trim();
                 tvStorage.Nodes[0].Tag = dp;
                 UpdWkDevice(false);
                 // A packet with a Title comes from the device list and is reused as is. Otherwise

@@ -123,10 +123,10 @@ namespace VALDATO
             rows[0].EndEdit();
         }
 
-        private void EditWkDevice(string strOldIP, int strOldPort, string strNewIP)
+        private void EditWkDevice(string strOldIP, int iOldPort, string strNewIP)
         {
             string strDvrIP = strOldIP;
-            int iDvrPort = strOldPort;
+            int iDvrPort = iOldPort;
             //利用DVR IP尋找OWNER_DVR中符合的列
             string strFilter = "USER_ID='" + msUSER_ID + "' and DVR_IP='" + strDvrIP + "' and DVR_PORT='" + iDvrPort.ToString() + "'";
             DataRow[] rows = ds.OWNER_DVR.Select(strFilter);
@@ -147,12 +147,12 @@ namespace VALDATO
         /// 複製DNS到 Board Casting用
         /// </summary>
         /// <param name="strOldIP"></param>
-        /// <param name="strOldPort"></param>
+        /// <param name="iOldPort"></param>
         /// <param name="strDNS"></param>
-        private void EditWkDeviceDNS(string strOldIP, int strOldPort, string strDNS)
+        private void EditWkDeviceDNS(string strOldIP, int iOldPort, string strDNS)
         {
             string strDvrIP = strOldIP;
-            int iDvrPort = strOldPort;
+            int iDvrPort = iOldPort;
             //利用DVR IP尋找OWNER_DVR中符合的列
             string strFilter = "USER_ID='" + msUSER_ID + "' and DVR_IP='" + strDvrIP + "' and DVR_PORT='" + iDvrPort.ToString() + "'";
             DataRow[] rows = ds.OWNER_DVR.Select(strFilter);
@@ -258,7 +258,7 @@ namespace VALDATO
                 // Machine codes 1240 and 1340 lock the mode selector. For a new recorder they also
                 // force index 1, the non-multi-stream mode. For a known recorder the stored choice
                 // stays as loaded.
-                if (m_dw.MachineCode == "1240" || m_dw.MachineCode == "1340")
+                if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014 || m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     cmbMode.Enabled = false;
                 }
@@ -266,12 +266,12 @@ namespace VALDATO
             else
             {//剛增加進來的
                 cmbMode.Enabled = true;
-                if (m_dw.MachineCode == "1240")
+                if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3014)
                 {
                     cmbMode.SelectedIndex = 1;
                     cmbMode.Enabled = false;
                 }
-                else if (m_dw.MachineCode == "1340")
+                else if (m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3024)
                 {
                     cmbMode.SelectedIndex = 1;
                     cmbMode.Enabled = false;
@@ -353,7 +353,7 @@ namespace VALDATO
 
             if (tabWork.SelectedIndex != 0) return;
             //目前選定DVR
-            if(dm1.Visible == true || this.Visible == false)
+            if(dm1.Visible || !this.Visible)
 			{
 				
 				string strDvrIP = ((DevicePacket)tvStorage.Nodes[0].Tag).DeviceIPAddress.ToString();
@@ -438,7 +438,7 @@ namespace VALDATO
 					dm1.StartDetectAlarm();
 				}
 			}
-			else if (dm2.Visible == true)
+			else if (dm2.Visible)
 			{
 				dm2.TargetMachineCode = m_dw.MachineCode;
 				dm2.SupportMultiPlay = m_dw.SupportMultiPlay;
@@ -521,7 +521,7 @@ namespace VALDATO
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -542,7 +542,7 @@ namespace VALDATO
                     r.Delete();
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -563,7 +563,7 @@ namespace VALDATO
                 }
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -645,7 +645,7 @@ namespace VALDATO
         {
             int nPicCount = dm1.GetPicCount();
             //主畫面顯示
-            if (dm1.Visible == true)
+            if (dm1.Visible)
             {
                 #region 判斷當 TI EVM 沒有啟動時轉換至 JPEG 模式
                 if (m_dw != null)
@@ -654,7 +654,7 @@ namespace VALDATO
                     // machine code 2234 in multi-stream mode, and only while at least one channel
                     // runs but no frames arrive.
                     if (!bFPSdecided
-                        && m_dw.MachineCode == "2234"
+                        && m_dw.MachineCode == VALDATO.Class.DeviceFactory.MachineCode3016
                         && dm1.UseMultiPlay
                         && nPicCount < 1
                         && dm1.Channels.RunStateCount > 0
@@ -696,7 +696,7 @@ namespace VALDATO
                 statusBar1.Panels[5].Text = nPicCount + " fps";
             }
             //會議圖文介紹顯示
-            else if (dm2.Visible == true)
+            else if (dm2.Visible)
             {
                 statusBar1.Panels[5].Text = dm2.GetPicCount() + " fps";
             }

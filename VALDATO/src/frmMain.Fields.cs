@@ -257,7 +257,7 @@ namespace VALDATO
         private System.Windows.Forms.TextBox txtUSER_ID;
         private System.Windows.Forms.TextBox txtUSER_PWD;
         private System.Windows.Forms.Button btnSaveUser;
-        private System.Windows.Forms.Button btnCanelEditUser;
+        private System.Windows.Forms.Button btnCancelEditUser;
         private System.Windows.Forms.Button btnDelUser;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Label label6;
@@ -358,7 +358,7 @@ namespace VALDATO
         private PtzControl PtzControlPanel;
         private System.Windows.Forms.Panel pnlDevice2;
         private System.Windows.Forms.Button btnFilter;
-        private System.Windows.Forms.Button btnReseach;
+        private System.Windows.Forms.Button btnResearch;
         private System.Windows.Forms.Label lblC2;
         private System.Windows.Forms.ListView lvAvDevices;
         private System.Windows.Forms.ColumnHeader columnHeader1;
@@ -381,7 +381,7 @@ namespace VALDATO
         #endregion
 
         #region variables for localhost webpage
-        private System.Net.WebProxy m_WepProxy = null;
+        private System.Net.WebProxy m_WebProxy = null;
         #endregion
 
         #region variables for all devices was connect into  mdss-server
@@ -397,7 +397,7 @@ namespace VALDATO
         String FILE_NAME = Application.StartupPath + "\\" + "WebSite" + ".ini";
         #endregion
 
-        #region fid class's constructor function
+        #region class's constructor function
         /// <summary>
         /// Builds the main window for the given user. InitializeComponent must run first because
         /// every later step touches designer-created controls (tbtmWebSite, dm1, dm2); moving those

@@ -206,11 +206,11 @@ namespace VALDATO
                 #region 停止工作，清結所有顯示資訊
                 // Monitor 1 is only paused, which keeps its channels; monitor 2 is closed because
                 // it is rebuilt when shown again.
-                if(dm1.Visible==true)
+                if(dm1.Visible)
                 {
                     dm1.AllPause();
                 }
-                else if(dm2.Visible==true)
+                else if(dm2.Visible)
                 {
                     dm2.AllClose();
                 }
@@ -223,7 +223,7 @@ namespace VALDATO
                 // tree throws here and nothing catches it.
                 DevicePacket dp=(DevicePacket)tvStorage.Nodes[0].Tag;   //plugin node only
                 QueryLive(dp);
-                statusBar1.Panels[0].Text=("Stop playing.");
+                statusBar1.Panels[0].Text="Stop playing.";
 				#endregion
             }
 		}
@@ -404,7 +404,7 @@ namespace VALDATO
 				for(int x=0;x<chCount;x++)
 				{
 					chUri[x]=tvStorage.Nodes[0].Nodes[x].Tag as Uri;
-					chTitle[x]=tvStorage.Nodes[0].Nodes[x].Text.ToString();
+					chTitle[x]=tvStorage.Nodes[0].Nodes[x].Text;
 					// Keeps only the text after the first ':' of the node caption; with no ':'
 					// IndexOf gives -1 and Substring(0) keeps the whole caption.
 					int p=chTitle[x].IndexOf(':');
@@ -506,7 +506,7 @@ namespace VALDATO
 		#region Channel List Button click event
 
 
-		private void btnReseach_Click(object sender, System.EventArgs e)
+		private void btnResearch_Click(object sender, System.EventArgs e)
 		{
 			lvAvDevices.Clear();
 			LoadInitAvDevices();
@@ -585,7 +585,7 @@ namespace VALDATO
 						}
 						else
 						{
-							this.lvAvDevices.Items[x].Text=((DevicePacket)this.lvAvDevices.Items[x].Tag).DNS.ToString().Trim()+":"+
+							this.lvAvDevices.Items[x].Text=((DevicePacket)this.lvAvDevices.Items[x].Tag).DNS.Trim()+":"+
 								((DevicePacket)this.lvAvDevices.Items[x].Tag).Port.ToString().Trim();
 						}
 						this.lvAvDevices.Items[x].Tag=it.Tag;
@@ -594,7 +594,7 @@ namespace VALDATO
 				}
 			}
 
-			if(bChkDup==false)
+			if(!bChkDup)
 			{
 				this.lvAvDevices.Items.Add(it);
 			}

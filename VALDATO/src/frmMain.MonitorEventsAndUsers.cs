@@ -26,8 +26,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateDiskFullUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateDiskFullUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -46,8 +45,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateDiskErrorUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateDiskErrorUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -66,8 +64,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateDiskErrorUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateDiskErrorUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -86,8 +83,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -106,8 +102,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -126,8 +121,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -146,8 +140,7 @@ namespace VALDATO
 				{
 					object[] paras = new object[1];
 					paras[0] = "OK";
-					UpdateUIInvoker updateUI = null;					
-					updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
+					UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateAlarmUI); 
 					this.BeginInvoke(updateUI, paras);
 				}
 			}
@@ -155,26 +148,24 @@ namespace VALDATO
 
 		private void dm1_WorkStateVlossChanged(object sender, lordaTor.DivisionMonitor.WorkStateVlossChangedEventArgs e)
 		{
-			if(m_dw.MachineCode=="1340" || m_dw.MachineCode=="1240")
+			if(m_dw.MachineCode==VALDATO.Class.DeviceFactory.MachineCode3024 || m_dw.MachineCode==VALDATO.Class.DeviceFactory.MachineCode3014)
 			{
 				m_dw.SetChannelsState(e.NewVlossWorkState);			
 				object[] paras = new object[1];
 				paras[0] = "OK";
-				UpdateUIInvoker updateUI = null;					
-				updateUI = new UpdateUIInvoker(this.UpdateVlossUI); 
+				UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateVlossUI); 
 				this.BeginInvoke(updateUI, paras);
 			}
 		}
 
 		private void dm2_WorkStateVlossChanged(object sender, lordaTor.DivisionMonitor.WorkStateVlossChangedEventArgs e)
 		{
-			if(m_dw.MachineCode=="1340" || m_dw.MachineCode=="1240")
+			if(m_dw.MachineCode==VALDATO.Class.DeviceFactory.MachineCode3024 || m_dw.MachineCode==VALDATO.Class.DeviceFactory.MachineCode3014)
 			{
 				m_dw.SetChannelsState(e.NewVlossWorkState);
 				object[] paras = new object[1];
 				paras[0] = "OK";
-				UpdateUIInvoker updateUI = null;					
-				updateUI = new UpdateUIInvoker(this.UpdateVlossUI); 
+				UpdateUIInvoker updateUI = new UpdateUIInvoker(this.UpdateVlossUI); 
 				this.BeginInvoke(updateUI, paras);
 			}
 		}
@@ -210,8 +201,7 @@ namespace VALDATO
 		{
 			object[] paras = new object[1];
 			paras[0] = e.EndInfo;
-			UpdateEndUIInvoker updateUI = null;
-			updateUI = new UpdateEndUIInvoker(this.ToEndHappenedUI); 
+			UpdateEndUIInvoker updateUI = new UpdateEndUIInvoker(this.ToEndHappenedUI); 
 			this.BeginInvoke(updateUI, paras);
 		}
 
@@ -219,8 +209,7 @@ namespace VALDATO
 		{
 			object[] paras = new object[1];
 			paras[0] = e.EndInfo;
-			UpdateEndUIInvoker updateUI = null;
-			updateUI = new UpdateEndUIInvoker(this.ToEndHappenedUI); 
+			UpdateEndUIInvoker updateUI = new UpdateEndUIInvoker(this.ToEndHappenedUI); 
 			this.BeginInvoke(updateUI, paras);
 		}
 
@@ -357,8 +346,8 @@ namespace VALDATO
 		private void dataGrid1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			int rownum = dataGrid1.CurrentCell.RowNumber;
-			txtUSER_ID.Text = (string)dataGrid1[rownum,0].ToString().Trim();	// Index 在User編輯中只有2個Cell
-			txtUSER_PWD.Text = (string)dataGrid1[rownum,1].ToString().Trim();	
+			txtUSER_ID.Text = dataGrid1[rownum,0].ToString().Trim();	// Index 在User編輯中只有2個Cell
+			txtUSER_PWD.Text = dataGrid1[rownum,1].ToString().Trim();	
 
 			gbEditUser.Text = Ui44;
 			if (txtUSER_ID.Text.ToLower( ) == "admin")
@@ -388,7 +377,7 @@ namespace VALDATO
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void btnCanelEditUser_Click(object sender, System.EventArgs e)
+		private void btnCancelEditUser_Click(object sender, System.EventArgs e)
 		{
 			gbEditUser.Text = Ui45;
 			txtUSER_ID.Text = "";
@@ -471,7 +460,7 @@ namespace VALDATO
 			else if (gbEditUser.Text == Ui44)
 			{
 				int rn = dataGrid1.CurrentCell.RowNumber;
-				string findID = (string)dataGrid1[rn,0].ToString().Trim( );
+				string findID = dataGrid1[rn,0].ToString().Trim( );
 				DataRowView EditRow = dv[dv.Find(findID)];
 				
 				if (EditRow != null)
@@ -503,7 +492,7 @@ namespace VALDATO
 					dv.AllowEdit = false;		// 關閉編輯權限
 				}
 			}
-			btnCanelEditUser_Click(sender, e);
+			btnCancelEditUser_Click(sender, e);
 			Cursor = Cursors.Default;
 		}
 
@@ -516,10 +505,8 @@ namespace VALDATO
 		{
 			int rn = dataGrid1.CurrentCell.RowNumber;
 			DataView dv =(DataView)dataGrid1.DataSource;
-			string findID = (string)dataGrid1[rn,0].ToString().Trim( );
-			DialogResult result;
-
-			result = MessageBox.Show(MsgDelUser+findID+"'?",
+			string findID = dataGrid1[rn,0].ToString().Trim( );
+			DialogResult result = MessageBox.Show(MsgDelUser+findID+"'?",
 				"Delete Confirm", MessageBoxButtons.OKCancel,MessageBoxIcon.Question	,
 				MessageBoxDefaultButton.Button2);
 			if(result == DialogResult.OK)

@@ -97,11 +97,11 @@ namespace VALDATO
 				tb.ToolTipText = this.Tip20;
 			}
 
-			int dispProgit=(int)dr[this.ds.USER_SET.DISPLAY_CH_MODEColumn];
-			this.cboDisplayMode.SelectedIndex =dispProgit;
+			int dispMode=(int)dr[this.ds.USER_SET.DISPLAY_CH_MODEColumn];
+			this.cboDisplayMode.SelectedIndex =dispMode;
 			
-			this.dm1.DisplayCHMode =(lordaTor.DisplayChannelMode)dispProgit;
-			this.dm2.DisplayCHMode =(lordaTor.DisplayChannelMode)dispProgit;
+			this.dm1.DisplayCHMode =(lordaTor.DisplayChannelMode)dispMode;
+			this.dm2.DisplayCHMode =(lordaTor.DisplayChannelMode)dispMode;
 			if(dr[this.ds.USER_SET.DISPLAY_CH_COLORColumn]!=DBNull.Value)
 			{
 				Color c = System.Drawing.Color.FromArgb((int)dr[this.ds.USER_SET.DISPLAY_CH_COLORColumn]);
@@ -138,7 +138,7 @@ namespace VALDATO
 			}
 
 			bool DisplayRT=(bool)dr[this.ds.USER_SET.DISPLAY_RTIMEColumn];
-			if(DisplayRT==false)
+			if(!DisplayRT)
 			{
 				this.cboDisplayMode2.SelectedIndex=0;
 			}
@@ -208,11 +208,11 @@ namespace VALDATO
 
 			// The value is assigned with no try/catch. A NumericUpDown throws if the value falls
 			// outside Minimum..Maximum. The AD interval falls back to its minimum instead.
-			this.numWDInterval.Value=(decimal)(int)dr[this.ds.USER_SET.WD_REFRESH_INTERVALColumn];			
+			this.numWDInterval.Value=(int)dr[this.ds.USER_SET.WD_REFRESH_INTERVALColumn];			
 
 			try
 			{
-				this.numADInterval.Value=(decimal)(int)dr[this.ds.USER_SET.AD_REFRESH_INTERVALColumn];
+				this.numADInterval.Value=(int)dr[this.ds.USER_SET.AD_REFRESH_INTERVALColumn];
 			}
 			catch
 			{
@@ -321,25 +321,25 @@ namespace VALDATO
 
 			StringFormat sf = new StringFormat();
 
-			Font consolas = new Font("Arial Black",14);
+			Font demoFont = new Font("Arial Black",14);
 
 			string s="Demo";
 
-			SolidBrush blueBrush = new SolidBrush(clrFill);
+			SolidBrush fillBrush = new SolidBrush(clrFill);
 
 			PointF p=new PointF(1,1);
 
 			 System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath();
-			gp.AddString(s,consolas.FontFamily,(int)consolas.Style,consolas.Size ,p,sf);
-			myGraphics.FillPath(blueBrush,gp);
+			gp.AddString(s,demoFont.FontFamily,(int)demoFont.Style,demoFont.Size ,p,sf);
+			myGraphics.FillPath(fillBrush,gp);
 		  
 			System.Drawing.Pen borderPen =new Pen( clrBorder );
 			myGraphics.DrawPath(borderPen , gp);
 
 			borderPen.Dispose();
 			gp.Dispose();
-			blueBrush.Dispose();
-			consolas.Dispose();
+			fillBrush.Dispose();
+			demoFont.Dispose();
 			sf.Dispose();
 		}
 
@@ -371,17 +371,17 @@ namespace VALDATO
 		{
 			this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 			int disp=this.cboDisplayMode3.SelectedIndex;
-			Int16 showRT = 0;
-			if(disp==1)showRT=1;
+			Int16 showRData = 0;
+			if(disp==1)showRData=1;
 
 			DataRow dr=this.ds.USER_SET.Rows.Find(this.msUSER_ID);			
 
-			dr[ds.USER_SET.DISPLAY_RDATAColumn]=showRT;
+			dr[ds.USER_SET.DISPLAY_RDATAColumn]=showRData;
 
 			if(this.m_dw!=null)
 			{
-					this.dm1.DisplayRecordData = showRT;
-					this.dm2.DisplayRecordData = showRT;
+					this.dm1.DisplayRecordData = showRData;
+					this.dm2.DisplayRecordData = showRData;
 			}
 			this.Cursor = System.Windows.Forms.Cursors.Default;
 		}
@@ -521,9 +521,9 @@ namespace VALDATO
 			// recorder is listed. Only recorders whose machine code is in that list are added.
 			foreach(MenuItem mItem in this.ctxADevice.MenuItems)
 			{
-				if(((object)mItem).GetType().ToString() =="VALDATO.Class.TELLALIXMenuItem")
+				if(mItem.GetType().ToString() =="VALDATO.Class.TELLALIXMenuItem")
 				{											
-					TELLALIXMenuItem tellalixItem =(TELLALIXMenuItem) ((MenuItem)mItem);
+					TELLALIXMenuItem tellalixItem =(TELLALIXMenuItem)mItem;
 					if(mItem.Checked) 
 					{
 						AddSupportMachRecord(tellalixItem.MachineCode);
@@ -599,7 +599,7 @@ namespace VALDATO
 					{
 						for(int i=0; i< pcDt.IPAddress.Length;i++)
 						{
-							bool isLocal =isLoacalIP(dvrRef[ds.OWNER_DVR.DVR_IPColumn].ToString().Trim(),pcDt.IPAddress[i],pcDt.IPSubnet[i]);
+							bool isLocal =isLocalIP(dvrRef[ds.OWNER_DVR.DVR_IPColumn].ToString().Trim(),pcDt.IPAddress[i],pcDt.IPSubnet[i]);
 							if(!isLocal)
 							{
 								lvi.ImageIndex = 8;
@@ -620,9 +620,9 @@ namespace VALDATO
 
 				foreach(MenuItem mItem in this.ctxADevice.MenuItems)
 				{
-					if(((object)mItem).GetType().ToString() =="VALDATO.Class.TELLALIXMenuItem")
+					if(mItem.GetType().ToString() =="VALDATO.Class.TELLALIXMenuItem")
 					{											
-						TELLALIXMenuItem tellalixItem =(TELLALIXMenuItem) ((MenuItem)mItem);
+						TELLALIXMenuItem tellalixItem =(TELLALIXMenuItem)mItem;
 						if(tmpMachineCode==tellalixItem.MachineCode)
 						{
 							tellalixItem.Visible=true;
@@ -662,7 +662,7 @@ namespace VALDATO
 					}
 				}
 
-				lordaTor.DVRNetRequest dvr = new lordaTor.DVRNetRequest(workIPAddress, workPort, this.m_WepProxy);				
+				lordaTor.DVRNetRequest dvr = new lordaTor.DVRNetRequest(workIPAddress, workPort, this.m_WebProxy);				
 				dvr.SpecifiedRespType ="text/html";
 				string machineCode = dvr.WaitRequest("/vb.htm?", "getmachinecode",out connectErrorStatus);
 
@@ -682,27 +682,27 @@ namespace VALDATO
 						// built from the dialog fields, and int.Parse throws if the port box is
 						// not a number. A domain is passed only when the domain field is not
 						// blank.
-						if(frmPA.defineproxy==true)
+						if(frmPA.defineproxy)
 						{
-							this.m_WepProxy=null;
+							this.m_WebProxy=null;
 						}
 						else
 						{							
 							
-							this.m_WepProxy = new System.Net.WebProxy(frmPA.txtProxyAddr.Text,int.Parse(frmPA.txtProxyPort.Text));
+							this.m_WebProxy = new System.Net.WebProxy(frmPA.txtProxyAddr.Text,int.Parse(frmPA.txtProxyPort.Text));
 							if(frmPA.txtDomain.Text.Trim()!="")
 							{
-								this.m_WepProxy.Credentials = new NetworkCredential(frmPA.txtUserName.Text.Trim(),frmPA.txtPassword.Text,frmPA.txtDomain.Text.Trim());
+								this.m_WebProxy.Credentials = new NetworkCredential(frmPA.txtUserName.Text.Trim(),frmPA.txtPassword.Text,frmPA.txtDomain.Text.Trim());
 							}
 							else
 							{
-								this.m_WepProxy.Credentials = new NetworkCredential(frmPA.txtUserName.Text.Trim(),frmPA.txtPassword.Text);
+								this.m_WebProxy.Credentials = new NetworkCredential(frmPA.txtUserName.Text.Trim(),frmPA.txtPassword.Text);
 							}
 							
 						}
 
-						this.dm1.WebProxy =m_WepProxy;
-						this.dm2.WebProxy =m_WepProxy;
+						this.dm1.WebProxy =m_WebProxy;
+						this.dm2.WebProxy =m_WebProxy;
 						// The UDP scanner is created only once. Any failure while creating or
 						// starting it is swallowed, so connecting goes on without scanning.
 						if(this.scaner==null)
@@ -719,7 +719,7 @@ namespace VALDATO
 						}
 					}
 
-					lordaTor.DVRNetRequest dvr1 = new lordaTor.DVRNetRequest(workIPAddress, workPort, this.m_WepProxy);				
+					lordaTor.DVRNetRequest dvr1 = new lordaTor.DVRNetRequest(workIPAddress, workPort, this.m_WebProxy);				
 					dvr1.SpecifiedRespType ="text/html";
 					machineCode = dvr1.WaitRequest("/vb.htm?", "getmachinecode");
 				}
@@ -730,9 +730,8 @@ namespace VALDATO
 				// in the OWNER_DVR row is kept.
 				if(machineCode!="" && machineCode.Length>2 && machineCode.Substring(0,2)=="OK")
 				{					
-					string pTemp =machineCode;
                     char[] splitChar ={'=', '\n', '\0' };
-                    string [] strTemp= pTemp.Split(splitChar);
+                    string [] strTemp= machineCode.Split(splitChar);
                     if (strTemp.Length >= 2)
 					{
 						// A reported 1341 is treated as 1340, so it gets the same factory device
@@ -751,7 +750,7 @@ namespace VALDATO
 					return;
 				}
 				
-				if(this.m_dw.MachineCode =="1240" || this.m_dw.MachineCode =="1340")
+				if(this.m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3014 || this.m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3024)
 				{
 					this.cmbMode.Enabled =false;
 				}
@@ -759,7 +758,7 @@ namespace VALDATO
 
 				// USE_MULTIPLAY chooses mode index 0 and otherwise index 1. The selection is still
 				// set after the combo is disabled for 1240/1340.
-				if((bool)dr[0][ds.OWNER_DVR.USE_MULTIPLAYColumn]==true)
+				if((bool)dr[0][ds.OWNER_DVR.USE_MULTIPLAYColumn])
 				{
 					this.cmbMode.SelectedIndex =0;
 				}
@@ -846,19 +845,19 @@ namespace VALDATO
 			// Models 1240, 1340 and 2236 are capped at a 4-way split, and 2235 is capped at 9. For
 			// example, a stored D16 on a 2236 becomes D4. This cap comes after the stored or
 			// channel-count mode is chosen, so it also overrides a saved layout.
-			if(m_dw.MachineCode =="1240" || m_dw.MachineCode =="1340" || m_dw.MachineCode =="2236")
+			if(m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3014 || m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3024 || m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3004)
 			{
-				if((int)divMode >4) divMode =lordaTor.DivisionMode.Division4;
+				if(divMode > lordaTor.DivisionMode.Division4) divMode =lordaTor.DivisionMode.Division4;
 			}
 
-			if(m_dw.MachineCode =="2235" )
+			if(m_dw.MachineCode ==VALDATO.Class.DeviceFactory.MachineCode3009 )
 			{
-				if((int)divMode >9)divMode =lordaTor.DivisionMode.Division9;
+				if(divMode > lordaTor.DivisionMode.Division9)divMode =lordaTor.DivisionMode.Division9;
 			}
 			
 			
 			this.dm1.DivisionMode=divMode;
-			this.dm1.WebProxy =m_WepProxy;
+			this.dm1.WebProxy =m_WebProxy;
 			// Each channel control gets the context menu and mouse handlers. The handlers are
 			// added with += on every call, so each call adds another handler to any control that
 			// is reused.

@@ -170,7 +170,7 @@ namespace VALDATO
 
 			Ui15 					=	rm.GetString("frmMainUi15",ci);
 
-			btnCanelEditUser.Text  	=	Ui15;
+			btnCancelEditUser.Text  	=	Ui15;
 
 			Ui16 					=	rm.GetString("frmMainUi16",ci);
 
@@ -463,7 +463,7 @@ namespace VALDATO
 
 			Tip32 					=	rm.GetString("frmMainTip32",ci);
 
-			toolTip1.SetToolTip(this.btnReseach, Tip32);
+			toolTip1.SetToolTip(this.btnResearch, Tip32);
 
 			Tip33 					=	rm.GetString("frmMainTip33",ci);
 
@@ -514,7 +514,7 @@ namespace VALDATO
 			notifyIcon1.Visible=false;
 		}
 		//Is Local IP not Remote DVR IP
-		private bool isLoacalIP(string testIP,string PCIP,string PCMASK) 
+		private bool isLocalIP(string testIP,string PCIP,string PCMASK) 
 		{
 			// All three addresses go through the same byte-to-int conversion, so host byte order
 			// cancels out of the bitwise test. An IPv6 address yields 16 bytes, of which only the
@@ -534,7 +534,7 @@ namespace VALDATO
 			getDvrLive = new VALDATO.Class.GetRemoteNetDevice();
 			getDvrLive.OnDeviceFound += scaner_OnDeviceFound;
 			getDvrLive.dp = devicePacket;
-			getDvrLive.WepProxy  =  m_WepProxy;
+			getDvrLive.WebProxy  =  m_WebProxy;
 			// The instance is added to ALgetIsDeviceLive before it connects, so the list holds a
 			// reference to it even if getDvrLive is reassigned by a later call.
 			ALgetIsDeviceLive.Add(getDvrLive);

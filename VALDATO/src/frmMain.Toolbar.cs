@@ -73,7 +73,7 @@ namespace VALDATO
                         {
                             // Machine code "1240" ends recording through DoStop; every other
                             // machine uses DoStopRecord.
-                            if (m_dw.MachineCode == "1240")
+                            if (m_dw.MachineCode == DeviceFactory.MachineCode3014)
                             {
                                 if (m_dw.DoStop())
                                 {
@@ -187,8 +187,7 @@ namespace VALDATO
                             string title = "";
                             for (int i = 0; i < tvStorage.Nodes[0].Nodes.Count; i++)
                             {
-                                Uri summaryUri = tvStorage.Nodes[0].Nodes[i].Tag as Uri;
-                                uris[i] = summaryUri;
+                                uris[i] = tvStorage.Nodes[0].Nodes[i].Tag as Uri;
                                 title = tvStorage.Nodes[0].Nodes[i].Text;
                                 // The title keeps only the text after the first colon; with no
                                 // colon IndexOf gives -1, so the whole text is kept. For example
@@ -394,8 +393,7 @@ namespace VALDATO
                         UpdNowDivisionSet();
                         // This assumes the storage tree has a first node whose Tag is a
                         // DevicePacket; an empty tree throws here and the outer catch swallows it.
-                        DevicePacket device1 = (DevicePacket)tvStorage.Nodes[0].Tag;
-                        QueryLive(device1);
+                        QueryLive((DevicePacket)tvStorage.Nodes[0].Tag);
                         statusBar1.Panels[0].Text = "Stop playing.";
                         break;
 
@@ -645,7 +643,7 @@ namespace VALDATO
                         {
                             strChannelTitle[i] = m_dw.ChannelTitles[i];
                         }
-                        fBackup = new frmBackup(m_dw, (short)cboDisplayMode3.SelectedIndex, this.m_WepProxy, strChannelTitle);
+                        fBackup = new frmBackup(m_dw, (short)cboDisplayMode3.SelectedIndex, this.m_WebProxy, strChannelTitle);
 
                         e.Button.Enabled = true;
                         UpdNowDivisionSet();
@@ -654,8 +652,7 @@ namespace VALDATO
                         // A fixed one-second pause on the UI thread comes before going back to
                         // live view.
                         System.Threading.Thread.Sleep(1000);
-                        DevicePacket device2 = (DevicePacket)tvStorage.Nodes[0].Tag;
-                        QueryLive(device2);
+                        QueryLive((DevicePacket)tvStorage.Nodes[0].Tag);
                         e.Button.Enabled = true;
                         // The status reads "Cancel backup." however the dialog was closed.
                         statusBar1.Panels[0].Text = "Cancel backup.";

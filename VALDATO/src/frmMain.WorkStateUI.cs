@@ -56,8 +56,8 @@ namespace VALDATO
 					if (this.m_dw.DvrRight == "0")
 					{
 							// On machine code "1240", Play is enabled only while RecordState is
-							// None. If it is not None, Play keeps whatever state it had before.
-							if (this.m_dw.MachineCode == "1240")
+							// NoRecord. If it is not NoRecord, Play keeps whatever state it had before.
+							if (this.m_dw.MachineCode == DeviceFactory.MachineCode3014)
 							{
 								if (this.m_dw.RecordState == DvrRecordStatus.NoRecord)
 								{
@@ -82,8 +82,8 @@ namespace VALDATO
 							this.FindToolBarButton(this.tbMain,"Forward").ToolTipText = this.Tip23;
 							this.FindToolBarButton(this.tbMain,"PTZ").Enabled = true;
 							// On "1240", Backup is locked while the Record button is pushed.
-							if ((this.m_dw.MachineCode == "1240") 
-								&& (this.tbtmRecord.Pushed == true))
+							if ((this.m_dw.MachineCode == DeviceFactory.MachineCode3014) 
+								&& this.tbtmRecord.Pushed)
 								this.FindToolBarButton(this.tbMain,"Backup").Enabled = false ;
 							else
 								this.FindToolBarButton(this.tbMain,"Backup").Enabled = true;
@@ -134,7 +134,7 @@ namespace VALDATO
 							this.FindToolBarButton(this.tbMain,"Backup").Enabled = true;
 							// Only on "1340" and "1240" is Record disabled during playback. On
 							// other machines the Record button keeps its previous Enabled state.
-							if ((this.m_dw.MachineCode =="1340") || (this.m_dw.MachineCode =="1240"))
+							if ((this.m_dw.MachineCode ==DeviceFactory.MachineCode3024) || (this.m_dw.MachineCode ==DeviceFactory.MachineCode3014))
 							{
 								this.tbtmRecord.Enabled = false;
 							}
@@ -201,7 +201,7 @@ namespace VALDATO
 							this.FindToolBarButton(this.tbMain,"Forward").ToolTipText = this.Tip23;
 							this.FindToolBarButton(this.tbMain,"PTZ").Enabled = false;
 							this.FindToolBarButton(this.tbMain,"Backup").Enabled = true;
-							if ((this.m_dw.MachineCode =="1340") || (this.m_dw.MachineCode =="1240"))
+							if ((this.m_dw.MachineCode ==DeviceFactory.MachineCode3024) || (this.m_dw.MachineCode ==DeviceFactory.MachineCode3014))
 							{
 								this.tbtmRecord.Enabled = false;
 							}
@@ -245,7 +245,7 @@ namespace VALDATO
 						this.FindToolBarButton(this.tbMain,"Play").ToolTipText = this.Tip22;
 						// On "1340" and "1240" only rates 2 and 4 have labels, as Forward 1 and
 						// Forward 2. Any other rate leaves the labels blank.
-						if ((this.m_dw.MachineCode == "1340") || (this.m_dw.MachineCode == "1240"))
+						if ((this.m_dw.MachineCode == DeviceFactory.MachineCode3024) || (this.m_dw.MachineCode == DeviceFactory.MachineCode3014))
 						{
 							if (this.m_dw.PlayRate == 2 )
 							{
@@ -275,7 +275,7 @@ namespace VALDATO
 						this.FindToolBarButton(this.tbMain,"Play").Enabled = this.m_dw.DvrRight == "0";
 						this.FindToolBarButton(this.tbMain,"Play").ImageIndex = 1;
 						this.FindToolBarButton(this.tbMain,"Play").ToolTipText = this.Tip22;
-						if ((this.m_dw.MachineCode == "1340") || (this.m_dw.MachineCode == "1240"))
+						if ((this.m_dw.MachineCode == DeviceFactory.MachineCode3024) || (this.m_dw.MachineCode == DeviceFactory.MachineCode3014))
 						{
 							if (this.m_dw.PlayRate == -2 )
 							{
@@ -331,7 +331,7 @@ namespace VALDATO
 							this.FindToolBarButton(this.tbMain,"Forward").ToolTipText = this.Tip24;
 							this.FindToolBarButton(this.tbMain,"PTZ").Enabled = false;
 							this.FindToolBarButton(this.tbMain,"Backup").Enabled = true;
-							if ((this.m_dw.MachineCode == "1340") || (this.m_dw.MachineCode == "1240"))
+							if ((this.m_dw.MachineCode == DeviceFactory.MachineCode3024) || (this.m_dw.MachineCode == DeviceFactory.MachineCode3014))
 							{
 								this.tbtmRecord.Enabled = false;
 							}
@@ -413,13 +413,13 @@ namespace VALDATO
 		/// button matches it returns null. SetDvrWorkUI would then throw, and its empty catch would
 		/// skip every setting after that point.
 		/// </summary>
-		public ToolBarButton FindToolBarButton(ToolBar tb, string strTextValue)
+		public ToolBarButton FindToolBarButton(ToolBar tb, string strTag)
 		{
 			for(int Idx = 0 ; Idx < tb.Buttons.Count ; Idx++)
 			{
 				string sTag = tb.Buttons[Idx].Tag as string;
-				if(sTag == strTextValue.Trim())
-					return (ToolBarButton)tb.Buttons[Idx];
+				if(sTag == strTag.Trim())
+					return tb.Buttons[Idx];
 			}
 			return null;
 		}
@@ -440,7 +440,7 @@ namespace VALDATO
 			this.EndAutoScanChannels();
 			this.UpdNowDivisionSet();
 			this.dm1.DivisionMode = dMode;		// Directly Draw at here.
-			dm1.WebProxy = this.m_WepProxy;
+			dm1.WebProxy = this.m_WebProxy;
 
 			this.LoadNowDivisionSet();
 
@@ -457,12 +457,11 @@ namespace VALDATO
 			// tree, nothing is queried. In DVRPlay no query runs either.
 			if(tvStorage.Nodes.Count > 0)
 			{
-							TreeNode ndRoot = tvStorage.Nodes[0];
-							DevicePacket gp = ndRoot.Tag as DevicePacket;
+							DevicePacket dp = tvStorage.Nodes[0].Tag as DevicePacket;
 			
 				if(this.m_dw.WorkState == DvrWorkStatus.None || this.m_dw.WorkState == DvrWorkStatus.Live)
 				{
-					this.QueryLive(gp);
+					this.QueryLive(dp);
 					return;
 				}
 				else if(this.m_dw.WorkState == DvrWorkStatus.Play)
@@ -488,7 +487,7 @@ namespace VALDATO
 				PictureBox p = sender as PictureBox;
 				if (p != null)
 				{
-					dm2.WebProxy = this.m_WepProxy;
+					dm2.WebProxy = this.m_WebProxy;
 					int idx = (int)p.Tag;
 					// A click does nothing on a channel without a Uri, with no video, or whose
 					// recorder channel is off. RealChannelID is 1-based, so channel 3 reads

@@ -91,7 +91,7 @@ namespace VALDATO
             this.txtUSER_PWD = new System.Windows.Forms.TextBox();
             this.txtUSER_ID = new System.Windows.Forms.TextBox();
             this.panel4 = new System.Windows.Forms.Panel();
-            this.btnCanelEditUser = new System.Windows.Forms.Button();
+            this.btnCancelEditUser = new System.Windows.Forms.Button();
             this.btnSaveUser = new System.Windows.Forms.Button();
             this.btnDelUser = new System.Windows.Forms.Button();
             this.dataGrid1 = new System.Windows.Forms.DataGrid();
@@ -153,7 +153,7 @@ namespace VALDATO
             this.miLoginDVR = new System.Windows.Forms.MenuItem();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.btnFilter = new System.Windows.Forms.Button();
-            this.btnReseach = new System.Windows.Forms.Button();
+            this.btnResearch = new System.Windows.Forms.Button();
             this.tabDevices = new System.Windows.Forms.TabControl();
             this.tbDevices = new System.Windows.Forms.TabPage();
             this.panel1 = new System.Windows.Forms.Panel();
@@ -884,7 +884,7 @@ namespace VALDATO
             // panel4
             // 
             this.panel4.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panel4.Controls.Add(this.btnCanelEditUser);
+            this.panel4.Controls.Add(this.btnCancelEditUser);
             this.panel4.Controls.Add(this.btnSaveUser);
             this.panel4.Controls.Add(this.btnDelUser);
             this.panel4.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -893,18 +893,18 @@ namespace VALDATO
             this.panel4.Size = new System.Drawing.Size(420, 28);
             this.panel4.TabIndex = 8;
             // 
-            // btnCanelEditUser
+            // btnCancelEditUser
             // 
-            this.btnCanelEditUser.BackColor = System.Drawing.SystemColors.ActiveBorder;
-            this.btnCanelEditUser.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.btnCanelEditUser.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte) (0)));
-            this.btnCanelEditUser.ForeColor = System.Drawing.Color.Black;
-            this.btnCanelEditUser.Location = new System.Drawing.Point(150, 0);
-            this.btnCanelEditUser.Name = "btnCanelEditUser";
-            this.btnCanelEditUser.Size = new System.Drawing.Size(138, 26);
-            this.btnCanelEditUser.TabIndex = 1;
-            this.btnCanelEditUser.Text = "Cancel Edit";
-            this.btnCanelEditUser.Click += new System.EventHandler(this.btnCanelEditUser_Click);
+            this.btnCancelEditUser.BackColor = System.Drawing.SystemColors.ActiveBorder;
+            this.btnCancelEditUser.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnCancelEditUser.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte) (0)));
+            this.btnCancelEditUser.ForeColor = System.Drawing.Color.Black;
+            this.btnCancelEditUser.Location = new System.Drawing.Point(150, 0);
+            this.btnCancelEditUser.Name = "btnCancelEditUser";
+            this.btnCancelEditUser.Size = new System.Drawing.Size(138, 26);
+            this.btnCancelEditUser.TabIndex = 1;
+            this.btnCancelEditUser.Text = "Cancel Edit";
+            this.btnCancelEditUser.Click += new System.EventHandler(this.btnCancelEditUser_Click);
             // 
             // btnSaveUser
             // 
@@ -1599,19 +1599,19 @@ namespace VALDATO
             this.toolTip1.SetToolTip(this.btnFilter, "Available Devices Filter");
             this.btnFilter.MouseDown += new System.Windows.Forms.MouseEventHandler(this.btnFilter_MouseDown);
             // 
-            // btnReseach
+            // btnResearch
             // 
-            this.btnReseach.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnReseach.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.btnReseach.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnReseach.ImageIndex = 0;
-            this.btnReseach.ImageList = this.imglICON;
-            this.btnReseach.Location = new System.Drawing.Point(202, 1);
-            this.btnReseach.Name = "btnReseach";
-            this.btnReseach.Size = new System.Drawing.Size(20, 17);
-            this.btnReseach.TabIndex = 2;
-            this.toolTip1.SetToolTip(this.btnReseach, "Refresh Available Devices");
-            this.btnReseach.Click += new System.EventHandler(this.btnReseach_Click);
+            this.btnResearch.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnResearch.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.btnResearch.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnResearch.ImageIndex = 0;
+            this.btnResearch.ImageList = this.imglICON;
+            this.btnResearch.Location = new System.Drawing.Point(202, 1);
+            this.btnResearch.Name = "btnResearch";
+            this.btnResearch.Size = new System.Drawing.Size(20, 17);
+            this.btnResearch.TabIndex = 2;
+            this.toolTip1.SetToolTip(this.btnResearch, "Refresh Available Devices");
+            this.btnResearch.Click += new System.EventHandler(this.btnResearch_Click);
             // 
             // tabDevices
             // 
@@ -1720,7 +1720,7 @@ namespace VALDATO
             this.pnlDevice2.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
             this.pnlDevice2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.pnlDevice2.Controls.Add(this.btnFilter);
-            this.pnlDevice2.Controls.Add(this.btnReseach);
+            this.pnlDevice2.Controls.Add(this.btnResearch);
             this.pnlDevice2.Controls.Add(this.lblC2);
             this.pnlDevice2.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlDevice2.Location = new System.Drawing.Point(0, 0);

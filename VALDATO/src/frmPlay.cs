@@ -36,7 +36,7 @@ namespace VALDATO
 		private System.Windows.Forms.Button butPrePage;
 		private System.Windows.Forms.Button butNextPage;
 		private System.Windows.Forms.ComboBox cboPages;
-		private System.Windows.Forms.Button butRefesh;
+		private System.Windows.Forms.Button butRefresh;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.PictureBox picDownload;
 		private System.Windows.Forms.DataGridTextBoxColumn dataGridTextBoxColumn1;
@@ -65,7 +65,7 @@ namespace VALDATO
 		private System.Resources.ResourceManager rm;
 		private System.Globalization.CultureInfo ci;
 
-		private string MsgPlayListExecption;
+		private string MsgPlayListException;
 		private string MsgbutConfirm;
 		private string MsgbutSearch;
 		private string Ui1;
@@ -164,7 +164,7 @@ namespace VALDATO
 			this.dataGridTextBoxColumn3 = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.label2 = new System.Windows.Forms.Label();
-			this.butRefesh = new System.Windows.Forms.Button();
+			this.butRefresh = new System.Windows.Forms.Button();
 			this.cboPages = new System.Windows.Forms.ComboBox();
 			this.butNextPage = new System.Windows.Forms.Button();
 			this.butPrePage = new System.Windows.Forms.Button();
@@ -353,7 +353,7 @@ namespace VALDATO
 			// 
 			this.panel1.BackColor = System.Drawing.Color.LightGray;
 			this.panel1.Controls.Add(this.label2);
-			this.panel1.Controls.Add(this.butRefesh);
+			this.panel1.Controls.Add(this.butRefresh);
 			this.panel1.Controls.Add(this.cboPages);
 			this.panel1.Controls.Add(this.butNextPage);
 			this.panel1.Controls.Add(this.butPrePage);
@@ -373,17 +373,17 @@ namespace VALDATO
 			this.label2.Text = "Last entries";
 			this.label2.TextAlign = System.Drawing.ContentAlignment.BottomRight;
 			// 
-			// butRefesh
+			// butRefresh
 			// 
-			this.butRefesh.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-			this.butRefesh.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World, ((Byte)(0)));
-			this.butRefesh.ForeColor = System.Drawing.Color.Black;
-			this.butRefesh.Location = new System.Drawing.Point(512, 5);
-			this.butRefesh.Name = "butRefesh";
-			this.butRefesh.Size = new System.Drawing.Size(112, 23);
-			this.butRefesh.TabIndex = 4;
-			this.butRefesh.Text = "Refresh";
-			this.butRefesh.Click += new System.EventHandler(this.butRefesh_Click);
+			this.butRefresh.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+			this.butRefresh.Font = new System.Drawing.Font("Arial", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World, ((Byte)(0)));
+			this.butRefresh.ForeColor = System.Drawing.Color.Black;
+			this.butRefresh.Location = new System.Drawing.Point(512, 5);
+			this.butRefresh.Name = "butRefresh";
+			this.butRefresh.Size = new System.Drawing.Size(112, 23);
+			this.butRefresh.TabIndex = 4;
+			this.butRefresh.Text = "Refresh";
+			this.butRefresh.Click += new System.EventHandler(this.butRefresh_Click);
 			// 
 			// cboPages
 			// 
@@ -643,7 +643,7 @@ namespace VALDATO
 					// The total is requested only when at least one of the first three disks is
 					// marked present. Otherwise miTotalRecords takes whatever TotalEntriesInOneHDD
 					// already holds.
-					if ( m_dw.HDDsState[0] == true || m_dw.HDDsState[1] == true  || m_dw.HDDsState[2] == true )
+					if ( m_dw.HDDsState[0] || m_dw.HDDsState[1]  || m_dw.HDDsState[2] )
 					{
 						if ( !m_dw.GetPlayTotal(miNowHDDIndex) )
 						{
@@ -656,18 +656,17 @@ namespace VALDATO
 					miTotalRecords = m_dw.TotalEntriesInOneHDD;
 					if ( miTotalRecords > 0 )
 					{
-						// This is miTotalRecords minus the current offset, since the +1 and -1
-						// cancel. After the clamp below it holds how many entries this page has,
-						// at most MAX_COUNT. For example, 120 records at offset 0 give 50 and 70,
-						// and at offset 100 they give 20 and 0.
-						int iStartIndex = miTotalRecords - (miNowStartIndex + 1 - 1);
-						int iEndindex = miTotalRecords - (miNowStartIndex + MAX_COUNT);
+						// This is miTotalRecords minus the current offset. After the clamp below it
+						// holds how many entries this page has, at most MAX_COUNT. For example, 120
+						// records at offset 0 give 50 and 70, and at offset 100 they give 20 and 0.
+						int iStartIndex = miTotalRecords - miNowStartIndex;
+						int iEndIndex = miTotalRecords - (miNowStartIndex + MAX_COUNT);
 						// On the last, partial page this bound goes below zero, so it is clamped.
-						if ( iEndindex < 0 ) iEndindex = 0;
+						if ( iEndIndex < 0 ) iEndIndex = 0;
 
 						iStartIndex = (iStartIndex > MAX_COUNT) ? MAX_COUNT : iStartIndex;
 
-						if ( !m_dw.GetPlayList(miNowHDDIndex, iEndindex, iStartIndex, m_DisplayNPterm )  )
+						if ( !m_dw.GetPlayList(miNowHDDIndex, iEndIndex, iStartIndex, m_DisplayNPterm )  )
 						{
 							if ( i < 3 ) continue;
 							this.ErrorHandler(new Exception("Can't get Play List from EDVR!"));
@@ -676,7 +675,7 @@ namespace VALDATO
 
 						// With no disk present the list is left empty; UpdatePlayList and the next
 						// load both read dsPlayList1.
-						if ( m_dw.HDDsState[0] == false && m_dw.HDDsState[1] == false  && m_dw.HDDsState[2] == false )
+						if ( !m_dw.HDDsState[0] && !m_dw.HDDsState[1]  && !m_dw.HDDsState[2] )
 							dsPlayList1.Tables[0].Rows.Clear();
 						else
 							dsPlayList1 = m_dw.PlayList;
@@ -704,7 +703,7 @@ namespace VALDATO
 				// BeginInvoke throws if the form's handle no longer exists. Such exceptions are
 				// swallowed so the worker thread never dies on them.
 				object[] args = {e.Message};
-				ExecptionInvoker invoker = new ExecptionInvoker(this.PlayListExecption);
+				ExceptionInvoker invoker = new ExceptionInvoker(this.PlayListException);
 				this.BeginInvoke(invoker, args);
 			}
 			catch(Exception){}
@@ -717,7 +716,7 @@ namespace VALDATO
 				int index = 0;
 				for ( int i = 0; i < m_dw.HDDsState.Length; i++ )
 				{
-					if ( m_dw.HDDsState[i] == true )
+					if ( m_dw.HDDsState[i] )
 					{
 						// Items are one-based disk numbers, so disk index 0 shows as 1. Setting
 						// SelectedIndex raises cboHDD_SelectedIndexChanged. No reload follows,
@@ -730,39 +729,39 @@ namespace VALDATO
 			}
 
 
-			DataGridTableStyle m_db = dataGrid1.TableStyles[0];
-			m_db.AlternatingBackColor = dataGrid1.AlternatingBackColor;
-			m_db.BackColor = dataGrid1.BackColor;
-			m_db.ForeColor = dataGrid1.ForeColor;
-			m_db.GridLineColor = dataGrid1.GridLineColor;
-			m_db.HeaderBackColor = dataGrid1.HeaderBackColor;
-			m_db.HeaderForeColor = dataGrid1.HeaderForeColor;
-			m_db.LinkColor = dataGrid1.LinkColor;
-			m_db.SelectionBackColor = dataGrid1.SelectionBackColor;
-			m_db.SelectionForeColor = dataGrid1.SelectionForeColor;
+			DataGridTableStyle ts = dataGrid1.TableStyles[0];
+			ts.AlternatingBackColor = dataGrid1.AlternatingBackColor;
+			ts.BackColor = dataGrid1.BackColor;
+			ts.ForeColor = dataGrid1.ForeColor;
+			ts.GridLineColor = dataGrid1.GridLineColor;
+			ts.HeaderBackColor = dataGrid1.HeaderBackColor;
+			ts.HeaderForeColor = dataGrid1.HeaderForeColor;
+			ts.LinkColor = dataGrid1.LinkColor;
+			ts.SelectionBackColor = dataGrid1.SelectionBackColor;
+			ts.SelectionForeColor = dataGrid1.SelectionForeColor;
 
 			// Set the FormatInfo property to the InvariantInfo
 			// of the current culture.
-			((DataGridTextBoxColumn)m_db.GridColumnStyles[1]).FormatInfo =
+			((DataGridTextBoxColumn)ts.GridColumnStyles[1]).FormatInfo =
 				System.Globalization.DateTimeFormatInfo.InvariantInfo;
 			// Set the Format property to general date and time format.
-			((DataGridTextBoxColumn)m_db.GridColumnStyles[1]).Format = "g";
+			((DataGridTextBoxColumn)ts.GridColumnStyles[1]).Format = "g";
 
 			// Set the FormatInfo property to the InvariantInfo
 			// of the current culture.
-			((DataGridTextBoxColumn)m_db.GridColumnStyles[2]).FormatInfo =
+			((DataGridTextBoxColumn)ts.GridColumnStyles[2]).FormatInfo =
 				System.Globalization.DateTimeFormatInfo.InvariantInfo;
 			// Set the Format property to general date and time format.
-			((DataGridTextBoxColumn)m_db.GridColumnStyles[2]).Format = "g";
+			((DataGridTextBoxColumn)ts.GridColumnStyles[2]).Format = "g";
 
-			DataView m_dv = dsPlayList1.Tables[0].DefaultView;
-			m_dv.AllowDelete = false;
-			m_dv.AllowEdit = false;
-			m_dv.AllowNew = false;
+			DataView dv = dsPlayList1.Tables[0].DefaultView;
+			dv.AllowDelete = false;
+			dv.AllowEdit = false;
+			dv.AllowNew = false;
 			// Newest record first, which matches the offset counting down from the total.
-			m_dv.Sort = "RecordNumber Desc";
-			dataGrid1.DataSource = m_dv;
-			if ( m_dv.Count != 0 ) dataGrid1.Select(0);
+			dv.Sort = "RecordNumber Desc";
+			dataGrid1.DataSource = dv;
+			if ( dv.Count != 0 ) dataGrid1.Select(0);
 
 			if ( miTotalRecords != 0 )
 			{
@@ -784,14 +783,14 @@ namespace VALDATO
 			mfEndDownloadUI();
 		}
 
-		public delegate void ExecptionInvoker(string strExecptionMessage);
+		public delegate void ExceptionInvoker(string strExceptionMessage);
 
-		private void PlayListExecption(string strExecptionMessage)
+		private void PlayListException(string strExceptionMessage)
 		{
 			// The Cancel buttons set DialogResult before their Click handlers run. So an error
 			// arriving after cancel is not shown.
 			if ( this.DialogResult == DialogResult.Cancel ) return;
-			MessageBox.Show(MsgPlayListExecption + "\n",
+			MessageBox.Show(MsgPlayListException + "\n",
 				"Download Error",
 				MessageBoxButtons.OK,
 				MessageBoxIcon.Error);
@@ -810,7 +809,7 @@ namespace VALDATO
 			butPrePage.Enabled = false;
 			butNextPage.Enabled = false;
 			cboPages.Enabled = false;
-			butRefesh.Enabled = false;
+			butRefresh.Enabled = false;
 			butPrePage.Text = Ui14 + " " + MAX_COUNT.ToString() + Ui15;
 			butNextPage.Text = Ui16 + " " + MAX_COUNT.ToString() + Ui17;
 		}
@@ -833,7 +832,7 @@ namespace VALDATO
 				if ( miNowStartIndex == ( cboPages.Items.Count - 1 ) * MAX_COUNT) butNextPage.Enabled = false;
 
 				cboPages.Enabled = true;
-				butRefesh.Enabled = true;
+				butRefresh.Enabled = true;
 				butConfirm.Focus();
 			}
 			else
@@ -846,7 +845,7 @@ namespace VALDATO
 				butPrePage.Enabled = false;
 				butNextPage.Enabled = false;
 				cboPages.Enabled = false;
-				butRefesh.Enabled = true;
+				butRefresh.Enabled = true;
 			}
 		}
 
@@ -878,7 +877,7 @@ namespace VALDATO
 			}
 		}
 
-		private void butRefesh_Click(object sender, System.EventArgs e)
+		private void butRefresh_Click(object sender, System.EventArgs e)
 		{
 			StartGetList();
 		}
@@ -905,7 +904,7 @@ namespace VALDATO
 		{
 			this.Cursor = Cursors.WaitCursor;
 
-			DataView m_dv = (DataView)dataGrid1.DataSource;
+			DataView dv = (DataView)dataGrid1.DataSource;
 
 			try
 			{
@@ -913,7 +912,7 @@ namespace VALDATO
 				string strHDDNo = ((int)cboHDD.Items[cboHDD.SelectedIndex] - 1).ToString().PadLeft(2, '0');
 				// Column 3 of the view row holds the record number sent to the device. The grid
 				// itself shows only three columns.
-				string strRecordNumber = m_dv[dataGrid1.CurrentRowIndex][3].ToString().Trim();
+				string strRecordNumber = dv[dataGrid1.CurrentRowIndex][3].ToString().Trim();
  
 				if ( !m_dw.DoPlay( strHDDNo, strRecordNumber ) )
 				{
@@ -943,8 +942,6 @@ namespace VALDATO
 		private void butSearch_Click(object sender, System.EventArgs e)
 		{
 			this.Cursor = Cursors.WaitCursor;
-
-			DataView m_dv = (DataView)dataGrid1.DataSource;
 
 			try
 			{
@@ -995,7 +992,7 @@ namespace VALDATO
 		{
 			rm = new System.Resources.ResourceManager("VALDATO.Viewer", System.Reflection.Assembly.GetExecutingAssembly());
 			ci = System.Threading.Thread.CurrentThread.CurrentCulture;
-			MsgPlayListExecption = rm.GetString("frmPlayMsg1", ci);
+			MsgPlayListException = rm.GetString("frmPlayMsg1", ci);
 			MsgbutConfirm = rm.GetString("frmPlayMsg2", ci);
 			MsgbutSearch = rm.GetString("frmPlayMsg3", ci);
 			Ui1 = rm.GetString("frmPlayUi1", ci);
@@ -1009,7 +1006,7 @@ namespace VALDATO
 			Ui5 = rm.GetString("frmPlayUi5", ci);
 			this.label2.Text = Ui5;
 			Ui6 = rm.GetString("frmPlayUi6", ci);
-			this.butRefesh.Text = Ui6;
+			this.butRefresh.Text = Ui6;
 			Ui7 = rm.GetString("frmPlayUi7", ci);
 			this.butNextPage.Text = Ui7;
 			Ui8 = rm.GetString("frmPlayUi8", ci);

@@ -31,7 +31,7 @@ namespace VALDATO
 		private System.Windows.Forms.DataGridTextBoxColumn dataGridTextBoxColumn3;
 		private System.Windows.Forms.DataGrid dataGrid1;
 		private System.Windows.Forms.Panel panel1;
-		private System.Windows.Forms.Button butRefesh;
+		private System.Windows.Forms.Button butRefresh;
 		private System.Windows.Forms.Button butNextPage;
 		private System.Windows.Forms.Button butPrePage;
 		private System.Windows.Forms.PictureBox picDownload;
@@ -136,7 +136,7 @@ namespace VALDATO
 			this.dataGridTextBoxColumn2 = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.dataGridTextBoxColumn3 = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.panel1 = new System.Windows.Forms.Panel();
-			this.butRefesh = new System.Windows.Forms.Button();
+			this.butRefresh = new System.Windows.Forms.Button();
 			this.butNextPage = new System.Windows.Forms.Button();
 			this.butPrePage = new System.Windows.Forms.Button();
 			this.picDownload = new System.Windows.Forms.PictureBox();
@@ -300,7 +300,7 @@ namespace VALDATO
 			// panel1
 			// 
 			this.panel1.BackColor = System.Drawing.Color.LightGray;
-			this.panel1.Controls.Add(this.butRefesh);
+			this.panel1.Controls.Add(this.butRefresh);
 			this.panel1.Controls.Add(this.butNextPage);
 			this.panel1.Controls.Add(this.butPrePage);
 			this.panel1.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -309,15 +309,15 @@ namespace VALDATO
 			this.panel1.Size = new System.Drawing.Size(546, 32);
 			this.panel1.TabIndex = 15;
 			// 
-			// butRefesh
+			// butRefresh
 			// 
-			this.butRefesh.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-			this.butRefesh.ForeColor = System.Drawing.Color.Black;
-			this.butRefesh.Location = new System.Drawing.Point(456, 5);
-			this.butRefesh.Name = "butRefesh";
-			this.butRefesh.TabIndex = 4;
-			this.butRefesh.Text = "Refresh";
-			this.butRefesh.Click += new System.EventHandler(this.butRefesh_Click);
+			this.butRefresh.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+			this.butRefresh.ForeColor = System.Drawing.Color.Black;
+			this.butRefresh.Location = new System.Drawing.Point(456, 5);
+			this.butRefresh.Name = "butRefresh";
+			this.butRefresh.TabIndex = 4;
+			this.butRefresh.Text = "Refresh";
+			this.butRefresh.Click += new System.EventHandler(this.butRefresh_Click);
 			// 
 			// butNextPage
 			// 
@@ -372,7 +372,7 @@ namespace VALDATO
 			this.butSearch.Size = new System.Drawing.Size(96, 23);
 			this.butSearch.TabIndex = 0;
 			this.butSearch.Text = "Search";
-			this.butSearch.Click += new System.EventHandler(this.ButSearch_Click);
+			this.butSearch.Click += new System.EventHandler(this.butSearch_Click);
 			// 
 			// butCancel
 			// 
@@ -557,13 +557,11 @@ namespace VALDATO
 		{
 			if (tdPlayList.Name == "PageUp")
 			{
-				DvrWork3024 PageUp = (DvrWork3024)m_dw;
-				PageUp.PlayListPageup();
+				((DvrWork3024)m_dw).PlayListPageup();
 			}
 			else if (tdPlayList.Name == "PageDown")
 			{
-				DvrWork3024 PageDown = (DvrWork3024)m_dw;
-				PageDown.PlayListPagedown();
+				((DvrWork3024)m_dw).PlayListPagedown();
 			}
 
 			if (m_dw.GetPlayList(0, 0, 0, m_DisplayNPterm))
@@ -606,7 +604,7 @@ namespace VALDATO
 			butSearch.Enabled = false;
 			butPrePage.Enabled = false;
 			butNextPage.Enabled = false;
-			butRefesh.Enabled = false;
+			butRefresh.Enabled = false;
 		}
 		
 		/// <summary>
@@ -622,7 +620,7 @@ namespace VALDATO
 				butSearch.Enabled = true;
 				butPrePage.Enabled = true;
 				butNextPage.Enabled = true;
-				butRefesh.Enabled = true;
+				butRefresh.Enabled = true;
 			}
 		}
 
@@ -682,7 +680,7 @@ namespace VALDATO
 			StartGetList("PageDown");
 		}
 
-		private void butRefesh_Click(object sender, System.EventArgs e)
+		private void butRefresh_Click(object sender, System.EventArgs e)
 		{
 			mfBeginDownloadUI();
 			StartGetList("");
@@ -718,10 +716,9 @@ namespace VALDATO
 		}
 
 
-		private void ButSearch_Click(object sender, EventArgs e)
+		private void butSearch_Click(object sender, EventArgs e)
 		{
 			this.Cursor = Cursors.WaitCursor;
-			DataView dv = (DataView)dataGrid1.DataSource;
 			// The device string is always month first, whatever m_DisplayNPterm says; month 7, day
 			// 4, 9:05:00 gives "07:04:yyyy:09:05:00". The date comes from dateTimePicker1 and the
 			// time from dateTimePicker2.
@@ -768,7 +765,7 @@ namespace VALDATO
 			Ui3 = rm.GetString("frmPlay3024Ui3",ci);
 			this.lblHddNum.Text = Ui3;
 			Ui4 = rm.GetString("frmPlay3024Ui4", ci);
-			this.butRefesh.Text = Ui4;
+			this.butRefresh.Text = Ui4;
 			Ui5 = rm.GetString("frmPlay3024Ui5", ci);
 			this.butNextPage.Text = Ui5;
 			Ui6 = rm.GetString("frmPlay3024Ui6", ci);

@@ -96,7 +96,7 @@ namespace VALDATO.Class
 			m_memStream = memStream;
 			byte[] setting = m_memStream.ToArray();
 
-			if(setting.Length != DataLength || Check_crc(setting) == false)
+			if(setting.Length != DataLength || !Check_crc(setting))
 			{
 				return false;
 			}

@@ -107,7 +107,7 @@ namespace VALDATO.Class
 			byte[] setting = m_memStream.ToArray();
 
             // The block is refused when its length is not 861 or its CRC check fails.
-            if (m_memStream.Length != DataLength || Check_crc(setting) == false)
+            if (m_memStream.Length != DataLength || !Check_crc(setting))
 			{
 				return false;
 			}

@@ -44,7 +44,7 @@ namespace VALDATO.Class
 		#region IDvrWorkOrg Members
 
 		public virtual int NumberOfChannels{get{return 16;}}
-		public virtual string MachineCode{get{return "2234";}}
+		public virtual string MachineCode{get{return DeviceFactory.MachineCode3016;}}
 		private void onStop(object sender, DVRNetCompleteEventArgs e)
 		{
 			if(e.IsSuccess)
@@ -77,9 +77,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData rd = e.Data;
-
-					string strResp = rd.ReceviceString ;
+					string strResp = e.Data.ReceviceString ;
 
 					if(strResp.ToUpper().StartsWith("UA"))
 					{
@@ -1082,9 +1080,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData rd = e.Data;
-
-					string strResp = rd.ReceviceString ;
+					string strResp = e.Data.ReceviceString ;
 
 					if(strResp.ToUpper().StartsWith("UA"))
 					{
@@ -1183,9 +1179,7 @@ namespace VALDATO.Class
 
 			dnr.SpecifiedRespType = "text/html";
 
-			string strResp = dnr.WaitRequest(strPath,strReq,out bProxyAuthenticationRequired);
-
-			return strResp ;
+			return dnr.WaitRequest(strPath,strReq,out bProxyAuthenticationRequired);
 		}
 
 		private void doRequest(string strPath,string strReq,
@@ -1422,7 +1416,7 @@ namespace VALDATO.Class
 			// If the last HDD is out of range or unavailable, the highest-numbered available HDD
 			// is used instead. If none is available, it falls back to 0 even though that disk is
 			// down.
-			if(m_lastHDDNo < 0 || m_lastHDDNo >= m_HDDsState.Length || m_HDDsState[m_lastHDDNo] == false)
+			if(m_lastHDDNo < 0 || m_lastHDDNo >= m_HDDsState.Length || !m_HDDsState[m_lastHDDNo])
 			{
 				// 當Last HDD 不可用時，找最高編號的可用的HDD
 				if(m_HDDsState[2])

@@ -864,7 +864,7 @@ namespace VALDATO.Class
 
 		public virtual string MachineCode
 		{
-			get{return "1340";}
+			get{return DeviceFactory.MachineCode3024;}
 		}
 
 		public bool SupportPlay
@@ -925,8 +925,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
@@ -995,8 +994,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.Length > 2 && strReturnValue.Substring(0 , 2).ToUpper() == "UA")
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
@@ -1075,8 +1073,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.Length > 2 && strReturnValue.Substring(0 , 2).ToUpper() == "UA")
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
@@ -1125,8 +1122,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
@@ -1182,8 +1178,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.Length >= 2)
 					{
 						// The user right is the single character at index 21 of the login reply
@@ -1194,7 +1189,7 @@ namespace VALDATO.Class
 						}
 						// Machine code "1240" always forces right "0". That can apply to derived
 						// classes that override MachineCode, since this class returns "1340".
-						if(this.MachineCode == "1240")
+						if(this.MachineCode == DeviceFactory.MachineCode3014)
 						{
 							this.m_DvrRight = "0";
 						}
@@ -1226,8 +1221,7 @@ namespace VALDATO.Class
 			{
 				if(e.ReceviceDataType == DVRNetCompleteEventArgs.DataType.String)
 				{
-					DVRNetCompleteEventArgs.ReceviceData data = (DVRNetCompleteEventArgs.ReceviceData)e.Data;
-					string strReturnValue = data.ReceviceString;
+					string strReturnValue = e.Data.ReceviceString;
 					if(strReturnValue.ToUpper().StartsWith("UA"))
 					{
 						this.callBack("UA" , (DVRWorkCallBack)e.Context);
@@ -1346,7 +1340,7 @@ namespace VALDATO.Class
 					dr["Recordby"] = "Manual";
 				}
 				dr["RecordNumber"] = strItem.Substring(2 , 4);
-				string dataTime;
+				string strStartTime;
 				// The device answer "0" (with or without a trailing null) and the DisplayNPterm
 				// flag together decide whether the two-digit fields at offsets 7 and 10 are shown
 				// in stored order or swapped. When both sides agree they keep the stored order;
@@ -1355,12 +1349,12 @@ namespace VALDATO.Class
 				{
 					if(DisplayNPterm == 0)
 					{
-						dataTime = strItem.Substring(7,2) + "/" + strItem.Substring(10,2) + "/" + strItem.Substring(13 , 2) + " "
+						strStartTime = strItem.Substring(7,2) + "/" + strItem.Substring(10,2) + "/" + strItem.Substring(13 , 2) + " "
 							+ strItem.Substring(16 , 2) + ":" + strItem.Substring(19 , 2) + ":" + strItem.Substring(22 , 2);
 					}
 					else
 					{
-						dataTime = strItem.Substring(10,2) + "/" + strItem.Substring(7,2) + "/" + strItem.Substring(13 , 2) + " "
+						strStartTime = strItem.Substring(10,2) + "/" + strItem.Substring(7,2) + "/" + strItem.Substring(13 , 2) + " "
 							+ strItem.Substring(16 , 2) + ":" + strItem.Substring(19 , 2) + ":" + strItem.Substring(22 , 2);
 					}
 				}
@@ -1368,16 +1362,16 @@ namespace VALDATO.Class
 				{
 					if(DisplayNPterm == 0)
 					{
-						dataTime = strItem.Substring(10,2) + "/" + strItem.Substring(7,2) + "/" + strItem.Substring(13 , 2) + " "
+						strStartTime = strItem.Substring(10,2) + "/" + strItem.Substring(7,2) + "/" + strItem.Substring(13 , 2) + " "
 							+ strItem.Substring(16 , 2) + ":" + strItem.Substring(19 , 2) + ":" + strItem.Substring(22 , 2);
 					}
 					else
 					{
-						dataTime = strItem.Substring(7,2) + "/" + strItem.Substring(10,2) + "/" + strItem.Substring(13 , 2) + " "
+						strStartTime = strItem.Substring(7,2) + "/" + strItem.Substring(10,2) + "/" + strItem.Substring(13 , 2) + " "
 							+ strItem.Substring(16 , 2) + ":" + strItem.Substring(19 , 2) + ":" + strItem.Substring(22 , 2);
 					}
 				}
-				dr["StartTime"] = dataTime;
+				dr["StartTime"] = strStartTime;
 				// EntryID is the 1-based position within this page. This is the value DoPlay sends
 				// as playsearchlist?value=.
 				dr["EntryID"] = i + 1;
@@ -1400,16 +1394,14 @@ namespace VALDATO.Class
 		{
 			DVRNetRequest dvrnr = new DVRNetRequest(m_sDvrIP , m_iDvrPort , m_WebProxy);
 			dvrnr.SpecifiedRespType = "text/html";
-			string strReturnValue = dvrnr.WaitRequest(strPath , strReq);
-			return strReturnValue;
+			return dvrnr.WaitRequest(strPath , strReq);
 		}
 
 		private string doRequest(string strPath , string strReq , out bool bProxyAuthenticationRequired)
 		{
 			DVRNetRequest dvrnr = new DVRNetRequest(m_sDvrIP , m_iDvrPort , m_WebProxy);
 			dvrnr.SpecifiedRespType = "text/html";
-			string strReturnValue = dvrnr.WaitRequest(strPath , strReq , out bProxyAuthenticationRequired);
-			return strReturnValue;
+			return dvrnr.WaitRequest(strPath , strReq , out bProxyAuthenticationRequired);
 		}
 
 		private void doRequest(string strPath , string strReq , DVRNetCompleteCallBack netCB , DVRWorkCallBack frmCB , bool bRespText)

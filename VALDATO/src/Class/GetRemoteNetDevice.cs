@@ -11,9 +11,9 @@ namespace VALDATO.Class
 	public class GetRemoteNetDevice
 	{
 
-		public delegate void DelegateDeviceFound(GetRemoteNetDevice iices, DevicePacket dp); 
+		public delegate void DelegateDeviceFound(GetRemoteNetDevice sender, DevicePacket dp); 
 
-		private DelegateDeviceFound d;
+		private DelegateDeviceFound m_OnDeviceFound;
 
 		public DevicePacket midp;
 		//Thread and thread functions
@@ -23,15 +23,15 @@ namespace VALDATO.Class
 		{
 			add
 			{
-				d += value;
+				m_OnDeviceFound += value;
 			}
 			remove 
 			{
-				d -= value;
+				m_OnDeviceFound -= value;
 			}
 		}
 
-		public WebProxy m_WepProxy = null;
+		public WebProxy m_WebProxy = null;
 		lordaTor.DVRNetRequest req = null;
 
 		public GetRemoteNetDevice()
@@ -77,7 +77,7 @@ namespace VALDATO.Class
 			{
 				// dp must be set before Connect, or this line throws and the exception is
 				// swallowed with no event.
-				req = new lordaTor.DVRNetRequest( dp.DeviceIPAddress.ToString(), dp.Port, m_WepProxy);
+				req = new lordaTor.DVRNetRequest( dp.DeviceIPAddress.ToString(), dp.Port, m_WebProxy);
 				req.SpecifiedRespType = "text/html";
 				bool bTimeout = false;
 				string resultXml = req.WaitRequest("/vb.htm?","getmachinecode",out bTimeout);
@@ -86,10 +86,9 @@ namespace VALDATO.Class
 				// found device.
 				if (resultXml != "" && resultXml.Length>2 && resultXml.Substring(0,2) == "OK")
 				{
-                    DevicePacket dt;
-                    dt = dp;
+                    DevicePacket dt = dp;
                     if(dt != null)
-						d(this, dt);
+						m_OnDeviceFound(this, dt);
                 }
 			}
 			catch 
@@ -103,10 +102,10 @@ namespace VALDATO.Class
 			set{ midp = value; }
 		}
 
-		public WebProxy WepProxy
+		public WebProxy WebProxy
 		{
-			get{ return m_WepProxy; }
-			set{ m_WepProxy = value; }
+			get{ return m_WebProxy; }
+			set{ m_WebProxy = value; }
 		}
 	}
 }
