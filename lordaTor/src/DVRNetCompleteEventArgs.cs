@@ -14,34 +14,34 @@ namespace lordaTor
 		private bool bProxyAuthenticationRequired = false;
 		private bool bTimedOut = false;
 
-		//Define type of revecied data.
+		//Define type of received data.
 		public enum DataType:int
 		{
 			String = 0,
 			Memory = 1,
 		}
 
-		//Struct of recevied data.
+		//Struct of received data.
 		public struct ReceviceData
 		{
-			private System.IO.MemoryStream mReceviceMemory;
-			private string mReceviceString;
+			private System.IO.MemoryStream mReceiveMemory;
+			private string mReceiveString;
 
 
-			public ReceviceData(string receviceString,System.IO.MemoryStream receviceMemory)
+			public ReceviceData(string receiveString,System.IO.MemoryStream receiveMemory)
 			{			
-				this.mReceviceMemory = receviceMemory;
-				this.mReceviceString = receviceString;
+				this.mReceiveMemory = receiveMemory;
+				this.mReceiveString = receiveString;
 			}
 
 			public System.IO.MemoryStream ReceviceMemory
 			{
-				get{return mReceviceMemory;}
+				get{return mReceiveMemory;}
 			}
 
 			public string ReceviceString
 			{
-				get{return mReceviceString;}
+				get{return mReceiveString;}
 			}
 		}
 

@@ -380,7 +380,7 @@ namespace lordaTor
 			
 			// After a timeout the event was already raised by TimeoutCallback, so only the flag is
 			// reset here.
-			if(m_TimedOutFlag == false)
+			if(!m_TimedOutFlag)
 			{
 				if(RequestComplete != null)
 				{
@@ -626,11 +626,11 @@ namespace lordaTor
 				} 
 			} 
 			
-			public void complete(out string contentType,out MemoryStream memStream,out string strRecevice)
+			public void complete(out string contentType,out MemoryStream memStream,out string strReceive)
 			{			
 				contentType = "";
 				memStream = new MemoryStream();
-				strRecevice = "";
+				strReceive = "";
 				try
 				{
 					// Make sure that memory stream is not null.
@@ -654,12 +654,12 @@ namespace lordaTor
 							{
 								strResponseMessage = Encoding.ASCII.GetString(buffer,0,buffer.Length);
 							}
-							strRecevice = strResponseMessage;
+							strReceive = strResponseMessage;
 						}
 						else
 						{
 							strResponseMessage = "";
-							strRecevice = "";
+							strReceive = "";
 						}
 					}
 

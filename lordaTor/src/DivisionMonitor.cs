@@ -85,13 +85,13 @@ namespace lordaTor
         //alarm sound change to use AudioPlayer
         private Thread AlarmSoundThread;
         private ManualResetEvent stopSoundEvent = null;
-        private WebProxy m_WepProxy = null;
+        private WebProxy m_WebProxy = null;
 
         private System.ComponentModel.Container components = null;
 
         #endregion
 
-        #region DvrInfoViewer class Events
+        #region "DivisionMonitor class Events"
         public event WorkStateChangedCallBack WorkStateChanged;
         /// <summary>
         /// The new state is stored only when a handler is attached. Without subscribers,
@@ -1260,9 +1260,9 @@ namespace lordaTor
 
             // Both buzzer flag arrays are fixed at 16 entries, one per cell of the largest layout.
             // Code indexing them by cell number assumes no layout has more cells.
-            this.mImgChannelsSensorAlarmState = new Boolean[16];
+            this.mImgChannelsSensorAlarmState = new Boolean[(int)DivisionMode.Division16];
             setAllChannelsAlarmSoundSensor(false);
-            this.mImgChannelsMotionAlarmState = new Boolean[16];
+            this.mImgChannelsMotionAlarmState = new Boolean[(int)DivisionMode.Division16];
             setAllChannelsAlarmSoundMotion(false);
         }
 
@@ -1389,7 +1389,7 @@ namespace lordaTor
                 this.mAlarmBuzzerOn = value;
                 // Turning the buzzer off also stops the worker. Turning it on does not start it;
                 // that happens on the next AllRun or StartDetectAlarm.
-                if(this.mAlarmBuzzerOn == false)
+                if(!this.mAlarmBuzzerOn)
                 {
                     this.StopDetectAlarm();
                 }
@@ -1571,7 +1571,7 @@ namespace lordaTor
                 mbSupportMultiPlay = value;
                 // Dropping support also clears UseMultiPlay so the pair never ends up with use on
                 // and support off.
-                if (mbSupportMultiPlay == false)
+                if (!mbSupportMultiPlay)
                     this.UseMultiPlay = false;
             }
         }
@@ -1587,7 +1587,7 @@ namespace lordaTor
             set 
             {
                 // UseMultiPlay may only be true while SupportMultiPlay is true.
-                if (value == true && mbSupportMultiPlay == false)
+                if (value && !mbSupportMultiPlay)
                     throw new InvalidOperationException("No Support MultiPlay");
 
                 mbUseMultiPlay = value; 
@@ -1657,8 +1657,8 @@ namespace lordaTor
         [Browsable(false)]
         public WebProxy WebProxy
         {
-            get { return this.m_WepProxy; }
-            set { this.m_WepProxy = value; }
+            get { return this.m_WebProxy; }
+            set { this.m_WebProxy = value; }
         }
 
         [Browsable(false)]
@@ -1767,7 +1767,7 @@ namespace lordaTor
         /// only when a non-Run change leaves no channel in Run. The stop waits at most one second
         /// and does not confirm the thread has exited.
         /// </summary>
-        private void SequencePlayTriger(ChannelStatus newChState) 
+        private void SequencePlayTrigger(ChannelStatus newChState) 
         {
             try
             {
@@ -1810,21 +1810,21 @@ namespace lordaTor
         /// </summary>
         private void SequencePlayThread() 
         {
-            if (mbSupportMultiPlay == true)
+            if (mbSupportMultiPlay)
             {
-                bool bExitThread = true;
+                bool bKeepRunning = true;
                 DVRNetRequest dvrReq = null;
-                int getChannel = 1;
+                int iChannelNo = 1;
 
                 System.IO.MemoryStream memStream = null;
-                while (bExitThread)
+                while (bKeepRunning)
                 {
                     try
                     {
-                        // getChannel is 1-based because the collection indexer is 1-based. An
+                        // iChannelNo is 1-based because the collection indexer is 1-based. An
                         // index outside 1..Count returns null, and the general catch then swallows
                         // the resulting exception.
-                        Channel currCh = this.Channels[getChannel];
+                        Channel currCh = this.Channels[iChannelNo];
 
                         //if no run, escape get image code
                         if (currCh.Uri == null || currCh.ChannelState != ChannelStatus.Run)
@@ -1832,10 +1832,10 @@ namespace lordaTor
                             // Wrap from Count back to 1 so idle or closed channels are skipped
                             // without a request. The 5 ms sleep keeps a grid with no running
                             // channels from spinning the CPU.
-                            if (getChannel == this.Channels.Count)
-                                getChannel = 1;
+                            if (iChannelNo == this.Channels.Count)
+                                iChannelNo = 1;
                             else
-                                getChannel++;
+                                iChannelNo++;
 
                             Thread.Sleep(5);
                             continue;
@@ -1843,7 +1843,7 @@ namespace lordaTor
 
                         //perform get image
                         Uri currUri = currCh.Uri;
-                        dvrReq = new DVRNetRequest(currUri.Host, currUri.Port, this.m_WepProxy);
+                        dvrReq = new DVRNetRequest(currUri.Host, currUri.Port, this.m_WebProxy);
                         dvrReq.Timeout = this.SequencePlayTimeOut;
                         dvrReq.AbsolutePath = currUri.AbsolutePath;
                         dvrReq.SpecifiedRespType = "image/jpeg";
@@ -1873,7 +1873,7 @@ namespace lordaTor
                             // one channel sending bad frames does not hold the others.
                             if (!ijh.SetData(memStream))
                             {
-                                getChannel = (getChannel == this.Channels.Count) ? 1 : getChannel + 1;
+                                iChannelNo = (iChannelNo == this.Channels.Count) ? 1 : iChannelNo + 1;
                                 continue;
                             }
 
@@ -1882,17 +1882,17 @@ namespace lordaTor
                             if (!ijh.GifIsPic)
                             {
 
-                                // Each "ols" value is the monitor-wide state last stored by an
+                                // Each "old" value is the monitor-wide state last stored by an
                                 // event raiser, not a per-channel value. With several channels
                                 // sharing these fields, one channel can see a change that another
                                 // channel caused.
-                                ImgWorkStatus olsImgWorkState = this.MonitorWorkState, newImgWorkState = ImgWorkStatus.None;
-                                ImgRecordState olsImgRecWorkState = this.MonitorRecWorkState, newImgRecWorkState = ImgRecordState.NoRecord;
-                                ImgSensorAlarmState olsImgSensorAlarmState = this.MonitorSensorAlarmWorkState, newImgSensorAlarmState = ImgSensorAlarmState.NoSensorAlarm;
-                                ImgMotionAlarmState olsImgMotionAlarmState = this.MonitorMotionAlarmWorkState, newImgMotionAlarmState = ImgMotionAlarmState.NoMotion;
-                                ImgDiskFullState olsImgDiskFullState = this.MonitorDiskFullWorkState, newImgDiskFullState = ImgDiskFullState.NoDiskFull;
-                                ImgDiskErrorState olsImgDiskErrorState = this.MonitorDiskErrorWorkState, newImgDiskErrorState = ImgDiskErrorState.NoDiskError;
-                                Byte olsImgVlossState = this.MonitorVlossWorkState, newImgVlossState = 0x00;
+                                ImgWorkStatus oldImgWorkState = this.MonitorWorkState, newImgWorkState = ImgWorkStatus.None;
+                                ImgRecordState oldImgRecWorkState = this.MonitorRecWorkState, newImgRecWorkState = ImgRecordState.NoRecord;
+                                ImgSensorAlarmState oldImgSensorAlarmState = this.MonitorSensorAlarmWorkState, newImgSensorAlarmState = ImgSensorAlarmState.NoSensorAlarm;
+                                ImgMotionAlarmState oldImgMotionAlarmState = this.MonitorMotionAlarmWorkState, newImgMotionAlarmState = ImgMotionAlarmState.NoMotion;
+                                ImgDiskFullState oldImgDiskFullState = this.MonitorDiskFullWorkState, newImgDiskFullState = ImgDiskFullState.NoDiskFull;
+                                ImgDiskErrorState oldImgDiskErrorState = this.MonitorDiskErrorWorkState, newImgDiskErrorState = ImgDiskErrorState.NoDiskError;
+                                Byte oldImgVlossState = this.MonitorVlossWorkState, newImgVlossState = 0x00;
 
                                 if (ijh.Paused)
                                     newImgWorkState = ImgWorkStatus.Pause;
@@ -1934,7 +1934,7 @@ namespace lordaTor
 
                                 // For MCODE_3024 one alarm bit sets or clears the buzzer flag of
                                 // all 16 slots. For other codes only the slot of this channel,
-                                // getChannel - 1, is touched.
+                                // iChannelNo - 1, is touched.
                                 if (newImgSensorAlarmState == ImgSensorAlarmState.SensorAlarming)
                                 {
                                     if (this.TargetMachineCode == MCODE_3024)
@@ -1943,7 +1943,7 @@ namespace lordaTor
                                     }
                                     else
                                     {
-                                        this.mImgChannelsSensorAlarmState[getChannel - 1] = true;
+                                        this.mImgChannelsSensorAlarmState[iChannelNo - 1] = true;
                                     }
                                 }
                                 else
@@ -1954,7 +1954,7 @@ namespace lordaTor
                                     }
                                     else
                                     {
-                                        this.mImgChannelsSensorAlarmState[getChannel - 1] = false;
+                                        this.mImgChannelsSensorAlarmState[iChannelNo - 1] = false;
                                     }
                                 }
 
@@ -1966,7 +1966,7 @@ namespace lordaTor
                                     }
                                     else
                                     {
-                                        this.mImgChannelsMotionAlarmState[getChannel - 1] = true;
+                                        this.mImgChannelsMotionAlarmState[iChannelNo - 1] = true;
                                     }
                                 }
                                 else
@@ -1977,7 +1977,7 @@ namespace lordaTor
                                     }
                                     else
                                     {
-                                        this.mImgChannelsMotionAlarmState[getChannel - 1] = false;
+                                        this.mImgChannelsMotionAlarmState[iChannelNo - 1] = false;
                                     }
                                 }
 
@@ -1986,10 +1986,10 @@ namespace lordaTor
                                 // decoded but never reported.
                                 if (this.TargetMachineCode == MCODE_3016 || this.TargetMachineCode == MCODE_3009 || this.TargetMachineCode == MCODE_3004)
                                 {
-                                    if (newImgDiskFullState != olsImgDiskFullState)
-                                        OnWorkStateDiskFullChanged(olsImgDiskFullState, newImgDiskFullState);
-                                    if (newImgDiskErrorState != olsImgDiskErrorState)
-                                        OnWorkStateDiskErrorChanged(olsImgDiskErrorState, newImgDiskErrorState);
+                                    if (newImgDiskFullState != oldImgDiskFullState)
+                                        OnWorkStateDiskFullChanged(oldImgDiskFullState, newImgDiskFullState);
+                                    if (newImgDiskErrorState != oldImgDiskErrorState)
+                                        OnWorkStateDiskErrorChanged(oldImgDiskErrorState, newImgDiskErrorState);
                                 }
 
                                 if (this.TargetMachineCode == MCODE_3024)
@@ -2001,39 +2001,39 @@ namespace lordaTor
 
                                     newImgVlossState = mSrc[40];
 
-                                    if (newImgVlossState != olsImgVlossState)
-                                        OnWorkStateVlossChanged(currCh, olsImgVlossState, newImgVlossState);
-                                    if (newImgSensorAlarmState != olsImgSensorAlarmState)
-                                        OnWorkStateSensorAlarmChanged(currCh, olsImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
-                                    if (newImgMotionAlarmState != olsImgMotionAlarmState)
-                                        OnWorkStateMotionAlarmChanged(currCh, olsImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
+                                    if (newImgVlossState != oldImgVlossState)
+                                        OnWorkStateVlossChanged(currCh, oldImgVlossState, newImgVlossState);
+                                    if (newImgSensorAlarmState != oldImgSensorAlarmState)
+                                        OnWorkStateSensorAlarmChanged(currCh, oldImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
+                                    if (newImgMotionAlarmState != oldImgMotionAlarmState)
+                                        OnWorkStateMotionAlarmChanged(currCh, oldImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
                                 }
 
                                 // Notify-icon events come from two sources. For MCODE_3024 they
                                 // compare against the monitor-wide old state and carry "1". For
                                 // other codes they compare against the channel's own last state,
                                 // which is updated before raising, and carry "2".
-                                if (newImgMotionAlarmState != olsImgMotionAlarmState && this.TargetMachineCode == MCODE_3024)
-                                    OnWorkStateNotifyIconMotionAlarmChanged(currCh, olsImgMotionAlarmState, newImgMotionAlarmState, "1");
+                                if (newImgMotionAlarmState != oldImgMotionAlarmState && this.TargetMachineCode == MCODE_3024)
+                                    OnWorkStateNotifyIconMotionAlarmChanged(currCh, oldImgMotionAlarmState, newImgMotionAlarmState, "1");
                                 if(newImgMotionAlarmState != currCh.lastMotionState && this.TargetMachineCode != MCODE_3024)
                                 {
                                     currCh.lastMotionState = newImgMotionAlarmState;
-                                    OnWorkStateNotifyIconMotionAlarmChanged(currCh, olsImgMotionAlarmState, newImgMotionAlarmState, "2");
+                                    OnWorkStateNotifyIconMotionAlarmChanged(currCh, oldImgMotionAlarmState, newImgMotionAlarmState, "2");
                                 }
 
-                                if (newImgSensorAlarmState != olsImgSensorAlarmState && this.TargetMachineCode == MCODE_3024)
-                                    OnWorkStateNotifyIconSensorAlarmChanged(currCh, olsImgSensorAlarmState, newImgSensorAlarmState, "1");
+                                if (newImgSensorAlarmState != oldImgSensorAlarmState && this.TargetMachineCode == MCODE_3024)
+                                    OnWorkStateNotifyIconSensorAlarmChanged(currCh, oldImgSensorAlarmState, newImgSensorAlarmState, "1");
                                 if(newImgSensorAlarmState != currCh.lastSensorState && this.TargetMachineCode != MCODE_3024)
                                 {
                                     currCh.lastSensorState = newImgSensorAlarmState;
-                                    OnWorkStateNotifyIconSensorAlarmChanged(currCh, olsImgSensorAlarmState, newImgSensorAlarmState, "2");
+                                    OnWorkStateNotifyIconSensorAlarmChanged(currCh, oldImgSensorAlarmState, newImgSensorAlarmState, "2");
                                 }
 
-                                if (newImgRecWorkState != olsImgRecWorkState)
-                                    OnWorkStateRecChanged(currCh, olsImgRecWorkState, newImgRecWorkState, newImgWorkState);
+                                if (newImgRecWorkState != oldImgRecWorkState)
+                                    OnWorkStateRecChanged(currCh, oldImgRecWorkState, newImgRecWorkState, newImgWorkState);
 
-                                if (newImgWorkState != olsImgWorkState)
-                                    OnWorkStateChanged(currCh, olsImgWorkState, newImgWorkState);
+                                if (newImgWorkState != oldImgWorkState)
+                                    OnWorkStateChanged(currCh, oldImgWorkState, newImgWorkState);
 
                                 // EOF and TOP are reported before the status and length check
                                 // below. The end-of-stream event therefore fires even for a frame
@@ -2047,7 +2047,7 @@ namespace lordaTor
                                 if (ijh.Status == ImageStatus.None || ijh.Status == ImageStatus.Bad
                                     || ijh.Length != memStream.Length)
                                 {
-                                    getChannel = (getChannel == this.Channels.Count) ? 1 : getChannel + 1;
+                                    iChannelNo = (iChannelNo == this.Channels.Count) ? 1 : iChannelNo + 1;
                                     continue;
                                 }
 
@@ -2055,9 +2055,9 @@ namespace lordaTor
                                 // OnPlayRateChanged stores the new value only when a handler is
                                 // attached, so without subscribers this comparison sees the old
                                 // value on every frame.
-                                short olPlayRate = this.MonitorPlayRate, newPlayRate = ijh.PlayRate;
-                                if (olPlayRate != newPlayRate)
-                                    OnPlayRateChanged(currCh, olPlayRate, newPlayRate, newImgWorkState);
+                                short oldPlayRate = this.MonitorPlayRate, newPlayRate = ijh.PlayRate;
+                                if (oldPlayRate != newPlayRate)
+                                    OnPlayRateChanged(currCh, oldPlayRate, newPlayRate, newImgWorkState);
 
                                 try
                                 {
@@ -2119,14 +2119,14 @@ namespace lordaTor
 
                             // With UseMultiPlay this loop shows one frame and exits, because in
                             // that mode each Channel runs its own VideoThread.
-                            if (this.UseMultiPlay == true)
-                                bExitThread = false;
+                            if (this.UseMultiPlay)
+                                bKeepRunning = false;
                         }
 
-                        if (getChannel == this.Channels.Count)
-                            getChannel = 1;
+                        if (iChannelNo == this.Channels.Count)
+                            iChannelNo = 1;
                         else
-                            getChannel++;
+                            iChannelNo++;
 
                         // A single-channel grid has no other channels to pace the loop, so a 23 ms
                         // sleep is added between requests.
@@ -2143,7 +2143,7 @@ namespace lordaTor
                                 dvrReq.AbortRequest();
                         }
                         catch { }
-                        bExitThread = false;
+                        bKeepRunning = false;
                     }
                     catch (Exception ex)
                     {
@@ -2152,7 +2152,7 @@ namespace lordaTor
                     }
                 }
             }
-            else//Device not support sequence play
+            else//Device not support multi play
             {
                 // In this mode one DVRImages call returns a SequenceImageData for each recorder
                 // channel. Only MCODE_3014 yields an instance; any other code leaves dvrImg null.
@@ -2161,10 +2161,10 @@ namespace lordaTor
                 IDVRImages dvrImg = GetIDVRImagesInstance(this.TargetMachineCode);
                 SequenceImageData[] sis = null;
                 string s = null;
-                bool bExitThread = true;
+                bool bKeepRunning = true;
                 int iSP = 0;
 
-                while (bExitThread)
+                while (bKeepRunning)
                 {
                     try
                     {
@@ -2173,7 +2173,7 @@ namespace lordaTor
                         GetChannelsCountOfMode(this.mDivisionMode);
 
                         //開始讀取
-                        bSucc = dvrImg.GetImages(this.SequencePlayUri, this.SequencePlayTimeOut, out sis, out s, m_WepProxy);
+                        bSucc = dvrImg.GetImages(this.SequencePlayUri, this.SequencePlayTimeOut, out sis, out s, m_WebProxy);
 
                         //處理回傳訊息
                         if (bSucc)
@@ -2192,11 +2192,11 @@ namespace lordaTor
                                         //1.工作狀態
                                         if (sis[i].ImageWorkState != ImgWorkStatus.None)
                                         {
-                                            ImgWorkStatus olsImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
-                                            ImgRecordState olsImgRecWorkState = this.MonitorRecWorkState, newImgRecWorkState = sis[i].ImageRecordState;
-                                            ImgMotionAlarmState olsImgMotionAlarmState = this.MonitorMotionAlarmWorkState, newImgMotionAlarmState = sis[i].ImageMotionAlarmState;
-                                            ImgSensorAlarmState olsImgSensorAlarmState = this.MonitorSensorAlarmWorkState, newImgSensorAlarmState = sis[i].ImageSensorAlarmState;
-                                            Byte olsImgVlossState = this.MonitorVlossWorkState, newImgVlossState = 0x00;
+                                            ImgWorkStatus oldImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
+                                            ImgRecordState oldImgRecWorkState = this.MonitorRecWorkState, newImgRecWorkState = sis[i].ImageRecordState;
+                                            ImgMotionAlarmState oldImgMotionAlarmState = this.MonitorMotionAlarmWorkState, newImgMotionAlarmState = sis[i].ImageMotionAlarmState;
+                                            ImgSensorAlarmState oldImgSensorAlarmState = this.MonitorSensorAlarmWorkState, newImgSensorAlarmState = sis[i].ImageSensorAlarmState;
+                                            Byte oldImgVlossState = this.MonitorVlossWorkState, newImgVlossState = 0x00;
 
                                             newImgVlossState = sis[i].ImageVlossState;
 
@@ -2221,24 +2221,24 @@ namespace lordaTor
                                                 this.setAllChannelsAlarmSoundMotion(false);
                                             }
 
-                                            if (newImgVlossState != olsImgVlossState)
-                                                OnWorkStateVlossChanged(currCh, olsImgVlossState, newImgVlossState);
-                                            if (newImgSensorAlarmState != olsImgSensorAlarmState)
-                                                OnWorkStateSensorAlarmChanged(currCh, olsImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
-                                            if (newImgMotionAlarmState != olsImgMotionAlarmState)
-                                                OnWorkStateMotionAlarmChanged(currCh, olsImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
+                                            if (newImgVlossState != oldImgVlossState)
+                                                OnWorkStateVlossChanged(currCh, oldImgVlossState, newImgVlossState);
+                                            if (newImgSensorAlarmState != oldImgSensorAlarmState)
+                                                OnWorkStateSensorAlarmChanged(currCh, oldImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
+                                            if (newImgMotionAlarmState != oldImgMotionAlarmState)
+                                                OnWorkStateMotionAlarmChanged(currCh, oldImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
 
-                                            if (newImgRecWorkState != olsImgRecWorkState)
-                                                OnWorkStateRecChanged(currCh, olsImgRecWorkState, newImgRecWorkState, newImgWorkState);
+                                            if (newImgRecWorkState != oldImgRecWorkState)
+                                                OnWorkStateRecChanged(currCh, oldImgRecWorkState, newImgRecWorkState, newImgWorkState);
 
-                                            if (newImgWorkState != olsImgWorkState)
-                                                OnWorkStateChanged(currCh, olsImgWorkState, newImgWorkState);
+                                            if (newImgWorkState != oldImgWorkState)
+                                                OnWorkStateChanged(currCh, oldImgWorkState, newImgWorkState);
 
-                                            if (newImgMotionAlarmState != olsImgMotionAlarmState)
-                                                OnWorkStateNotifyIconMotionAlarmChanged(currCh, olsImgMotionAlarmState, newImgMotionAlarmState, "1");
+                                            if (newImgMotionAlarmState != oldImgMotionAlarmState)
+                                                OnWorkStateNotifyIconMotionAlarmChanged(currCh, oldImgMotionAlarmState, newImgMotionAlarmState, "1");
 
-                                            if (newImgSensorAlarmState != olsImgSensorAlarmState)
-                                                OnWorkStateNotifyIconSensorAlarmChanged(currCh, olsImgSensorAlarmState, newImgSensorAlarmState, "1");
+                                            if (newImgSensorAlarmState != oldImgSensorAlarmState)
+                                                OnWorkStateNotifyIconSensorAlarmChanged(currCh, oldImgSensorAlarmState, newImgSensorAlarmState, "1");
                                         }
 
                                         //2.影像狀態
@@ -2260,9 +2260,9 @@ namespace lordaTor
                                         //3.播放速率
                                         if (sis[i].ImageWorkState != ImgWorkStatus.None && sis[i].currentPlayRate != 0)
                                         {
-                                            short olPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
-                                            if (olPlayRate != newPlayRate)
-                                                OnPlayRateChanged(currCh, olPlayRate, newPlayRate, sis[i].ImageWorkState);
+                                            short oldPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
+                                            if (oldPlayRate != newPlayRate)
+                                                OnPlayRateChanged(currCh, oldPlayRate, newPlayRate, sis[i].ImageWorkState);
                                         }
 
                                         //4.設定時間
@@ -2306,9 +2306,9 @@ namespace lordaTor
                     }
                     catch(ThreadInterruptedException)
                     {
-                        // Interrupt is the only way out of this loop. SequencePlayTriger
+                        // Interrupt is the only way out of this loop. SequencePlayTrigger
                         // interrupts once no channel is running.
-                        bExitThread = false;
+                        bKeepRunning = false;
                     }
                     catch (Exception ex)
                     {
@@ -2329,7 +2329,7 @@ namespace lordaTor
         public bool DisplayImageOnce(string strUri)
         {
             //傳入uri與channel編號
-            if (mbSupportMultiPlay == true)
+            if (mbSupportMultiPlay)
                 throw new InvalidOperationException();
 
             bool bSucc = false;
@@ -2347,7 +2347,7 @@ namespace lordaTor
                 GetChannelsCountOfMode(this.mDivisionMode);
 
                 //開始讀取
-                bSuccess = dvrImg.GetImages(ResRequestUri, this.SequencePlayTimeOut, out sis, out s, m_WepProxy);
+                bSuccess = dvrImg.GetImages(ResRequestUri, this.SequencePlayTimeOut, out sis, out s, m_WebProxy);
 
                 //處理回傳訊息
                 if (bSuccess)
@@ -2366,9 +2366,9 @@ namespace lordaTor
                                     // Only the work-state event is raised here. Record, alarm,
                                     // video-loss and notify-icon states are not evaluated in the
                                     // one-shot path.
-                                    ImgWorkStatus olsImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
-                                    if (newImgWorkState != olsImgWorkState)
-                                        OnWorkStateChanged(currCh, olsImgWorkState, newImgWorkState);
+                                    ImgWorkStatus oldImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
+                                    if (newImgWorkState != oldImgWorkState)
+                                        OnWorkStateChanged(currCh, oldImgWorkState, newImgWorkState);
                                 }
 
                                 if (sis[i].ImageState != ImageStatus.Invalid)
@@ -2385,9 +2385,9 @@ namespace lordaTor
 
                                 if (sis[i].ImageWorkState != ImgWorkStatus.None && sis[i].currentPlayRate != 0)
                                 {
-                                    short olPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
-                                    if (olPlayRate != newPlayRate)
-                                        OnPlayRateChanged(currCh, olPlayRate, newPlayRate, sis[i].ImageWorkState);
+                                    short oldPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
+                                    if (oldPlayRate != newPlayRate)
+                                        OnPlayRateChanged(currCh, oldPlayRate, newPlayRate, sis[i].ImageWorkState);
                                 }
 
                                 //設定時間
@@ -2444,7 +2444,7 @@ namespace lordaTor
         public bool DisplayImageOnce(string strUri, Channel CopyImageChannel, out Bitmap CopyImage)
         {
             //傳入uri與channel編號
-            if (mbSupportMultiPlay == true)
+            if (mbSupportMultiPlay)
                 throw new InvalidOperationException();
 
             bool bSucc = false;
@@ -2464,7 +2464,7 @@ namespace lordaTor
                 GetChannelsCountOfMode(this.mDivisionMode);
 
                 //開始讀取
-                bSuccess = dvrImg.GetImages(ResRequestUri, this.SequencePlayTimeOut, out sis, out s, m_WepProxy);
+                bSuccess = dvrImg.GetImages(ResRequestUri, this.SequencePlayTimeOut, out sis, out s, m_WebProxy);
 
                 //處理回傳訊息
                 if (bSuccess)
@@ -2478,9 +2478,9 @@ namespace lordaTor
                             {
                                 if (sis[i].ImageWorkState != ImgWorkStatus.None)
                                 {
-                                    ImgWorkStatus olsImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
-                                    if (newImgWorkState != olsImgWorkState)
-                                        OnWorkStateChanged(currCh, olsImgWorkState, newImgWorkState);
+                                    ImgWorkStatus oldImgWorkState = this.MonitorWorkState, newImgWorkState = sis[i].ImageWorkState;
+                                    if (newImgWorkState != oldImgWorkState)
+                                        OnWorkStateChanged(currCh, oldImgWorkState, newImgWorkState);
                                 }
 
                                 if (sis[i].ImageState != ImageStatus.Invalid)
@@ -2497,9 +2497,9 @@ namespace lordaTor
 
                                 if (sis[i].ImageWorkState != ImgWorkStatus.None && sis[i].currentPlayRate != 0)
                                 {
-                                    short olPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
-                                    if (olPlayRate != newPlayRate)
-                                        OnPlayRateChanged(currCh, olPlayRate, newPlayRate, sis[i].ImageWorkState);
+                                    short oldPlayRate = this.MonitorPlayRate, newPlayRate = sis[i].currentPlayRate;
+                                    if (oldPlayRate != newPlayRate)
+                                        OnPlayRateChanged(currCh, oldPlayRate, newPlayRate, sis[i].ImageWorkState);
                                 }
 
                                 //設定時間
@@ -2554,11 +2554,11 @@ namespace lordaTor
         {
             // Buzzer flags for all 16 slots are cleared first, so alarms raised before this call
             // do not sound until a new frame sets them again.
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsSensorAlarmState[i] = false;
             }
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsMotionAlarmState[i] = false;
             }
@@ -2579,11 +2579,11 @@ namespace lordaTor
         /// </summary>
         public void AllRun(bool ExcludeStop, bool ExcludePause)
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsSensorAlarmState[i] = false;
             }
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsMotionAlarmState[i] = false;
             }
@@ -2675,13 +2675,13 @@ namespace lordaTor
         /// </summary>
         public void StartDetectAlarm()
         {
-            if (mAlarmBuzzerOn == false)
+            if (!mAlarmBuzzerOn)
             {
                 StopDetectAlarm();
             }
             else
             {
-                if (this.DetectAlarmRunning == true)
+                if (this.DetectAlarmRunning)
                     return;
 
                 //啟動工作項目			
@@ -2703,7 +2703,7 @@ namespace lordaTor
         /// </summary>
         public void StopDetectAlarm()
         {
-            if (this.DetectAlarmRunning == true)
+            if (this.DetectAlarmRunning)
                 this.WaitDetectAlarmForStop();
         }
         #region "AlarmSound private Property and Method"
@@ -2788,7 +2788,7 @@ namespace lordaTor
                     i = 0;
                     for (; i < this.Channels.Count; i++)
                     {
-                        if (mImgChannelsSensorAlarmState[i] == true || mImgChannelsMotionAlarmState[i] == true)
+                        if (mImgChannelsSensorAlarmState[i] || mImgChannelsMotionAlarmState[i])
                         {
                             //使用 AudioPlayer 播放聲音
                             lordaTor.AudioPlayer.AudioPlayerProxy.PlayAlarm();
@@ -2818,7 +2818,7 @@ namespace lordaTor
         /// </summary>
         private void setAllChannelsAlarmSoundSensor(bool bSensor)
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsSensorAlarmState[i] = bSensor;
             }
@@ -2826,7 +2826,7 @@ namespace lordaTor
 
         private void setAllChannelsAlarmSoundMotion(bool bMotion)
         {
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < (int)DivisionMode.Division16; i++)
             {
                 this.mImgChannelsMotionAlarmState[i] = bMotion;
             }
@@ -3490,8 +3490,8 @@ namespace lordaTor
 
             //channel資訊
             private int miChannelNO;
-            private ImgMotionAlarmState milastMotionState;
-            private ImgSensorAlarmState milastSensorState;
+            private ImgMotionAlarmState mLastMotionState;
+            private ImgSensorAlarmState mLastSensorState;
             private int miRealChannelID;
             private string msChannelTitle;
             private int miTimeOut;
@@ -3500,8 +3500,8 @@ namespace lordaTor
             private ChannelStatus chState;
 
             private string msImageRecordTime;
-            private bool msImageAlarmEnable;
-            private bool msImageMotionEnable;
+            private bool mbImageAlarmEnable;
+            private bool mbImageMotionEnable;
 
             private Uri mUri;
             private DivisionMonitor mParentMonitor;
@@ -3578,8 +3578,8 @@ namespace lordaTor
             /// </summary>
             public ImgMotionAlarmState lastMotionState
             {
-                get { return this.milastMotionState; }
-                set { this.milastMotionState = value; }
+                get { return this.mLastMotionState; }
+                set { this.mLastMotionState = value; }
             }
 
             /// <summary>
@@ -3587,8 +3587,8 @@ namespace lordaTor
             /// </summary>
             public ImgSensorAlarmState lastSensorState
             {
-                get { return this.milastSensorState; }
-                set { this.milastSensorState = value; }
+                get { return this.mLastSensorState; }
+                set { this.mLastSensorState = value; }
             }
 
             /// <summary>
@@ -3623,8 +3623,8 @@ namespace lordaTor
             /// </summary>
             public bool ImageAlarmEnable
             {
-                get { return this.msImageAlarmEnable; }
-                set { this.msImageAlarmEnable = value; }
+                get { return this.mbImageAlarmEnable; }
+                set { this.mbImageAlarmEnable = value; }
             }
 
             /// <summary>
@@ -3632,8 +3632,8 @@ namespace lordaTor
             /// </summary>
             public bool ImageMotionEnable
             {
-                get { return this.msImageMotionEnable; }
-                set { this.msImageMotionEnable = value; }
+                get { return this.mbImageMotionEnable; }
+                set { this.mbImageMotionEnable = value; }
             }
 
             /// <summary>
@@ -3820,7 +3820,7 @@ namespace lordaTor
                     // The shared thread in the DVRImages branch reads SequencePlayUri, so the most
                     // recently started channel sets the request Uri for all.
                     GetParent().SequencePlayUri = this.Uri;
-                    GetParent().SequencePlayTriger(ChannelStatus.Run);
+                    GetParent().SequencePlayTrigger(ChannelStatus.Run);
 
                     //刷新picScreen
                     this.ScreenControl.Refresh();
@@ -3877,7 +3877,7 @@ namespace lordaTor
                 }
 
                 if (!GetParent().UseMultiPlay)
-                    GetParent().SequencePlayTriger(ChannelStatus.Pause);
+                    GetParent().SequencePlayTrigger(ChannelStatus.Pause);
 
                 return true;
             }
@@ -3918,7 +3918,7 @@ namespace lordaTor
                     }
 
                     if(!GetParent().UseMultiPlay)
-                        GetParent().SequencePlayTriger(ChannelStatus.Stop);
+                        GetParent().SequencePlayTrigger(ChannelStatus.Stop);
 
                     // The last frame is replaced with the brand image, or cleared when none is
                     // set.
@@ -3954,7 +3954,7 @@ namespace lordaTor
                 }
 
                 if (!GetParent().UseMultiPlay)
-                    GetParent().SequencePlayTriger(ChannelStatus.Close);
+                    GetParent().SequencePlayTrigger(ChannelStatus.Close);
 
                 return true;
             }
@@ -3973,8 +3973,8 @@ namespace lordaTor
                 // UseMultiPlay is false.
                 string s;
 
-                bool bExitThread = true;
-                while (bExitThread)
+                bool bKeepRunning = true;
+                while (bKeepRunning)
                 {
                     try
                     {
@@ -3982,7 +3982,7 @@ namespace lordaTor
                             break;
 
                         //*先建立與影像伺服器的連線
-                        dvrReq = new DVRNetRequest(this.mUri.Host, this.mUri.Port, GetParent().m_WepProxy);
+                        dvrReq = new DVRNetRequest(this.mUri.Host, this.mUri.Port, GetParent().m_WebProxy);
                         dvrReq.Timeout = this.miTimeOut;
                         dvrReq.SpecifiedRespType = "image/jpeg";
                         dvrReq.AddOnRequestComplete(new DVRNetCompleteCallBack(dvrReq_RequestComplete));
@@ -4004,8 +4004,8 @@ namespace lordaTor
                             CompletePauseSignal.WaitOne();
 
                         //单台模式退出循环
-                        if (GetParent().UseMultiPlay == false)
-                            bExitThread = false;
+                        if (!GetParent().UseMultiPlay)
+                            bKeepRunning = false;
 
                         // A 23 ms pause before reconnecting keeps a recorder that closes each
                         // request immediately from being hammered.
@@ -4024,7 +4024,7 @@ namespace lordaTor
                                 dvrReq.AbortRequest();
                         }
                         catch { }
-                        bExitThread = false;
+                        bKeepRunning = false;
                     }
                     catch (System.Exception ex)
                     {
@@ -4075,7 +4075,7 @@ namespace lordaTor
                 try
                 {
                     Uri ResRequestUri = new Uri(strUri);
-                    DVRNetRequest dvrReq = new DVRNetRequest(ResRequestUri.Host, ResRequestUri.Port, GetParent().m_WepProxy);
+                    DVRNetRequest dvrReq = new DVRNetRequest(ResRequestUri.Host, ResRequestUri.Port, GetParent().m_WebProxy);
 
                     //*與影像伺服器的聯繫時間
                     dvrReq.Timeout = this.miTimeOut;
@@ -4137,7 +4137,7 @@ namespace lordaTor
                 try
                 {
                     Uri ResRequestUri = new Uri(strUri);
-                    DVRNetRequest dvrReq = new DVRNetRequest(ResRequestUri.Host, ResRequestUri.Port, GetParent().m_WepProxy);
+                    DVRNetRequest dvrReq = new DVRNetRequest(ResRequestUri.Host, ResRequestUri.Port, GetParent().m_WebProxy);
 
                     //*與影像伺服器的聯繫時間
                     dvrReq.Timeout = this.miTimeOut;
@@ -4209,13 +4209,13 @@ namespace lordaTor
                     if (!ijh.GifIsPic)
                     {
 
-                        ImgWorkStatus olsImgWorkState = GetParent().MonitorWorkState, newImgWorkState = ImgWorkStatus.None;
-                        ImgRecordState olsImgRecWorkState = GetParent().MonitorRecWorkState, newImgRecWorkState = ImgRecordState.NoRecord;
-                        ImgSensorAlarmState olsImgSensorAlarmState = GetParent().MonitorSensorAlarmWorkState, newImgSensorAlarmState = ImgSensorAlarmState.NoSensorAlarm;
-                        ImgMotionAlarmState olsImgMotionAlarmState = GetParent().MonitorMotionAlarmWorkState, newImgMotionAlarmState = ImgMotionAlarmState.NoMotion;
-                        ImgDiskFullState olsImgDiskFullState = GetParent().MonitorDiskFullWorkState, newImgDiskFullState = ImgDiskFullState.NoDiskFull;
-                        ImgDiskErrorState olsImgDiskErrorState = GetParent().MonitorDiskErrorWorkState, newImgDiskErrorState = ImgDiskErrorState.NoDiskError;
-                        Byte olsImgVlossState = GetParent().MonitorVlossWorkState, newImgVlossState = 0x00;
+                        ImgWorkStatus oldImgWorkState = GetParent().MonitorWorkState, newImgWorkState = ImgWorkStatus.None;
+                        ImgRecordState oldImgRecWorkState = GetParent().MonitorRecWorkState, newImgRecWorkState = ImgRecordState.NoRecord;
+                        ImgSensorAlarmState oldImgSensorAlarmState = GetParent().MonitorSensorAlarmWorkState, newImgSensorAlarmState = ImgSensorAlarmState.NoSensorAlarm;
+                        ImgMotionAlarmState oldImgMotionAlarmState = GetParent().MonitorMotionAlarmWorkState, newImgMotionAlarmState = ImgMotionAlarmState.NoMotion;
+                        ImgDiskFullState oldImgDiskFullState = GetParent().MonitorDiskFullWorkState, newImgDiskFullState = ImgDiskFullState.NoDiskFull;
+                        ImgDiskErrorState oldImgDiskErrorState = GetParent().MonitorDiskErrorWorkState, newImgDiskErrorState = ImgDiskErrorState.NoDiskError;
+                        Byte oldImgVlossState = GetParent().MonitorVlossWorkState, newImgVlossState = 0x00;
 
                         if (ijh.Paused)
                             newImgWorkState = ImgWorkStatus.Pause;
@@ -4303,10 +4303,10 @@ namespace lordaTor
 
                         if (GetParent().TargetMachineCode == MCODE_3016 || GetParent().TargetMachineCode == MCODE_3009 || GetParent().TargetMachineCode == MCODE_3004)
                         {
-                            if (newImgDiskFullState != olsImgDiskFullState)
-                                GetParent().OnWorkStateDiskFullChanged(olsImgDiskFullState, newImgDiskFullState);
-                            if (newImgDiskErrorState != olsImgDiskErrorState)
-                                GetParent().OnWorkStateDiskErrorChanged(olsImgDiskErrorState, newImgDiskErrorState);
+                            if (newImgDiskFullState != oldImgDiskFullState)
+                                GetParent().OnWorkStateDiskFullChanged(oldImgDiskFullState, newImgDiskFullState);
+                            if (newImgDiskErrorState != oldImgDiskErrorState)
+                                GetParent().OnWorkStateDiskErrorChanged(oldImgDiskErrorState, newImgDiskErrorState);
                         }
 
                         if (GetParent().TargetMachineCode == MCODE_3024)
@@ -4317,34 +4317,34 @@ namespace lordaTor
                             // bytes, or the outer catch drops the frame.
                             newImgVlossState = mSrc[40];
 
-                            if (newImgVlossState != olsImgVlossState)
-                                GetParent().OnWorkStateVlossChanged(this, olsImgVlossState, newImgVlossState);
-                            if (newImgSensorAlarmState != olsImgSensorAlarmState)
-                                GetParent().OnWorkStateSensorAlarmChanged(this, olsImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
-                            if (newImgMotionAlarmState != olsImgMotionAlarmState)
-                                GetParent().OnWorkStateMotionAlarmChanged(this, olsImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
+                            if (newImgVlossState != oldImgVlossState)
+                                GetParent().OnWorkStateVlossChanged(this, oldImgVlossState, newImgVlossState);
+                            if (newImgSensorAlarmState != oldImgSensorAlarmState)
+                                GetParent().OnWorkStateSensorAlarmChanged(this, oldImgSensorAlarmState, newImgSensorAlarmState, newImgWorkState);
+                            if (newImgMotionAlarmState != oldImgMotionAlarmState)
+                                GetParent().OnWorkStateMotionAlarmChanged(this, oldImgMotionAlarmState, newImgMotionAlarmState, newImgWorkState);
                         }
 
-                        if (newImgMotionAlarmState != olsImgMotionAlarmState && GetParent().TargetMachineCode == MCODE_3024)
-                            GetParent().OnWorkStateNotifyIconMotionAlarmChanged(this, olsImgMotionAlarmState, newImgMotionAlarmState, "1");
+                        if (newImgMotionAlarmState != oldImgMotionAlarmState && GetParent().TargetMachineCode == MCODE_3024)
+                            GetParent().OnWorkStateNotifyIconMotionAlarmChanged(this, oldImgMotionAlarmState, newImgMotionAlarmState, "1");
                         if(newImgMotionAlarmState != this.lastMotionState && GetParent().TargetMachineCode != MCODE_3024)
                         {
                             this.lastMotionState = newImgMotionAlarmState;
-                            GetParent().OnWorkStateNotifyIconMotionAlarmChanged(this, olsImgMotionAlarmState, newImgMotionAlarmState, "2");
+                            GetParent().OnWorkStateNotifyIconMotionAlarmChanged(this, oldImgMotionAlarmState, newImgMotionAlarmState, "2");
                         }
-                        if (newImgSensorAlarmState != olsImgSensorAlarmState && GetParent().TargetMachineCode == MCODE_3024)
-                            GetParent().OnWorkStateNotifyIconSensorAlarmChanged(this, olsImgSensorAlarmState, newImgSensorAlarmState, "1");
+                        if (newImgSensorAlarmState != oldImgSensorAlarmState && GetParent().TargetMachineCode == MCODE_3024)
+                            GetParent().OnWorkStateNotifyIconSensorAlarmChanged(this, oldImgSensorAlarmState, newImgSensorAlarmState, "1");
                         if(newImgSensorAlarmState != this.lastSensorState && GetParent().TargetMachineCode != MCODE_3024)
                         {
                             this.lastSensorState = newImgSensorAlarmState;
-                            GetParent().OnWorkStateNotifyIconSensorAlarmChanged(this, olsImgSensorAlarmState, newImgSensorAlarmState, "2");
+                            GetParent().OnWorkStateNotifyIconSensorAlarmChanged(this, oldImgSensorAlarmState, newImgSensorAlarmState, "2");
                         }
 
-                        if (newImgRecWorkState != olsImgRecWorkState)
-                            GetParent().OnWorkStateRecChanged(this, olsImgRecWorkState, newImgRecWorkState, newImgWorkState);
+                        if (newImgRecWorkState != oldImgRecWorkState)
+                            GetParent().OnWorkStateRecChanged(this, oldImgRecWorkState, newImgRecWorkState, newImgWorkState);
 
-                        if (newImgWorkState != olsImgWorkState)
-                            GetParent().OnWorkStateChanged(this, olsImgWorkState, newImgWorkState);
+                        if (newImgWorkState != oldImgWorkState)
+                            GetParent().OnWorkStateChanged(this, oldImgWorkState, newImgWorkState);
 
                         if (ijh.Status == ImageStatus.EOF)
                             GetParent().OnToEndHappened(this, "EOF");
@@ -4356,9 +4356,9 @@ namespace lordaTor
                             || ijh.Length != memStream.Length)
                             return;
 
-                        short olPlayRate = GetParent().MonitorPlayRate, newPlayRate = ijh.PlayRate;
-                        if (olPlayRate != newPlayRate)
-                            GetParent().OnPlayRateChanged(this, olPlayRate, newPlayRate, newImgWorkState);
+                        short oldPlayRate = GetParent().MonitorPlayRate, newPlayRate = ijh.PlayRate;
+                        if (oldPlayRate != newPlayRate)
+                            GetParent().OnPlayRateChanged(this, oldPlayRate, newPlayRate, newImgWorkState);
 
                         try
                         {
@@ -4487,8 +4487,7 @@ namespace lordaTor
                     }
 
                     //顯示右下角記錄時間
-                    bool dTime = GetParent().DisplayRecordTime;//API
-                    if (dTime && this.ImageRecordTime != "")
+                    if (GetParent().DisplayRecordTime && this.ImageRecordTime != "")
                     {
                         Font fontRTime = new Font(GetParent().DisplayRTFontFamily, GetParent().mfDisplayRTFontSize);//API
                         SizeF stringSize = graphics.MeasureString(this.ImageRecordTime, fontRTime, pb.Width, stringFormat);
@@ -4517,11 +4516,11 @@ namespace lordaTor
                     {
                         if (this.ImageAlarmEnable)
                         {
-                            string asppath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
+                            string strIconPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
                             // The icon files are loaded from the stateGif folder beside the
                             // executable on every paint. A missing file throws and ends this paint
                             // through the outer catch.
-                            Image imageTemp = Image.FromFile(asppath + "AlarmOnPic.gif");
+                            Image imageTemp = Image.FromFile(strIconPath + "AlarmOnPic.gif");
                             graphics.DrawImage(imageTemp, new PointF(iXLocation, 2));
                             imageTemp.Dispose();
                             iXLocation -= 30;
@@ -4529,8 +4528,8 @@ namespace lordaTor
 
                         if (this.ImageMotionEnable)
                         {
-                            string asppath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
-                            Image imageTemp = Image.FromFile(asppath + "MotionOnPic.gif");
+                            string strIconPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "stateGif") + Path.DirectorySeparatorChar;
+                            Image imageTemp = Image.FromFile(strIconPath + "MotionOnPic.gif");
                             graphics.DrawImage(imageTemp, new PointF(iXLocation, 2));
                             imageTemp.Dispose();
                         }
@@ -4739,7 +4738,7 @@ namespace lordaTor
             /// <returns>集合內的Channel 物件列舉器</returns>
             public System.Collections.IEnumerator GetEnumerator()
             {
-                return (System.Collections.IEnumerator)new ChannelsEnumerator(this);
+                return new ChannelsEnumerator(this);
             }
 
             /// <summary>

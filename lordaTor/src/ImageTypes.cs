@@ -6,11 +6,11 @@ using System.IO;
 
 namespace lordaTor
 {
+    /// <summary>
+    /// Result of fetching one image; only Normal means a usable frame.
+    /// </summary>
     public enum ImageStatus
     {
-        /// <summary>
-        /// Result of fetching one image; only Normal means a usable frame.
-        /// </summary>
         Normal = 0,
         None = 1,
         Bad = 2,
@@ -20,12 +20,12 @@ namespace lordaTor
         Invalid = 6
     }
         
+    /// <summary>
+    /// Ordered from lowest to highest quality; Invalid sits outside that range for unknown
+    /// header values.
+    /// </summary>
     public enum ImageQuality
     {
-        /// <summary>
-        /// Ordered from lowest to highest quality; Invalid sits outside that range for unknown
-        /// header values.
-        /// </summary>
         Basic = 0,
         Standard = 1,
         High = 2,
@@ -42,11 +42,11 @@ namespace lordaTor
         Normal = 2
     }
 
+    /// <summary>
+    /// Each value equals the number of panes in the layout, e.g. Division9 gives a 3 by 3 grid.
+    /// </summary>
     public enum DivisionMode
     {
-        /// <summary>
-        /// Each value equals the number of panes in the layout, e.g. Division9 gives a 3 by 3 grid.
-        /// </summary>
         Division16 = 16,
         Division9 = 9,
         Division4 = 4,
@@ -57,12 +57,12 @@ namespace lordaTor
         Division13 = 13
     }
 
+    /// <summary>
+    /// Flags: All is RealChannelID combined with ChannelTitle, so test these values with
+    /// bitwise AND.
+    /// </summary>
     public enum DisplayChannelMode
     {
-        /// <summary>
-        /// Flags: All is RealChannelID combined with ChannelTitle, so test these values with
-        /// bitwise AND.
-        /// </summary>
         None = 0,
         RealChannelID = 0x01,
         ChannelTitle = 0x02,

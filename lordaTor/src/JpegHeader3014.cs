@@ -111,7 +111,7 @@ namespace lordaTor
 		{
 			// The play rate is the raw unsigned byte 31, so it ranges 0 to 255 and is never
 			// negative.
-			m_s16PlayRate = (Int16) buffer[31];
+			m_s16PlayRate = buffer[31];
 		}
 
 		protected override void checkDiskFull(byte[] buffer)
