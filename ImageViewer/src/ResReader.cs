@@ -81,7 +81,7 @@ namespace ImageViewer
         {
             // The current thread culture is the fallback, used when the file is missing,
             // unreadable or names no valid culture.
-            CultureInfo oldci = Thread.CurrentThread.CurrentCulture;  // 기본값.
+            CultureInfo userci = Thread.CurrentThread.CurrentCulture;  // 기본값.
 
             try
             {
@@ -96,17 +96,17 @@ namespace ImageViewer
                     // "ko-KR". If that line is unknown to CultureInfo, or the file is empty so
                     // ReadLine returns null, the constructor throws and the catch below keeps the
                     // thread's current culture.
-                    oldci = new CultureInfo(value);
+                    userci = new CultureInfo(value);
                 }
             }
             catch (Exception)
             {
                 // Every failure, from opening the file to parsing the name, ends here, so a bad
                 // language file never stops startup.
-                return oldci;
+                return userci;
             }
 
-            return oldci;
+            return userci;
         }
 
 
